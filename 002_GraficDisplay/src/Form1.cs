@@ -1,0 +1,24 @@
+namespace GraficDisplay {
+    #region Using Directives (28) 
+
+    using System.Management.Instrumentation;
+    using System.Windows.Forms;
+
+    #endregion Using Directives 
+    public enum GraphType { ANALOG, DIGITAL, SUM }
+    public enum Winding { Primary, Secondary }
+    public enum Language { Default, English };
+
+
+    /// <summary>
+    /// Plot point as a mutable value type; assignment copies both coordinates.
+    /// </summary>
+    public struct cPoint {
+        #region Fields (2) 
+
+        public float x;
+        public float y;
+
+        #endregion Fields 
+    }
+}
