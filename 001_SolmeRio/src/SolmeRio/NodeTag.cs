@@ -561,10 +561,9 @@ namespace SolmeRio
 
         /// <summary>
         /// Builds a backslash-separated path from the root down to tag. A Document node contributes
-        /// "doc" instead of its name. A Server node prefixes everything gathered so far with its
-        /// FilePath and adds a backslash only if FilePath lacks one. The walk still continues above
-        /// the server, so any ancestors are prefixed too. For example, a document under server "S"
-        /// with FilePath "C:\d" gives "C:\d\S\doc".
+        /// "doc" instead of its name. The Root node prefixes everything gathered so far with its
+        /// FilePath, the folder above the project's, and adds a backslash only if FilePath lacks one.
+        /// For example, a document under root "S" with FilePath "C:\d" gives "C:\d\S\doc".
         /// </summary>
         private string GetPath(NodeTag tag)
         {
@@ -575,7 +574,7 @@ namespace SolmeRio
                 {
                     if (path != "") path = tag.name + "\\" + path;
                     else path = tag.name;
-                    if (tag.type == NodeType.Server)
+                    if (tag.type == NodeType.Root)
                     {
                         if (tag.FilePath.EndsWith("\\"))
                             path = tag.FilePath + path;
