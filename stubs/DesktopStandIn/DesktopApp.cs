@@ -3,6 +3,7 @@
 // each call.
 using System;
 using System.ServiceModel;
+using System.ServiceModel.Description;
 using System.Threading;
 
 namespace DesktopStandIn
@@ -29,6 +30,9 @@ namespace DesktopStandIn
         public ServiceHost Open()
         {
             ServiceHost host = new ServiceHost(this);
+            // The service opens a session for each project it loads and keeps it, so a long run
+            // needs more sessions than the default ten.
+            host.Description.Behaviors.Add(new ServiceThrottlingBehavior { MaxConcurrentSessions = 10000, MaxConcurrentCalls = 10000 });
             host.AddServiceEndpoint(typeof(IServiceCommunication), new NetTcpBinding(), "net.tcp://localhost:8523/PipeReverse");
             host.Open();
             return host;

@@ -22,7 +22,7 @@ using Lextm.SharpSnmpLib.Messaging;
 using Lextm.SharpSnmpLib.Mib;
 using Lextm.SharpSnmpLib.Pipeline;
 using Lextm.SharpSnmpLib.Security;
-using Microsoft.Practices.Unity;
+using Unity;
 using Microsoft.Practices.Unity.Configuration;
 using SyslogServer;
 using Org.BouncyCastle.Security;
@@ -383,14 +383,14 @@ namespace SolmeRio
                                 sslStream.AuthenticateAsServer(certificate, false, protocol, false);
                                 StateObject state = new StateObject();
                                 state.workSocket = sslStream;
-                                sslStream.BeginRead(state.buffer, 0, StateObject.BufferSize, new AsyncCallback(SSL_Callback), state);
+                                sslStream.BeginRead(state.buffer, 0, StateObject.BUFFER_SIZE, new AsyncCallback(SSL_Callback), state);
                             }
                         }
                         else
                         {
                             StateObject state = new StateObject();
                             state.workSocket = socketStream;
-                            socketStream.BeginRead(state.buffer, 0, StateObject.BufferSize, new AsyncCallback(Read_Callback), state);
+                            socketStream.BeginRead(state.buffer, 0, StateObject.BUFFER_SIZE, new AsyncCallback(Read_Callback), state);
 
                         }
                     }
@@ -429,7 +429,7 @@ namespace SolmeRio
                     String s = "";
                     s = System.Text.Encoding.UTF8.GetString(state.buffer, 0, bytesRead);
                     ParseMsg(s);
-                    handler.BeginRead(state.buffer, 0, StateObject.BufferSize, new AsyncCallback(Read_Callback), state);
+                    handler.BeginRead(state.buffer, 0, StateObject.BUFFER_SIZE, new AsyncCallback(Read_Callback), state);
                 }
                 else
                 {
@@ -487,7 +487,7 @@ namespace SolmeRio
                     s = Encoding.UTF8.GetString(state.buffer, 0, bytesRead);
                     ParseMsg(s);
 
-                    handler.BeginRead(state.buffer, 0, StateObject.BufferSize, new AsyncCallback(SSL_Callback), state);
+                    handler.BeginRead(state.buffer, 0, StateObject.BUFFER_SIZE, new AsyncCallback(SSL_Callback), state);
                 }
                 else
                 {
@@ -513,7 +513,7 @@ namespace SolmeRio
             SyslogRfc5424MsgParser objSyslogRfc5424MsgParser = new SyslogRfc5424MsgParser(packet);
             objSyslogRfc5424MsgParser.Parse();
 
-            foreach (var item in objSyslogRfc5424MsgParser.SD)
+            foreach (SyslogRfc5424MsgParser.SyslogData item in objSyslogRfc5424MsgParser.SD)
             {
                 string date = item.DataDateTime.MsgTime.ToString("dd-MM-yyyy HH:mm:ss.fff");
                 p.WriteToDevice(item.HostName, item.AppName, date + ": " + item.SyslogMessage, "Syslog");
