@@ -21,7 +21,7 @@ class TestService : MyNewService
         OnStart(new string[0]);
     }
 
-    public void Stop()
+    public new void Stop()
     {
         OnStop();
     }
