@@ -718,7 +718,7 @@ namespace GraficDisplay
 
 		public void SaveASCIIDat(string dat)
 		{
-			StreamWriter sw = new StreamWriter(File.OpenWrite(dat));
+			StreamWriter sw = new StreamWriter(File.Create(dat));
 			foreach (ComtradeDatEntry entry in datValues)
 			{
 				sw.Write(entry.Index);
@@ -830,7 +830,7 @@ namespace GraficDisplay
 
 		public void SaveBinaryDat(string dat)
 		{
-			BinaryWriter bw = new BinaryWriter(File.OpenWrite(dat));
+			BinaryWriter bw = new BinaryWriter(File.Create(dat));
 			try
 			{
 				foreach (ComtradeDatEntry entry in datValues)

@@ -5,7 +5,7 @@ namespace GraficDisplay {
     using System.Windows.Forms;
 
     #endregion Using Directives 
-    public enum GraphType { ANALOG, DIGITAL, SUM }
+    public enum GraphType { ANALOG, DIGITAL, SUM, ANALOG_VOLTAGE }
     public enum Winding { Primary, Secondary }
     public enum Language { Default, English };
 

@@ -763,7 +763,7 @@ namespace GraficDisplay
                                     source.Sum[i].AnalogData.Primary != source.Sum[i].AnalogData.Secondary)
                                 {
                                     s += " - ";
-                                    if (source.Sum[i].SelectedWinding == eSourceWinding.Primary)
+                                    if (source.Sum[i].SelectedWinding == Winding.Primary)
                                     {
                                         s += Strings.StronaPierwotna;
                                     }
@@ -798,7 +798,7 @@ namespace GraficDisplay
                             source.AnalogData.Primary != source.AnalogData.Secondary)
                         {
                             s += " - ";
-                            if (source.SelectedWinding == eSourceWinding.Primary)
+                            if (source.SelectedWinding == Winding.Primary)
                             {
                                 s += Strings.StronaPierwotna;
                             }
