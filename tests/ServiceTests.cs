@@ -33,6 +33,7 @@ public class ServiceTests
                            "<Node Type=\"Device\" Name=\"Dev2\" ConType=\"Net\" NetName=\"relay2\"/>";
     readonly string config = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
     readonly string project = ProjectTests.MakeProject(Devices, "Dev1", "Dev2");
+    int settingsWrites;
 
     public ServiceTests()
     {
@@ -55,7 +56,8 @@ public class ServiceTests
     {
         string file = Path.Combine(config, "Branorio", "BrabeNex", "settings.xml");
         File.WriteAllText(file, "<SETTINGS><OTHER><SERVICEPATH value=\"" + project + "\"/>" + other + "</OTHER></SETTINGS>");
-        File.SetLastWriteTime(file, DateTime.Now.AddSeconds(Directory.GetFiles(config, "*", SearchOption.AllDirectories).Length));
+        // Each write must look newer to the service than the one before.
+        File.SetLastWriteTime(file, DateTime.Now.AddSeconds(++settingsWrites));
     }
 
     string[] Descriptions(string device)
