@@ -9,6 +9,7 @@ using System.ComponentModel;
 using System.Text.RegularExpressions;
 using System.Globalization;
 using System.Resources;
+using GraficDisplay;
 
 namespace DiaryViewer
 {
@@ -238,7 +239,8 @@ namespace DiaryViewer
             resources.GetString("typeBox.Items1")});
 			resources.ApplyResources(this.typeBox, "typeBox");
 			this.typeBox.Name = "typeBox";
-			this.typeBox.TextChanged += new System.EventHandler(this.typeBox_TextChanged);
+			// SelectedIndexChanged, not TextChanged: Mono raises no TextChanged for a drop-down list.
+			this.typeBox.SelectedIndexChanged += new System.EventHandler(this.typeBox_TextChanged);
 			// 
 			// menuStrip1
 			// 
@@ -737,7 +739,8 @@ namespace DiaryViewer
 				}
 
 				ShowDiary("");
-				i = diaryBox.Find(s);
+				// Mono's Find throws on an empty string, the caret's line when it stands at the end.
+				i = s != "" ? diaryBox.Find(s) : -1;
 
 				if (i >= 0)
 				{
@@ -804,7 +807,8 @@ namespace DiaryViewer
 				}
 			}
 
-			current = 0;
+			// -1 so that a match at the very start is found after wrapping.
+			current = -1;
 
 			for (i = 0; i < foundlist.Length; i++)
 			{
