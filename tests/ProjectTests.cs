@@ -31,6 +31,13 @@ static class Desktop
     {
         return Host != null ? new Project() : null;
     }
+
+    // Mono's net.tcp host serves its connections one at a time, so a project whose channel never
+    // called would hold up every later one: each test's project makes one call.
+    internal static void Use(Project p)
+    {
+        p.WriteToDevice("127.0.0.1", "test", "test", "Syslog");
+    }
 }
 
 public class ProjectTests
@@ -96,6 +103,7 @@ public class ProjectTests
         for (int i = 0; i < 100 && dev.LastSeen.Year == 1960; i++)
             Thread.Sleep(100);
         Assert.True(DateTime.Now - dev.LastSeen < TimeSpan.FromMinutes(1));
+        Desktop.Use(p);
     }
 
     // The failing pings run in Main below, in a network namespace whose loopback answers no ping.

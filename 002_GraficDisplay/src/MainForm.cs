@@ -17,6 +17,12 @@ namespace GraficDisplay
         {
             get { return display; }
         }
+
+        /// <summary>The document that prints this window, through PrintToGraphics.</summary>
+        public System.Drawing.Printing.PrintDocument PrintDocument
+        {
+            get { return printDocument1; }
+        }
         
         /// <summary>
         /// Must match one of the case labels in the scheme switches. Any other value leaves colours
@@ -65,13 +71,13 @@ namespace GraficDisplay
             display.Refresh();
             UpdateColorSchemaMenu();
 
-            // A missing path opens an empty window. Errors from LoadFile are not caught here.
+            // The info window starts empty, and LoadFile fills it. A missing path opens an empty
+            // window. Errors from LoadFile are not caught here.
+            display.SetInfo("", "", "", "", "", "");
             if (File.Exists(path))
             {
                 LoadFile(path);
             }
-
-            display.SetInfo("", "", "", "", "", "");
         }
 
         protected override void OnClosed(EventArgs e)

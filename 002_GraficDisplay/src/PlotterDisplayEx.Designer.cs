@@ -190,6 +190,7 @@ namespace GraficDisplay
             this.sampleBox.Name = "sampleBox";
             this.toolTip1.SetToolTip(this.sampleBox, resources.GetString("sampleBox.ToolTip"));
             this.sampleBox.UseVisualStyleBackColor = true;
+            this.sampleBox.CheckedChanged += new System.EventHandler(this.sampleBox_CheckedChanged);
             // 
             // leftPanel
             // 
@@ -325,12 +326,14 @@ namespace GraficDisplay
             resources.ApplyResources(this.button2, "button2");
             this.button2.Name = "button2";
             this.button2.UseVisualStyleBackColor = true;
+            this.button2.Click += new System.EventHandler(this.button2_Click);
             // 
             // button1
             // 
             resources.ApplyResources(this.button1, "button1");
             this.button1.Name = "button1";
             this.button1.UseVisualStyleBackColor = true;
+            this.button1.Click += new System.EventHandler(this.button1_Click);
             // 
             // snapBox
             // 

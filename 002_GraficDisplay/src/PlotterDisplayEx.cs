@@ -495,9 +495,10 @@ namespace GraficDisplay
             {
                 GraphPropertiesForm = new PlotterGraphSelectCurvesForm();
             }
-            GraphPropertiesForm.SelectGraph(gPane.CurrentIndex);
+            // Handing the pane rebuilds the list, so the current graph is selected after it.
             GraphPropertiesForm.GraphPanel = gPane;
             GraphPropertiesForm.GraphDisplay = this;
+            GraphPropertiesForm.SelectGraph(gPane.CurrentIndex);
             GraphPropertiesForm.Show();
         }
 

@@ -540,6 +540,8 @@ namespace GraficDisplay
                 gpane.RemoveDataSource(i);
                 lb.Items.RemoveAt(i);
                 lb.colors.RemoveAt(i);
+                // MainForm's colour schemes colour NumGraphs sources, as many as the display holds.
+                ((MainForm)display.Parent).NumGraphs--;
             }
         }
 
