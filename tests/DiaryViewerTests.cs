@@ -47,31 +47,9 @@ public class DiaryViewerTests : IDisposable
         return Get<RichTextBox>("diaryBox").Text.Replace("\r", "").Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries);
     }
 
-    // Runs action while a timer answers the modal windows it opens: a message box is recorded and
-    // closed, and a file dialog gets fileNames and is accepted.
     void WithModal(Action action, string fileNames = null)
     {
-        var timer = new System.Windows.Forms.Timer { Interval = 200 };
-        timer.Tick += (s, e) =>
-        {
-            foreach (Form form in Application.OpenForms.Cast<Form>().ToArray())
-            {
-                FieldInfo text = form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
-                if (text != null)
-                {
-                    messages.Add(form.Text + ": " + text.GetValue(form));
-                    form.Close();
-                }
-                else if (form.GetType().FullName.Contains("DialogForm"))
-                {
-                    form.Controls.OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = fileNames;
-                    form.Controls.OfType<Button>().First(b => b.Text == "Open" || b.Text == "Save").PerformClick();
-                }
-            }
-        };
-        timer.Start();
-        action();
-        timer.Stop();
+        Ui.WithModal(action, messages, fileNames);
     }
 
     void Show(Viewer form)

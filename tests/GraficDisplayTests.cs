@@ -1,0 +1,285 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using GraficDisplay;
+using Xunit;
+
+public class GraficDisplayTests : IDisposable
+{
+    readonly List<Form> windows = new List<Form>();
+
+    public GraficDisplayTests()
+    {
+        Thread.CurrentThread.CurrentCulture = Thread.CurrentThread.CurrentUICulture = CultureInfo.InvariantCulture;
+    }
+
+    public void Dispose()
+    {
+        foreach (Form form in windows.Concat(Application.OpenForms.Cast<Form>()).Distinct().ToArray())
+            form.Dispose();
+        Thread.CurrentThread.CurrentCulture = Thread.CurrentThread.CurrentUICulture = CultureInfo.InvariantCulture;
+    }
+
+    // IL1..IL3 are given on the secondary side of 400:1 with A 0.1 (IL3 at half the others'
+    // amplitude), UL1 on the secondary of 110000:100; two digital channels; 1000 Hz at 50 Hz.
+    internal static string Recording()
+    {
+        string folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+        Directory.CreateDirectory(folder);
+        string cfg = Path.Combine(folder, "fault.cfg");
+        File.WriteAllText(cfg, "Relay,7,1999\r\n6,4A,2D\r\n1,IL1,A,,A,0.1,0,0,-32767,32767,400,1,S\r\n" +
+            "2,IL2,B,,A,0.1,0,0,-32767,32767,400,1,S\r\n3,IL3,C,,A,0.1,0,0,-32767,32767,400,1,S\r\n" +
+            "4,UL1,A,,V,1,0,0,-32767,32767,110000,100,S\r\n1,TRIP,,,0\r\n2,CLOSE,,,0\r\n50\r\n1\r\n1000,200\r\n" +
+            "13/12/2026,10:00:00.000000\r\n13/12/2026,10:00:00.050000\r\nASCII\r\n1\r\n");
+        var rows = Enumerable.Range(0, 200).Select(i => string.Join(",", new[] {
+            i + 1, i * 1000, (int)Math.Round(1000 * Math.Sin(2 * Math.PI * i / 20)), (int)Math.Round(1000 * Math.Sin(2 * Math.PI * i / 20 - 2.094)),
+            (int)Math.Round(500 * Math.Sin(2 * Math.PI * i / 20 + 2.094)), (int)Math.Round(100 * Math.Sin(2 * Math.PI * i / 20)),
+            i >= 60 ? 1 : 0, i >= 120 ? 1 : 0 }));
+        File.WriteAllText(Path.ChangeExtension(cfg, ".dat"), string.Join("\r\n", rows) + "\r\n");
+        File.WriteAllText(Path.ChangeExtension(cfg, ".hdr"), "Recorder 2\r\nVersion 1.4\r\nSource:   Bay 3\r\n");
+        File.WriteAllText(Path.ChangeExtension(cfg, ".inf"), "[BRANORIO Events_List]\r\nEvent#1=Trip L1\r\n");
+        return cfg;
+    }
+
+    MainForm Show(MainForm window)
+    {
+        windows.Add(window);
+        window.Show();
+        Ui.Pump();
+        return window;
+    }
+
+    static void Click(object form, string item)
+    {
+        Ui.Get<ToolStripItem>(form, item).PerformClick();
+        Ui.Pump();
+    }
+
+    // The selection a click leaves: the pane's Enter handler borders it alone (Mono under Xvfb
+    // moves no focus for a test, so the borders are set as that handler sets them).
+    static void Select(PlotterGraphPaneEx pane, int index)
+    {
+        for (int i = 0; i < pane.DataSourceNum; i++)
+            pane.GetSinglePane(i).Border = i == index;
+    }
+
+    // Paints a pane now, as the window's paint does; it writes the cursor readouts.
+    static void Paint(SinglePlotterGraphPane pane)
+    {
+        using (var bitmap = new Bitmap(pane.Width, pane.Height))
+        using (Graphics g = Graphics.FromImage(bitmap))
+            Ui.Call(pane, "OnPaint", new PaintEventArgs(g, new Rectangle(0, 0, pane.Width, pane.Height)));
+    }
+
+    static IEnumerable<Button> Buttons(Control parent)
+    {
+        return parent.Controls.OfType<Button>().Concat(parent.Controls.Cast<Control>().SelectMany(Buttons));
+    }
+
+    static float[] Ys(DataSource ds)
+    {
+        return ds.Samples.Select(p => p.y).ToArray();
+    }
+
+    static PlotterGraphPaneEx Pane(MainForm window)
+    {
+        return Ui.Get<PlotterGraphPaneEx>(window.Display, "gPane");
+    }
+
+    [Fact]
+    public void OpensARecordingFromTheCommandLineTheMenuAndByDrop()
+    {
+        string cfg = Recording();
+        MainForm window = Show(new MainForm(cfg, Language.Default));
+        Assert.Equal(6, window.Display.DataSourceNum);
+        Assert.Equal("IL1(A)", window.Display.GetDataSource(0).Name);
+        Assert.Equal("ComtradeViewer - " + cfg, window.Text);
+
+        MainForm byMenu = Show(new MainForm("", Language.Default));
+        Assert.Equal(0, byMenu.Display.DataSourceNum);
+        Ui.WithModal(() => Click(byMenu, "loadToolStripMenuItem"), fileNames: cfg);
+        Assert.Equal(6, byMenu.Display.DataSourceNum);
+
+        MainForm byDrop = Show(new MainForm("", Language.Default));
+        var drop = new DataObject(DataFormats.FileDrop, new[] { cfg });
+        Ui.Call(byDrop, "MainForm_DragDrop", byDrop, new DragEventArgs(drop, 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy));
+        Assert.Equal(6, byDrop.Display.DataSourceNum);
+    }
+
+    [Fact]
+    public void ColourSchemesColourTheGraphsAndBackground()
+    {
+        MainForm window = Show(new MainForm(Recording(), Language.Default));
+        var schemes = new[] {
+            Tuple.Create("blueToolStripMenuItem", Color.Red, Color.Navy), Tuple.Create("whiteToolStripMenuItem", Color.DarkRed, Color.White),
+            Tuple.Create("grayToolStripMenuItem", Color.DarkRed, Color.White), Tuple.Create("lightBlueToolStripMenuItem", Color.DarkRed, Color.White),
+            Tuple.Create("blackToolStripMenuItem", Color.FromArgb(255, 0, 0), Color.Black), Tuple.Create("redToolStripMenuItem", Color.DarkCyan, Color.DarkRed),
+            Tuple.Create("greenToolStripMenuItem", Color.FromArgb(0, 255, 0), Color.FromArgb(0, 64, 0)) };
+        foreach (var scheme in schemes)
+        {
+            Click(window, scheme.Item1);
+            Assert.Equal(scheme.Item2.ToArgb(), window.Display.GetDataSource(0).GraphColor.ToArgb());
+            Assert.Equal(scheme.Item3.ToArgb(), window.Display.BackgroundColorTop.ToArgb());
+            Assert.True(Ui.Get<ToolStripMenuItem>(window, scheme.Item1).Checked);
+        }
+    }
+
+    [Fact]
+    public void ScalesAndTheWindingSide()
+    {
+        MainForm window = Show(new MainForm(Recording(), Language.Default));
+        DataSource il1 = window.Display.GetDataSource(0), il3 = window.Display.GetDataSource(2);
+        Click(window, "skalaDomyślnaToolStripMenuItem");
+        Assert.InRange(il1.YD1, 3000, 4000);
+        Click(window, "skalaAutomatycznaToolStripMenuItem");
+        Assert.InRange(il1.YD1, 100, 200);
+        Assert.InRange(il3.YD1, 50, 99);
+        Click(window, "skalaAutomatycznaGrupowaToolStripMenuItem");
+        Assert.Equal(il1.YD1, il3.YD1);
+
+        Assert.Equal(100, Ys(il1).Max(), 1);
+        Click(window, "stronaPierwotnaToolStripMenuItem");
+        Assert.Equal(Winding.Primary, il1.SelectedWinding);
+        Assert.Equal(40000, Ys(il1).Max(), 0);
+        Click(window, "stronaWtórnaToolStripMenuItem");
+        Assert.Equal(100, Ys(il1).Max(), 1);
+        Ui.Get<Button>(window.Display, "button1").PerformClick();
+        Assert.Equal(40000, Ys(il1).Max(), 0);
+        Ui.Get<Button>(window.Display, "button2").PerformClick();
+        Assert.Equal(100, Ys(il1).Max(), 1);
+    }
+
+    [Fact]
+    public void HidesTheSelectedGraphs()
+    {
+        MainForm window = Show(new MainForm(Recording(), Language.Default));
+        PlotterGraphPaneEx pane = Pane(window);
+        Select(pane, 1);
+        Click(window, "ukryjToolStripMenuItem");
+        Assert.False(window.Display.GetActiveGraph(1));
+        Assert.True(window.Display.GetActiveGraph(0));
+    }
+
+    [Fact]
+    public void ZoomsToTheCursorsAndBack()
+    {
+        MainForm window = Show(new MainForm(Recording(), Language.Default));
+        PlotterGraphPaneEx pane = Pane(window);
+        window.Display.axisBar.Axis1Value = 300;
+        window.Display.axisBar.Axis2Value = 600;
+        Paint(pane.GetSinglePane(0));
+        int t1 = int.Parse(Ui.Get<TextBox>(window.Display, "axis1Box").Text), t2 = int.Parse(Ui.Get<TextBox>(window.Display, "axis2Box").Text);
+        Assert.True(t1 < t2 && t2 < 194, t1 + " " + t2);
+        Assert.Equal(t2 - t1, int.Parse(Ui.Get<TextBox>(window.Display, "timeBox").Text));
+
+        Click(window, "przybliżToolStripMenuItem");
+        Assert.Equal(t1 * 1000, pane.XD0);
+        Assert.Equal(t2 * 1000, pane.XD1);
+        Click(window, "oddalToolStripMenuItem");
+        Assert.Equal(0, pane.XD0);
+        Assert.Equal(pane.maxXValue, pane.XD1);
+    }
+
+    [Fact]
+    public void InfoWindowShowsTheRecording()
+    {
+        MainForm window = Show(new MainForm(Recording(), Language.Default));
+        Click(window, "informacjeToolStripMenuItem");
+        InfoForm info = Pane(window).infoForm;
+        windows.Add(info);
+        Assert.True(info.Visible);
+        Assert.Equal("Relay, 7", Ui.Get<TextBox>(info, "infoBox").Text);
+        Assert.Equal("Recorder 2\r\nVersion 1.4", Ui.Get<TextBox>(info, "programBox").Text);
+        Assert.Equal("Bay 3", Ui.Get<TextBox>(info, "sourceBox").Text);
+        Assert.Equal("Trip L1\r\n", Ui.Get<TextBox>(info, "diaryBox").Text);
+    }
+
+    [Fact]
+    public void OpensTheSelectedGraphInANewWindow()
+    {
+        MainForm window = Show(new MainForm(Recording(), Language.Default));
+        PlotterGraphPaneEx pane = Pane(window);
+        Select(pane, 3);
+        Ui.Get<ToolStripItem>(window.Display, "otwórzWNowymOknieToolStripMenuItem").PerformClick();
+        MainForm opened = Application.OpenForms.OfType<MainForm>().Single(f => f != window);
+        windows.Add(opened);
+        Assert.Equal(1, opened.Display.DataSourceNum);
+        Assert.Equal("UL1(V)", opened.Display.GetDataSource(0).Name);
+    }
+
+    [Fact]
+    public void LayoutSideFileIsWrittenOnCloseAndRestoredOnOpen()
+    {
+        string cfg = Recording();
+        MainForm window = Show(new MainForm(cfg, Language.Default));
+        window.Display.SetActiveGraph(window.Display.GetDataSource(1), false);
+        window.Display.GetDataSource(0).SetDisplayRangeY(-7, 7);
+        window.Close();
+        Assert.True(File.Exists(Path.ChangeExtension(cfg, ".xml")));
+
+        MainForm again = Show(new MainForm(cfg, Language.Default));
+        Assert.False(again.Display.GetActiveGraph(1));
+        Assert.Equal(-7, again.Display.GetDataSource(0).YD0);
+        Assert.Equal(7, again.Display.GetDataSource(0).YD1);
+    }
+
+    [Fact]
+    public void OptionsWindowSetsRangeHeightWindingOrderVisibilityAndDeletes()
+    {
+        MainForm window = Show(new MainForm(Recording(), Language.Default));
+        Click(window, "opcjeToolStripMenuItem");
+        var options = Ui.Get<PlotterGraphSelectCurvesForm>(window.Display, "GraphPropertiesForm");
+        windows.Add(options);
+        var list = Ui.Get<MyCheckedListBox>(options, "lb_Graphs");
+        Assert.Equal(6, list.Items.Count);
+        list.SelectedIndex = 0;
+        DataSource il1 = window.Display.GetDataSource(0);
+        Ui.Get<TextBox>(options, "maxBox").Text = "500";
+        Ui.Get<TextBox>(options, "minBox").Text = "-500";
+        Assert.Equal(500, il1.YD1);
+        Assert.Equal(-500, il1.YD0);
+        Ui.Get<TextBox>(options, "sizeBox").Text = "150";
+        Assert.Equal(150, il1.CurGraphHeight);
+        Ui.Get<ComboBox>(options, "windingBox").SelectedIndex = 0;
+        Assert.Equal(Winding.Primary, il1.SelectedWinding);
+        Assert.Equal(40000, Ys(il1).Max(), 0);
+
+        // The colour dialog starts at black; accepting it colours the graph.
+        Ui.WithModal(Ui.Get<Button>(options, "btn_GraphColor").PerformClick, answer: dialog => Buttons(dialog).First(b => b.Text == "OK").PerformClick());
+        Assert.Equal(Color.Black.ToArgb(), il1.GraphColor.ToArgb());
+
+        list.SelectedIndex = 1;
+        Ui.Get<Button>(options, "upButton").PerformClick();
+        Assert.Equal("IL2(A)", window.Display.GetDataSource(0).Name);
+
+        // A click in the check box strip toggles the check, and the selection it moves applies it.
+        list.SetItemChecked(2, false);
+        list.SelectedIndex = 2;
+        Assert.False(window.Display.GetActiveGraph(2));
+
+        // A right click on item 5 records it and opens the menu over the list, as Mono does it.
+        Rectangle item = list.GetItemRectangle(5);
+        Ui.Call(options, "lb_Graphs_MouseDown", list, new MouseEventArgs(MouseButtons.Right, 1, item.X + 20, item.Y + 2, 0));
+        var menu = Ui.Get<ContextMenuStrip>(options, "contextMenuStrip1");
+        typeof(ContextMenuStrip).GetMethod("SetSourceControl", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(menu, new object[] { list });
+        Ui.Get<ToolStripItem>(options, "usuńToolStripMenuItem").PerformClick();
+        Assert.Equal(5, window.Display.DataSourceNum);
+        Assert.Equal(5, window.NumGraphs);
+        Click(window, "blackToolStripMenuItem");
+    }
+
+    [Fact]
+    public void EnglishWindow()
+    {
+        MainForm window = Show(new MainForm(Recording(), Language.English));
+        Assert.Equal("Graph", Ui.Get<ToolStripMenuItem>(window, "wykresToolStripMenuItem").Text);
+        Assert.Equal("Primary", Ui.Get<Button>(window.Display, "button1").Text);
+        Assert.Equal("Primary side", Strings.StronaPierwotna);
+        Assert.Equal(6, window.Display.DataSourceNum);
+    }
+}
