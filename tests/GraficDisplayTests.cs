@@ -282,4 +282,120 @@ public class GraficDisplayTests : IDisposable
         Assert.Equal("Primary side", Strings.StronaPierwotna);
         Assert.Equal(6, window.Display.DataSourceNum);
     }
+
+    // Answers the dialogs that making a derived graph opens: the chooser takes entry, the channel
+    // lists take IL1 and IL2 (and the first harmonic), the time picker 20 ms.
+    static Action<Form> Answer(string entry)
+    {
+        return form =>
+        {
+            if (form is DoubleChooserForm)
+            {
+                Ui.Get<ListBox>(form, "listBox1").SelectedIndex = 0;
+                Ui.Get<ListBox>(form, "listBox2").SelectedIndex = form is HarmonicsChooserForm ? 0 : 1;
+            }
+            else if (form is ChooserForm)
+                Ui.Get<ListBox>(form, "listBox").SelectedItem = entry;
+            else if (form is GraphSumForm)
+            {
+                Ui.Get<ListBox>(form, "listBox").SetSelected(0, true);
+                Ui.Get<ListBox>(form, "listBox").SetSelected(1, true);
+            }
+            else if (form is TimeSpanPicker)
+                for (int i = 0; i < 20; i++)
+                    Ui.Get<Button>(form, "milisecondPButton").PerformClick();
+            Ui.Get<Button>(form, "okButton").PerformClick();
+        };
+    }
+
+    [Fact]
+    public void MakesTheTwelveDerivedGraphsInThisWindowAndInANewOne()
+    {
+        var kinds = new[] {
+            Tuple.Create(Strings.WartośćSkuteczna, Strings.RMS, 2), Tuple.Create(Strings.IloczynRMS, Strings.MUL, 1),
+            Tuple.Create(Strings.IloczynPrzebiegów, Strings.MPW, 1), Tuple.Create(Strings.IloczynWartościChwilowych, Strings.MI, 1),
+            Tuple.Create(Strings.IlorazRMS, Strings.DIV, 1), Tuple.Create(Strings.KątMiędzyPrzebiegami, Strings.FI0, 1),
+            Tuple.Create(Strings.HarmonicznaRMS, Strings.HARRMS, 1), Tuple.Create(Strings.Harmoniczna, Strings.HAR, 1),
+            Tuple.Create(Strings.WykresZłożony, Strings.COMPLEX, 1), Tuple.Create(Strings.SumaWykresów, Strings.SUM, 1),
+            Tuple.Create(Strings.RozWykresów, Strings.DIF, 1), Tuple.Create(Strings.SredniaKroczaca, Strings.Avg, 2) };
+        MainForm window = Show(new MainForm(Recording(), Language.Default));
+        foreach (var kind in kinds)
+        {
+            int before = window.Display.DataSourceNum;
+            Ui.WithModal(() => window.Display.createToolStripMenuItem_Click(null, EventArgs.Empty), answer: Answer(kind.Item1));
+            Assert.Equal(before + kind.Item3, window.Display.DataSourceNum);
+            DataSource made = Enumerable.Range(0, window.Display.DataSourceNum).Select(window.Display.GetDataSource).Last(d => d.GenType == kind.Item2);
+
+            Ui.WithModal(() => window.Display.stwórzNowyWNowymOknieToolStripMenuItem_Click(null, EventArgs.Empty), answer: Answer(kind.Item1));
+            MainForm opened = Application.OpenForms.OfType<MainForm>().Last();
+            windows.Add(opened);
+            Assert.NotSame(window, opened);
+            Assert.Equal(kind.Item2, opened.Display.GetDataSource(0).GenType);
+        }
+        DataSource rms = Enumerable.Range(0, window.Display.DataSourceNum).Select(window.Display.GetDataSource).First(d => d.GenType == Strings.RMS);
+        Assert.Equal(70.7, rms.Samples[30].y, 0);
+        // The 20 ms moving average of a 50 Hz sine is about 0 once a full window is behind it.
+        DataSource average = Enumerable.Range(0, window.Display.DataSourceNum).Select(window.Display.GetDataSource).First(d => d.GenType == Strings.Avg);
+        Assert.True(float.IsNaN(average.Samples[5].y));
+        Assert.Equal(0, average.Samples[30].y, 0);
+    }
+
+    [Fact]
+    public void DerivedGraphsOfTheSideFileAreOfferedAndMadeAgain()
+    {
+        string cfg = Recording();
+        MainForm window = Show(new MainForm(cfg, Language.Default));
+        Ui.WithModal(() => window.Display.createToolStripMenuItem_Click(null, EventArgs.Empty), answer: Answer(Strings.IlorazRMS));
+        window.Close();
+
+        MainForm again = null;
+        Ui.WithModal(() => again = Show(new MainForm(cfg, Language.Default)), answer: form => Ui.Get<Button>(form, "okButton").PerformClick());
+        Assert.Equal(7, again.Display.DataSourceNum);
+        Assert.Equal(Strings.DIV, again.Display.GetDataSource(4).GenType);
+    }
+
+    [Fact]
+    public void PhasorDiagramOfThreePhasesMarksItsPlaceOnTheGraphs()
+    {
+        MainForm window = Show(new MainForm(Recording(), Language.Default));
+        Ui.WithModal(() => Click(window, "wykresWskazowyToolStripMenuItem"), answer: form => Ui.Get<Button>(form, "okButton").PerformClick());
+        PhasorForm phasors = Application.OpenForms.OfType<PhasorForm>().Single();
+        windows.Add(phasors);
+        var charts = Ui.Get<List<BvSamples>>(Ui.Get<PhasorDiagramPanel>(phasors, "diagram"), "charts");
+        Assert.Equal(new[] { "IL1(A)", "IL2(A)", "IL3(A)", "UL1(V)" }, charts.Select(c => c.Name));
+        // IL2 lags IL1 by 120 degrees; a one-cycle window gives the peak.
+        Assert.Equal(-120, (charts[1].GetAngle(10) - charts[0].GetAngle(10)) * 180 / Math.PI, 0);
+        Assert.Equal(100, Math.Sqrt(charts[0].PhaseXValues[10] * charts[0].PhaseXValues[10] + charts[0].PhaseYValues[10] * charts[0].PhaseYValues[10]), 0);
+
+        TrackBar track = Ui.Get<TrackBar>(phasors, "track");
+        track.Value = 25;
+        Ui.Call(phasors, "track_Scroll", track, EventArgs.Empty);
+        Assert.Equal(25, Pane(window).PhasorLoc);
+        phasors.Close();
+        Assert.Equal(-1, Pane(window).PhasorLoc);
+    }
+
+    [Fact]
+    public void PrintPreviewAndAbout()
+    {
+        MainForm window = Show(new MainForm(Recording(), Language.Default));
+        // Without a printer Mono's preview says so in a message box, which is answered here.
+        PrintPreviewForm preview = null;
+        Ui.WithModal(() =>
+        {
+            Click(window, "printToolStripMenuItem");
+            preview = Application.OpenForms.OfType<PrintPreviewForm>().Single();
+            windows.Add(preview);
+            Assert.Same(window.PrintDocument, Ui.Get<PrintPreviewControl>(preview, "preview").Document);
+            preview.Close();
+            Ui.Pump();
+        });
+        Assert.False(preview.Visible);
+        Assert.False(preview.IsDisposed);
+
+        Click(window, "oProgramieToolStripMenuItem");
+        About about = Application.OpenForms.OfType<About>().Single();
+        windows.Add(about);
+        Assert.Equal("O programie", about.Text);
+    }
 }

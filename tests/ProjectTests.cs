@@ -27,6 +27,11 @@ static class Desktop
         return App.Open();
     }
 
+    internal static void Listen()
+    {
+        Assert.NotNull(Host);
+    }
+
     internal static Project NewProject()
     {
         return Host != null ? new Project() : null;

@@ -37,7 +37,7 @@ public class ServiceTests
 
     public ServiceTests()
     {
-        Desktop.NewProject();
+        Desktop.Listen();
         Directory.CreateDirectory(Path.Combine(config, "Branorio", "BrabeNex"));
         Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", config);
     }

@@ -11,7 +11,10 @@ static class Ui
 
     internal static T Get<T>(object owner, string field)
     {
-        return (T)owner.GetType().GetField(field, Private).GetValue(owner);
+        Type type = owner.GetType();
+        while (type.GetField(field, Private) == null)
+            type = type.BaseType;
+        return (T)type.GetField(field, Private).GetValue(owner);
     }
 
     internal static void Call(object owner, string method, params object[] args)

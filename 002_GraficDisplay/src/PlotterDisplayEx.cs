@@ -620,11 +620,10 @@ namespace GraficDisplay
             ds.CurGraphHeight = this.AnalogHeight;
             ds.Name = "";
             float[] data = new float[tmpds.Length];
-            // The window length in samples is the requested span in ms divided by SampleRate*1000,
-            // so SampleRate[0] is treated here as a sample period, not as a frequency. The result
-            // is floored. A span of zero gives no NaN prefix, count stays 0, and every point
-            // becomes 0/0 = NaN.
-            int span = (int)Math.Floor(ts.TotalMilliseconds / (ComData.SamplingRates[0].SampleRate * 1000));
+            // The window length in samples is the requested span in ms times SampleRate[0] in Hz
+            // over 1000, floored: 20 ms at 1000 Hz is 20 samples. A span of zero gives no NaN
+            // prefix, count stays 0, and every point becomes 0/0 = NaN.
+            int span = (int)Math.Floor(ts.TotalMilliseconds * ComData.SamplingRates[0].SampleRate / 1000);
             for (int i = 0; i < tmpds.Length; i++)
             {
                 int count = 0;
@@ -984,7 +983,7 @@ namespace GraficDisplay
                 names2[i-1] = "" + i;
             }
             HarmonicsChooserForm cf = new HarmonicsChooserForm(names, names2,
-                Strings.HarmonicznaRMS, Strings.WybierzPrzebieg, Strings.WybierzNumerHarmonicznej);
+                Strings.Harmoniczna, Strings.WybierzPrzebieg, Strings.WybierzNumerHarmonicznej);
             cf.ShowDialog();
             if (cf.DialogResult == DialogResult.OK && cf.ChosenIndex1 >= 0 && cf.ChosenIndex2.Count > 0)
             {
@@ -1176,7 +1175,8 @@ namespace GraficDisplay
 
             for (int i = 0; i < tmpds.Samples.Length; i++)
             {
-                ds.AnalogData.DatValues.Add((int)((data[i] - b) / a2));
+                // A NaN sample is stored as the int.MaxValue "missing" marker.
+                ds.AnalogData.DatValues.Add(float.IsNaN(data[i]) ? int.MaxValue : (int)((data[i] - b) / a2));
 
 
             }
