@@ -65,7 +65,11 @@ public class ProjectTests
     internal static XElement[] Entries(string projectFile, string device)
     {
         string log = Path.Combine(Path.GetDirectoryName(projectFile), "Station", device, "navilog.xml");
-        return File.Exists(log) ? XDocument.Load(log).Root.Elements("ENTRY").ToArray() : new XElement[0];
+        if (!File.Exists(log))
+            return new XElement[0];
+        // The service may be writing the log; its own wait gives the file back once it is done.
+        using (var stream = Project.WaitForFile(log, FileMode.Open, FileAccess.Read, FileShare.Read))
+            return XDocument.Load(stream).Root.Elements("ENTRY").ToArray();
     }
 
     const string Devices = "<Node Type=\"Device\" Name=\"Dev1\" ConType=\"Net\" Ip=\"127.0.0.1\"/>" +
@@ -111,11 +115,13 @@ public class ProjectTests
         Desktop.Use(p);
     }
 
-    // The failing pings run in Main below, in a network namespace whose loopback answers no ping.
+    // The failing pings run in Main below, in a network namespace whose loopback answers no ping;
+    // both devices are lost on the same tick, and each loss reaches the desktop application.
     [Fact]
-    public void LostDeviceLogsOneLossThenARecovery()
+    public void LostDevicesLogOneLossThenARecovery()
     {
-        string file = MakeProject("<Node Type=\"Device\" Name=\"Dev1\" ConType=\"Net\" Ip=\"127.0.0.1\"/>", "Dev1");
+        string file = MakeProject("<Node Type=\"Device\" Name=\"Dev1\" ConType=\"Net\" Ip=\"127.0.0.1\"/>" +
+                                  "<Node Type=\"Device\" Name=\"Dev2\" ConType=\"Net\" Ip=\"127.0.0.1\"/>", "Dev1", "Dev2");
         var start = new ProcessStartInfo("unshare", "-n sh -c 'ip link set lo up && sysctl -qw " +
             "net.ipv4.icmp_echo_ignore_all=1 && mono \"" + new Uri(typeof(ProjectTests).Assembly.CodeBase).LocalPath + "\" \"" + file + "\"'");
         start.UseShellExecute = false;
@@ -128,9 +134,11 @@ public class ProjectTests
             Assert.True(child.WaitForExit(60000));
             Assert.True(child.ExitCode == 0, child.StandardError.ReadToEnd());
             Assert.Contains("DataUpdated(Proj\\Station\\Dev1, False)", output);
+            Assert.Contains("DataUpdated(Proj\\Station\\Dev2, False)", output);
         }
-        Assert.Equal(new[] { "Brak łącznosci", "Łączność odzyskana", "after" },
-                     Entries(file, "Dev1").Select(e => (string)e.Attribute("Text")));
+        foreach (string device in new[] { "Dev1", "Dev2" })
+            Assert.Equal(new[] { "Brak łącznosci", "Łączność odzyskana", "after" },
+                         Entries(file, device).Select(e => (string)e.Attribute("Text")));
     }
 
     static int Main(string[] args)

@@ -107,11 +107,7 @@ public class ServiceTests
         Assert.Equal("privsecret", user.Phrase.ToString());
         Assert.Equal("authsecret", Assert.IsType<SHA1AuthenticationProvider>(user.AuthenticationProvider).Phrase.ToString());
 
-        using (var udp = new UdpClient())
-        {
-            byte[] message = Encoding.UTF8.GetBytes("<34>1 2026-12-13T10:00:00.000Z relay2 app2 - - - breaker open");
-            udp.Send(message, message.Length, "127.0.0.1", 25514);
-        }
+        SendUdp(25514, "<34>1 2026-12-13T10:00:00.000Z relay2 app2 - - - breaker open");
         Assert.Equal(": breaker open", Descriptions("Dev2").Single().Substring(23));
         for (int i = 0; i < 50 && !Desktop.Calls.ToArray().Contains("Proj\\Station\\Dev2|True"); i++)
             Thread.Sleep(100);
@@ -151,6 +147,37 @@ public class ServiceTests
 
         service.Stop();
         Assert.Throws<SocketException>(() => new TcpClient("127.0.0.1", 25602));
+    }
+
+    [Fact]
+    public void UdpSyslogFollowsAChangedSettingsFile()
+    {
+        WriteSettings("<UDP value=\"True\"/><SYSLOGPORT value=\"25604\"/><SNMPPORT value=\"25165\"/>");
+        var service = new TestService();
+        service.Start();
+        Thread.Sleep(500);
+        SendUdp(25604, "<34>1 2026-12-13T10:00:00.000Z 127.0.0.1 app1 - - - first");
+        Assert.Equal(": first", Descriptions("Dev1").Single().Substring(23));
+
+        WriteSettings("<UDP value=\"True\"/><SYSLOGPORT value=\"25605\"/><SNMPPORT value=\"25165\"/>");
+        service.OnTimer(null, null);
+        Thread.Sleep(500);
+        SendUdp(25604, "<34>1 2026-12-13T10:00:00.000Z 127.0.0.1 app1 - - - old port");
+        SendUdp(25605, "<34>1 2026-12-13T10:00:00.000Z 127.0.0.1 app1 - - - second");
+        for (int i = 0; i < 50 && Descriptions("Dev1").Length < 2; i++)
+            Thread.Sleep(100);
+        Thread.Sleep(500);
+        Assert.Equal(new[] { ": first", ": second" }, Descriptions("Dev1").Select(d => d.Substring(23)));
+        service.Stop();
+    }
+
+    static void SendUdp(int port, string message)
+    {
+        using (var udp = new UdpClient())
+        {
+            byte[] bytes = Encoding.UTF8.GetBytes(message);
+            udp.Send(bytes, bytes.Length, "127.0.0.1", port);
+        }
     }
 
     static void SendTcp(int port, string message)

@@ -27,6 +27,7 @@ public class SyslogParserTests
         Assert.Equal("12", oldest.GetProcId());
         Assert.Equal("ID47", oldest.GetMsgId());
         Assert.Equal("first message", oldest.GetMessage());
+        Assert.Equal(new DateTime(2026, 12, 13, 10, 0, 0, 250), oldest.DataDateTime.MsgTime.ToUniversalTime());
     }
 
     [Fact]

@@ -42,6 +42,7 @@ namespace SolmeRio
         MIBObjectRegistry mib = null;
         private System.Timers.Timer timer;
         TcpListener server = null;
+        UdpClient udpClient = null;
         DateTime last = new DateTime(0);
         private Thread thread = null;
 
@@ -289,7 +290,10 @@ namespace SolmeRio
                         {
                             if (thread.ThreadState != ThreadState.Stopped || thread.ThreadState != ThreadState.Aborted)
                             {
-                                server.Stop();
+                                if (server != null)
+                                    server.Stop();
+                                if (udpClient != null)
+                                    udpClient.Close();
                                 thread.Abort();
                                 System.Threading.Thread.Sleep(10000);
                             }
@@ -337,7 +341,7 @@ namespace SolmeRio
                 if (udp)
                 {
                     IPEndPoint iPEndPoint = new IPEndPoint(IPAddress.Any, syslogPort);
-                    UdpClient udpClient = new UdpClient(iPEndPoint);
+                    udpClient = new UdpClient(iPEndPoint);
                     UdpState udpState = new UdpState();
                     udpState.e = iPEndPoint;
                     udpState.u = udpClient;

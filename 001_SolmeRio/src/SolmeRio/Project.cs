@@ -102,8 +102,10 @@ namespace SolmeRio
                 logDoc.Save(logStream);
                 logStream.Close();
                 // The flag is false only for a "Conn" entry whose text contains "Brak", that is, a
-                // lost-connection event.
-                pipeProxy.DataUpdated(node.Data.ProjectPath,type!="Conn"||!text.Contains("Brak"));
+                // lost-connection event. Callers take turns on the proxy: two first calls at once
+                // find the channel still opening, and one of them fails.
+                lock (pipeFactory)
+                    pipeProxy.DataUpdated(node.Data.ProjectPath,type!="Conn"||!text.Contains("Brak"));
                 return node.Data.ProjectPath;
             }
             catch (Exception)

@@ -687,11 +687,8 @@ namespace SyslogServer
                     try
                     {
                         // An unparsable time is still consumed and reported as found, leaving dt
-                        // at the current time. For a parsed time, the milliseconds m become 1000 -
-                        // m; for example, .250 becomes .750.
+                        // at the current time.
                         dt = DateTime.Parse(tmp);
-                        int ms = dt.Millisecond;
-                        dt = dt.Subtract(TimeSpan.FromMilliseconds(ms)).AddMilliseconds(1000 - ms); // if replaced ms, should be added (1000-ms)
                     }
                     catch
                     { }
