@@ -99,6 +99,9 @@ public class DiaryViewerTests : IDisposable
         Get<ComboBox>("typeBox").SelectedIndex = 0;
         Assert.Equal("2026-12-13 09:00:00,Breaker open", Rows()[0]);
         Assert.Equal(4, Rows().Length);
+        string later = WriteDiary("b.log", "14.12.2026 09:00:00,E06,Relay B\r\n14.12.2026 08:00:00,E05,Relay A\r\n");
+        WithModal(Get<ToolStripMenuItem>("otwórzToolStripMenuItem").PerformClick, "\"" + later + "\"");
+        Assert.Equal(new[] { "2026-12-14 08:00:00,Relay A", "2026-12-14 09:00:00,Relay B" }, Rows());
     }
 
     [Fact]

@@ -1,32 +1,36 @@
-using System.Collections;
-using System.Configuration.Install;
+using System;
 using System.IO;
-using InstallSettings;
+using System.Reflection;
 using Xunit;
 
 public class InstallerTests
 {
-    // Mono's Installer raises no AfterInstall, so an install completes when Install returns.
-    static void Install(string folder)
+    // The example program does the host's part, as its README command runs it; Mono's Installer
+    // raises no AfterInstall, so the example says that the install completed when Install returns.
+    static string Install(string folder, int exitCode)
     {
-        var installer = new Installer1();
-        installer.Context = new InstallContext(null, new[] { "/folder=" + folder });
-        installer.Install(new Hashtable());
+        var output = new StringWriter();
+        Console.SetOut(output);
+        var main = Assembly.Load("InstallExample").EntryPoint;
+        Assert.Equal(exitCode, main.Invoke(null, new object[] { new[] { "/folder=" + folder } }));
+        return output.ToString();
     }
 
+    // Mono on Linux applies no Windows access rules: the folder reaches GetAccessControl, which throws.
     [Fact]
-    public void InstallOnFolderWithFilesCompletes()
+    public void InstallOnFolderWithFilesReachesTheAccessRules()
     {
-        string folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+        string folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName(), "Settings");
         Directory.CreateDirectory(folder);
         File.WriteAllText(Path.Combine(folder, "settings.xml"), "<x/>");
-        Install(folder);
-        Assert.True(File.Exists(Path.Combine(folder, "settings.xml")));
+        string output = Install(folder, 1);
+        Assert.Contains("PlatformNotSupportedException", output);
+        Assert.Contains("GetAccessControl", output);
     }
 
     [Fact]
     public void InstallOnMissingFolderCompletes()
     {
-        Assert.Null(Record.Exception(() => Install(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName()))));
+        Assert.Contains("The install completed.", Install(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName()), 0));
     }
 }

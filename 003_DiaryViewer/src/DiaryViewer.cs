@@ -868,7 +868,7 @@ namespace DiaryViewer
 
 					s = s + " " + Path.GetFileName(fnn);
 
-					LoadDiary(fnn, false);
+					LoadDiary(fnn, sortCheckBox.Checked);
 				}
 
 				nameLabel.Text = s;

@@ -10,7 +10,14 @@ namespace InstallSettings
         static int Main(string[] args)
         {
             var installer = new Installer1();
-            installer.Context = new InstallContext(null, args);
+            // As InstallUtil: each /key=value without its leading / or -, the value as it was typed
+            // (Mono's InstallContext keeps the slash in the key and lower-cases both).
+            installer.Context = new InstallContext();
+            foreach (string arg in args)
+            {
+                string[] pair = arg.TrimStart('/', '-').Split(new[] { '=' }, 2);
+                installer.Context.Parameters[pair[0]] = pair.Length > 1 ? pair[1] : "";
+            }
             try
             {
                 installer.Install(new Hashtable());
