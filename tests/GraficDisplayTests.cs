@@ -60,14 +60,6 @@ public class GraficDisplayTests : IDisposable
         Ui.Pump();
     }
 
-    // The selection a click leaves: the pane's Enter handler borders it alone (Mono under Xvfb
-    // moves no focus for a test, so the borders are set as that handler sets them).
-    static void Select(PlotterGraphPaneEx pane, int index)
-    {
-        for (int i = 0; i < pane.DataSourceNum; i++)
-            pane.GetSinglePane(i).Border = i == index;
-    }
-
     // Paints a pane now, as the window's paint does; it writes the cursor readouts.
     static void Paint(SinglePlotterGraphPane pane)
     {
@@ -115,6 +107,9 @@ public class GraficDisplayTests : IDisposable
     public void ColourSchemesColourTheGraphsAndBackground()
     {
         MainForm window = Show(new MainForm(Recording(), Language.Default));
+        var painted = new HashSet<Control>();
+        for (int i = 0; i < window.Display.DataSourceNum; i++)
+            Pane(window).GetSinglePane(i).Paint += (s, e) => painted.Add((Control)s);
         var schemes = new[] {
             Tuple.Create("blueToolStripMenuItem", Color.Red, Color.Navy), Tuple.Create("whiteToolStripMenuItem", Color.DarkRed, Color.White),
             Tuple.Create("grayToolStripMenuItem", Color.DarkRed, Color.White), Tuple.Create("lightBlueToolStripMenuItem", Color.DarkRed, Color.White),
@@ -122,7 +117,9 @@ public class GraficDisplayTests : IDisposable
             Tuple.Create("greenToolStripMenuItem", Color.FromArgb(0, 255, 0), Color.FromArgb(0, 64, 0)) };
         foreach (var scheme in schemes)
         {
+            painted.Clear();
             Click(window, scheme.Item1);
+            Assert.Equal(window.Display.DataSourceNum, painted.Count);
             Assert.Equal(scheme.Item2.ToArgb(), window.Display.GetDataSource(0).GraphColor.ToArgb());
             Assert.Equal(scheme.Item3.ToArgb(), window.Display.BackgroundColorTop.ToArgb());
             Assert.True(Ui.Get<ToolStripMenuItem>(window, scheme.Item1).Checked);
@@ -159,7 +156,8 @@ public class GraficDisplayTests : IDisposable
     {
         MainForm window = Show(new MainForm(Recording(), Language.Default));
         PlotterGraphPaneEx pane = Pane(window);
-        Select(pane, 1);
+        // A click selects the pane it enters, and that pane alone; the first one had the focus.
+        pane.GetSinglePane(1).Select();
         Click(window, "ukryjToolStripMenuItem");
         Assert.False(window.Display.GetActiveGraph(1));
         Assert.True(window.Display.GetActiveGraph(0));
@@ -183,6 +181,10 @@ public class GraficDisplayTests : IDisposable
         Click(window, "oddalToolStripMenuItem");
         Assert.Equal(0, pane.XD0);
         Assert.Equal(pane.maxXValue, pane.XD1);
+
+        // Ctrl+wheel zooms in; Mono passes the wheel a plain MouseEventArgs.
+        Ui.Holding(Keys.ControlKey, () => Ui.Call(pane.GetSinglePane(0), "OnMouseWheel", new MouseEventArgs(MouseButtons.None, 0, 400, 50, 120)));
+        Assert.True(pane.XD0 > 0 && pane.XD1 < pane.maxXValue, pane.XD0 + " " + pane.XD1);
     }
 
     [Fact]
@@ -204,7 +206,7 @@ public class GraficDisplayTests : IDisposable
     {
         MainForm window = Show(new MainForm(Recording(), Language.Default));
         PlotterGraphPaneEx pane = Pane(window);
-        Select(pane, 3);
+        pane.GetSinglePane(3).Select();
         Ui.Get<ToolStripItem>(window.Display, "otwórzWNowymOknieToolStripMenuItem").PerformClick();
         MainForm opened = Application.OpenForms.OfType<MainForm>().Single(f => f != window);
         windows.Add(opened);
@@ -218,14 +220,15 @@ public class GraficDisplayTests : IDisposable
         string cfg = Recording();
         MainForm window = Show(new MainForm(cfg, Language.Default));
         window.Display.SetActiveGraph(window.Display.GetDataSource(1), false);
-        window.Display.GetDataSource(0).SetDisplayRangeY(-7, 7);
+        window.Display.GetDataSource(0).SetDisplayRangeY(-7.5f, 7.5f);
         window.Close();
         Assert.True(File.Exists(Path.ChangeExtension(cfg, ".xml")));
 
-        MainForm again = Show(new MainForm(cfg, Language.Default));
+        // Saved from the Polish window, opened in the English one.
+        MainForm again = Show(new MainForm(cfg, Language.English));
         Assert.False(again.Display.GetActiveGraph(1));
-        Assert.Equal(-7, again.Display.GetDataSource(0).YD0);
-        Assert.Equal(7, again.Display.GetDataSource(0).YD1);
+        Assert.Equal(-7.5f, again.Display.GetDataSource(0).YD0);
+        Assert.Equal(7.5f, again.Display.GetDataSource(0).YD1);
     }
 
     [Fact]

@@ -22,6 +22,23 @@ static class Ui
         owner.GetType().GetMethod(method, Private).Invoke(owner, args);
     }
 
+    // Holds key down, as Control.ModifierKeys reads it from Mono's X11 keyboard state, while action runs.
+    internal static void Holding(Keys key, Action action)
+    {
+        Assembly forms = typeof(Control).Assembly;
+        object keyboard = forms.GetType("System.Windows.Forms.XplatUIX11").GetField("Keyboard", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+        var state = (byte[])keyboard.GetType().GetField("key_state_table", Private).GetValue(keyboard);
+        state[(int)key] = 0x80;
+        try
+        {
+            action();
+        }
+        finally
+        {
+            state[(int)key] = 0;
+        }
+    }
+
     internal static void Pump()
     {
         for (int i = 0; i < 10; i++)

@@ -796,11 +796,10 @@ namespace GraficDisplay
                         var ds = Display.GetDataSourceByIndex(index);
                         if (ds != null)
                         {
-                            // YD0 and YD1 are written by Save with the thread culture and parsed
-                            // here with it as well, so both must run under the same culture for
-                            // the decimal separator to match.
-                            ds.SetDisplayRangeY(float.Parse(Utilities.FindAttrValue(ch, "YD0")), float.Parse(Utilities.FindAttrValue(ch, "YD1")));
-                            ds.SetGridDistanceY(float.Parse(Utilities.FindAttrValue(ch, "YD0")), float.Parse(Utilities.FindAttrValue(ch, "YD1")));
+                            // YD0 and YD1 are written and read with the invariant culture, so a
+                            // file saved in one language opens with the same ranges in the other.
+                            ds.SetDisplayRangeY(float.Parse(Utilities.FindAttrValue(ch, "YD0"), CultureInfo.InvariantCulture), float.Parse(Utilities.FindAttrValue(ch, "YD1"), CultureInfo.InvariantCulture));
+                            ds.SetGridDistanceY(float.Parse(Utilities.FindAttrValue(ch, "YD0"), CultureInfo.InvariantCulture), float.Parse(Utilities.FindAttrValue(ch, "YD1"), CultureInfo.InvariantCulture));
                             Display.SetActiveGraph(ds, bool.Parse(Utilities.FindAttrValue(ch, "Visible")));
                         }
                         else
@@ -960,11 +959,11 @@ namespace GraficDisplay
                                 ch.Attributes.Append(index);
 
                                 index = doc.CreateAttribute("YD0");
-                                index.Value = ds.YD0.ToString();
+                                index.Value = ds.YD0.ToString(CultureInfo.InvariantCulture);
                                 ch.Attributes.Append(index);
 
                                 index = doc.CreateAttribute("YD1");
-                                index.Value = ds.YD1.ToString();
+                                index.Value = ds.YD1.ToString(CultureInfo.InvariantCulture);
                                 ch.Attributes.Append(index);
 
                                 index = doc.CreateAttribute("GenType");

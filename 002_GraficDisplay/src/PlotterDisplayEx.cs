@@ -41,6 +41,13 @@ namespace GraficDisplay
             vAxisBar.Pane = gPane;
         }
 
+        // Mono's Refresh invalidates only the direct children; the graph pane sits in mainPanel.
+        public override void Refresh()
+        {
+            base.Refresh();
+            gPane.Refresh();
+        }
+
         public ComtradeData ComData
         {
             get { return comData; }

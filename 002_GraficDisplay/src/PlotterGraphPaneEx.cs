@@ -216,6 +216,14 @@ namespace GraficDisplay
       Refresh();
     }
 
+    // Mono's Refresh invalidates only the direct children, and the graph panes sit in layoutPanel.
+    public override void Refresh()
+    {
+      base.Refresh();
+      foreach (Control pane in layoutPanel.Controls)
+        pane.Refresh();
+    }
+
     #region get/set data source and others
     /// <summary>
     /// Determine the location of the pane

@@ -1,4 +1,5 @@
 using System.ComponentModel;
+using System.Drawing.Printing;
 using System.Windows.Forms;
 
 namespace GraficDisplay
@@ -31,6 +32,8 @@ namespace GraficDisplay
 
         private void printButton_Click(object sender, System.EventArgs e)
         {
+            // Mono's preview leaves its preview controller on the document, which prints nothing.
+            preview.Document.PrintController = new StandardPrintController();
             preview.Document.Print();
         }
 

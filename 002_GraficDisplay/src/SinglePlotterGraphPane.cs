@@ -166,9 +166,11 @@ namespace GraficDisplay
                     }
                 }
                 // Marking the wheel event handled stops default handling from also scrolling.
-                // Plain wheel turns without Ctrl are left unhandled.
-                HandledMouseEventArgs et = (HandledMouseEventArgs)e;
-                et.Handled = true;
+                // Plain wheel turns without Ctrl are left unhandled. Mono passes a plain
+                // MouseEventArgs, which has no such mark.
+                HandledMouseEventArgs et = e as HandledMouseEventArgs;
+                if (et != null)
+                    et.Handled = true;
             }
         }
 
@@ -392,11 +394,6 @@ namespace GraficDisplay
                 offset_y = parentPane.pad_top;
             }
             offset_y += printOffset;
-            if (!hideAxis)
-            {
-                DrawAxes(CurGraphics, offset_x);
-                DrawVAxes(CurGraphics);
-            }
             GraphType type = source.GraphType;
 
             source.Cur_YD0 = source.YD0;
@@ -421,6 +418,12 @@ namespace GraficDisplay
                 {
                     source.off_Y = -source.Cur_YD1 * source.CurGraphHeight / source.DY;
                     off_X = (float)(-parentPane.CurXD0 * source.CurGraphWidth / parentPane.DX);
+                }
+                // The cursors' time readouts read the range and offsets just set.
+                if (!hideAxis)
+                {
+                    DrawAxes(CurGraphics, offset_x);
+                    DrawVAxes(CurGraphics);
                 }
                 if (type == GraphType.ANALOG || type == GraphType.SUM)
                 {
@@ -1502,6 +1505,11 @@ namespace GraficDisplay
             if (!Control.ModifierKeys.HasFlag(Keys.Control) && !Control.ModifierKeys.HasFlag(Keys.Shift))
             {
                 parentPane.ClearBorders();
+                // Mono raises Enter before the focus moves, so the pane that still has it kept its
+                // border.
+                foreach (SinglePlotterGraphPane pane in Parent.Controls)
+                    if (pane.Focused)
+                        pane.Border = false;
             }
             parentPane.SelectCurrent(this, Control.ModifierKeys.HasFlag(Keys.Shift));
             parentPane.Refresh();
