@@ -164,6 +164,16 @@ public class GraficDisplayTests : IDisposable
     }
 
     [Fact]
+    public void ClickOnAGraphAfterAnotherControlSelectsThatGraphOnce()
+    {
+        MainForm window = Show(new MainForm(Recording(), Language.Default));
+        PlotterGraphPaneEx pane = Pane(window);
+        Ui.Get<Button>(window.Display, "button1").Focus();
+        pane.GetSinglePane(2).Select();
+        Assert.Equal(new[] { 2 }, Enumerable.Range(0, pane.DataSourceNum).Where(i => pane.GetSinglePane(i).Border));
+    }
+
+    [Fact]
     public void ZoomsToTheCursorsAndBack()
     {
         MainForm window = Show(new MainForm(Recording(), Language.Default));
@@ -178,13 +188,20 @@ public class GraficDisplayTests : IDisposable
         Click(window, "przybliżToolStripMenuItem");
         Assert.Equal(t1 * 1000, pane.XD0);
         Assert.Equal(t2 * 1000, pane.XD1);
+        Assert.Equal(window.Display.axisBar.Width, window.Display.axisBar.Axis2Value);
         Click(window, "oddalToolStripMenuItem");
         Assert.Equal(0, pane.XD0);
         Assert.Equal(pane.maxXValue, pane.XD1);
 
-        // Ctrl+wheel zooms in; Mono passes the wheel a plain MouseEventArgs.
+        // Ctrl+wheel zooms in and leaves the cursors on their samples; Mono passes the wheel a
+        // plain MouseEventArgs.
+        window.Display.axisBar.Axis1Value = 300;
+        window.Display.axisBar.Axis2Value = 600;
+        Paint(pane.GetSinglePane(0));
         Ui.Holding(Keys.ControlKey, () => Ui.Call(pane.GetSinglePane(0), "OnMouseWheel", new MouseEventArgs(MouseButtons.None, 0, 400, 50, 120)));
         Assert.True(pane.XD0 > 0 && pane.XD1 < pane.maxXValue, pane.XD0 + " " + pane.XD1);
+        Paint(pane.GetSinglePane(0));
+        Assert.Equal(t1 + " " + t2, Ui.Get<TextBox>(window.Display, "axis1Box").Text + " " + Ui.Get<TextBox>(window.Display, "axis2Box").Text);
     }
 
     [Fact]

@@ -537,7 +537,7 @@ namespace GraficDisplay
             }
             // The axis bar cursors are reset to the edges of the newly cropped view.
             axisBar.Axis1Value = 0;
-            axisBar.Axis2Value = this.Width;
+            axisBar.Axis2Value = axisBar.Width;
             gPane.Refresh();
         }
 

@@ -547,7 +547,7 @@ namespace GraficDisplay
     public void SelectCurrent(SinglePlotterGraphPane curr, bool shift)
     {
       currentGraph = curr;
-      currentGraph.Select();//使用pane.Focused获得是否被选中|| 获取焦点
+      // curr is already taking the focus, as its Enter calls this; under Mono a Select() here raises Enter again without end.
       curr.Border = true;
 
       // Shift extends the selection from curr to the nearest already bordered pane on each side,

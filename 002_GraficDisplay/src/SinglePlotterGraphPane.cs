@@ -35,8 +35,8 @@ namespace GraficDisplay
         private PlotterGraphPaneEx parentPane;
         private DataSource source;
         /// <summary>
-        /// Pixel offset of CurXD0, recomputed on each paint. GetXNum, GetAxisVal and CheckSnap use
-        /// the value left by the last paint.
+        /// Pixel offset of CurXD0, recomputed on each paint. GetXNum and CheckSnap use the value
+        /// left by the last paint.
         /// </summary>
         private float off_X = 0;
         private bool border = false;
@@ -1128,14 +1128,15 @@ namespace GraficDisplay
         }
         /// <summary>
         /// Inverse of GetXNum: gives the pixel of a sample index, with the index clamped into the
-        /// array, or -1 when that sample is outside the plot. data must not be empty.
+        /// array, or -1 when that sample is outside the plot. data must not be empty. It maps with
+        /// the range just set, which no paint has used yet.
         /// </summary>
         private int GetAxisVal(DataSource source, cPoint[] data, float offset_x, int xNum)
         {
             int findedNum = -1;
             float min_diff = float.MaxValue;
-            float scale_x = source.CurGraphWidth / parentPane.DX;
-            double off_x = off_X - parentPane.starting_idx * scale_x;
+            float scale_x = source.CurGraphWidth / (float)(parentPane.CurXD1 - parentPane.CurXD0);
+            double off_x = -parentPane.CurXD0 * scale_x - parentPane.starting_idx * scale_x;
             if (xNum >= data.Length)
             {
                 xNum = data.Length - 1;
