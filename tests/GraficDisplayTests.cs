@@ -139,16 +139,22 @@ public class GraficDisplayTests : IDisposable
         Click(window, "skalaAutomatycznaGrupowaToolStripMenuItem");
         Assert.Equal(il1.YD1, il3.YD1);
 
+        // Each winding command gives the pane the range of the record on the new winding.
+        Action fits = () => Assert.Equal(new[] { Ys(il1).Min(), Ys(il1).Max() }, new[] { il1.YD0, il1.YD1 });
         Assert.Equal(100, Ys(il1).Max(), 1);
         Click(window, "stronaPierwotnaToolStripMenuItem");
         Assert.Equal(Winding.Primary, il1.SelectedWinding);
         Assert.Equal(40000, Ys(il1).Max(), 0);
+        fits();
         Click(window, "stronaWtórnaToolStripMenuItem");
         Assert.Equal(100, Ys(il1).Max(), 1);
+        fits();
         Ui.Get<Button>(window.Display, "button1").PerformClick();
         Assert.Equal(40000, Ys(il1).Max(), 0);
+        fits();
         Ui.Get<Button>(window.Display, "button2").PerformClick();
         Assert.Equal(100, Ys(il1).Max(), 1);
+        fits();
     }
 
     [Fact]

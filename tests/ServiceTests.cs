@@ -25,6 +25,18 @@ class TestService : MyNewService
     {
         OnStop();
     }
+
+    // Calls OnTimer as the service's System.Timers.Timer does, which drops an exception out of it.
+    public void Elapse()
+    {
+        try
+        {
+            OnTimer(null, null);
+        }
+        catch (Exception)
+        {
+        }
+    }
 }
 
 public class ServiceTests
@@ -138,7 +150,7 @@ public class ServiceTests
         Assert.Equal(": first", Descriptions("Dev1").Single().Substring(23));
 
         WriteSettings("<UDP value=\"False\"/><SYSLOGPORT value=\"25602\"/><SNMPPORT value=\"25163\"/>");
-        service.OnTimer(null, null);
+        service.Elapse();
         Thread.Sleep(500);
         SendTcp(25602, "<34>1 2026-12-13T10:00:00.000Z 127.0.0.1 app1 - - - second");
         for (int i = 0; i < 50 && Descriptions("Dev1").Length < 2; i++)
@@ -160,7 +172,7 @@ public class ServiceTests
         Assert.Equal(": first", Descriptions("Dev1").Single().Substring(23));
 
         WriteSettings("<UDP value=\"True\"/><SYSLOGPORT value=\"25605\"/><SNMPPORT value=\"25165\"/>");
-        service.OnTimer(null, null);
+        service.Elapse();
         Thread.Sleep(500);
         SendUdp(25604, "<34>1 2026-12-13T10:00:00.000Z 127.0.0.1 app1 - - - old port");
         SendUdp(25605, "<34>1 2026-12-13T10:00:00.000Z 127.0.0.1 app1 - - - second");

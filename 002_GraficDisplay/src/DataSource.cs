@@ -88,8 +88,9 @@ namespace GraficDisplay
 
         /// <summary>
         /// Recomputes each sample's y from the channel's raw values on SelectedWinding and by Coeff;
-        /// the x values stay. A source without analog data is left as it is. The callers' flag is
-        /// not read: each gets the same recomputation.
+        /// the x values stay. A source without analog data is left as it is. With defaultScale the
+        /// vertical range and grid become the record's smallest and largest value on that winding,
+        /// unless all its values are equal; without it the range stays.
         /// </summary>
         public void RefreshValues(bool defaultScale)
         {
@@ -97,6 +98,12 @@ namespace GraficDisplay
                 return;
             for (int i = 0; i < samples.Length && i < AnalogData.DatValues.Count; i++)
                 samples[i].y = (float)AnalogData.GetValue(i, SelectedWinding, true);
+            double min, max;
+            AnalogData.GetMaxAndMin(out min, out max, SelectedWinding, true, true, 0, 0);
+            if (!defaultScale || min == max)
+                return;
+            SetDisplayRangeY((float)min, (float)max);
+            SetGridDistanceY((float)min, (float)max);
         }
 
         public DataSource Clone()
