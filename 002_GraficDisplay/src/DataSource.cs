@@ -98,9 +98,11 @@ namespace GraficDisplay
                 return;
             for (int i = 0; i < samples.Length && i < AnalogData.DatValues.Count; i++)
                 samples[i].y = (float)AnalogData.GetValue(i, SelectedWinding, true);
+            if (!defaultScale)
+                return;
             double min, max;
             AnalogData.GetMaxAndMin(out min, out max, SelectedWinding, true, true, 0, 0);
-            if (!defaultScale || min == max)
+            if (min == max)
                 return;
             SetDisplayRangeY((float)min, (float)max);
             SetGridDistanceY((float)min, (float)max);
