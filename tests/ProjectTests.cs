@@ -115,13 +115,15 @@ public class ProjectTests
         Desktop.Use(p);
     }
 
-    // The failing pings run in Main below, in a network namespace whose loopback answers no ping;
-    // both devices are lost on the same tick, and each loss reaches the desktop application.
+    // The failing pings run in Main below, in a network namespace whose loopback answers no ping
+    // and whose host names do not resolve; both devices after the one whose ping cannot start are
+    // lost on the same tick, and each loss reaches the desktop application.
     [Fact]
     public void LostDevicesLogOneLossThenARecovery()
     {
-        string file = MakeProject("<Node Type=\"Device\" Name=\"Dev1\" ConType=\"Net\" Ip=\"127.0.0.1\"/>" +
-                                  "<Node Type=\"Device\" Name=\"Dev2\" ConType=\"Net\" Ip=\"127.0.0.1\"/>", "Dev1", "Dev2");
+        string file = MakeProject("<Node Type=\"Device\" Name=\"Dev0\" ConType=\"Net\" Ip=\"relay3\"/>" +
+                                  "<Node Type=\"Device\" Name=\"Dev1\" ConType=\"Net\" Ip=\"127.0.0.1\"/>" +
+                                  "<Node Type=\"Device\" Name=\"Dev2\" ConType=\"Net\" Ip=\"127.0.0.1\"/>", "Dev0", "Dev1", "Dev2");
         var start = new ProcessStartInfo("unshare", "-n sh -c 'ip link set lo up && sysctl -qw " +
             "net.ipv4.icmp_echo_ignore_all=1 && mono \"" + new Uri(typeof(ProjectTests).Assembly.CodeBase).LocalPath + "\" \"" + file + "\"'");
         start.UseShellExecute = false;

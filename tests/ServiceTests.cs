@@ -168,6 +168,7 @@ public class ServiceTests
         var service = new TestService();
         service.Start();
         Thread.Sleep(500);
+        SendUdp(25604, "");
         SendUdp(25604, "<34>1 2026-12-13T10:00:00.000Z 127.0.0.1 app1 - - - first");
         Assert.Equal(": first", Descriptions("Dev1").Single().Substring(23));
 
@@ -227,7 +228,11 @@ public class ServiceTests
     {
         string startup = System.Windows.Forms.Application.StartupPath + "\\log.txt";
         string log = Path.GetDirectoryName(Path.GetDirectoryName(startup)) + "/servicelog.txt";
-        new TestService().Start();
+        var service = new TestService();
+        service.Start();
         Assert.Contains("NoFile", File.ReadAllText(log));
+        int before = File.ReadAllLines(log).Length;
+        System.Threading.Tasks.Parallel.For(0, 1000, i => service.WriteToLog("at once"));
+        Assert.Equal(before + 1000, File.ReadAllLines(log).Length);
     }
 }

@@ -36,6 +36,9 @@ public class SyslogParserTests
         var parser = new SyslogRfc5424MsgParser("<34>1 - relay1 app1 - - - no time");
         Assert.False(parser.Parse());
         Assert.Empty(parser.SD);
+        parser = new SyslogRfc5424MsgParser("<34>1 - relay1 app1 - - - no time" + Two);
+        Assert.False(parser.Parse());
+        Assert.Equal(2, parser.SD.Count);
     }
 
     [Fact]
@@ -53,6 +56,9 @@ public class SyslogParserTests
             var back = (SyslogRfc5424MsgParser.SyslogData)read[i];
             Assert.Equal(written.ToXElement().ToString(), back.ToXElement().ToString());
         }
+        File.WriteAllText(file, "<Events><Event>");
+        Assert.Throws<System.Xml.XmlException>(() => parser.WriteToXmlFile(file));
+        Assert.Equal("<Events><Event>", File.ReadAllText(file));
     }
 
     [Fact]

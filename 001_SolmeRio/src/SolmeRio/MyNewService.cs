@@ -45,6 +45,7 @@ namespace SolmeRio
         UdpClient udpClient = null;
         DateTime last = new DateTime(0);
         private Thread thread = null;
+        private readonly object logLock = new object();
 
         public MyNewService()
         {
@@ -188,7 +189,7 @@ namespace SolmeRio
                         string encPass = GetTextDecryptValue("//OTHER/ENCPASS", settings);
 
 
-                        p = new Project();
+                        Project project = new Project();
 
                         if (timer != null)
                             timer.Stop();
@@ -282,9 +283,10 @@ namespace SolmeRio
                         
                         if (File.Exists(this.path))
                         {
-                            p.OpenProject(this.path);
-                            p.PingDevices();
+                            project.OpenProject(this.path);
+                            project.PingDevices();
                         }
+                        p = project;
 
                         if (thread != null)
                         {
@@ -304,7 +306,7 @@ namespace SolmeRio
                     }
                 }
                 else
-                    WriteToLog("NoFile in: " + this.path);
+                    WriteToLog("NoFile in: " + path);
             }
             catch (Exception ex)
             {
@@ -382,12 +384,19 @@ namespace SolmeRio
                             certificate.PrivateKey = provider;
                             var protocol = (SslProtocols)Enum.Parse(typeof(SslProtocols), "Tls12");
                             
+                            try
                             {
                                 var sslStream = new SslStream(socketStream, false);
                                 sslStream.AuthenticateAsServer(certificate, false, protocol, false);
                                 StateObject state = new StateObject();
                                 state.workSocket = sslStream;
                                 sslStream.BeginRead(state.buffer, 0, StateObject.BUFFER_SIZE, new AsyncCallback(SSL_Callback), state);
+                            }
+                            catch (Exception ex)
+                            {
+                                // A client that fails the handshake ends only its own connection.
+                                clientSocket.Close();
+                                WriteToLog(ex.Message + "|Stacktrace:" + ex.StackTrace);
                             }
                         }
                         else
@@ -413,18 +422,22 @@ namespace SolmeRio
             {
                 string dir_path = Path.GetDirectoryName(Path.GetDirectoryName(this.path)) + @"\servicelog.txt";
                 string wr = DateTime.Now.ToString() + ": " + message + "\r\n";
-                StreamWriter writer = new StreamWriter(File.Open(dir_path, FileMode.Append), Encoding.Default);
-                writer.Write(wr);
-                writer.Close();
+                // Callbacks on several threads log at once; each waits for the file to be free.
+                lock (logLock)
+                {
+                    StreamWriter writer = new StreamWriter(File.Open(dir_path, FileMode.Append), Encoding.Default);
+                    writer.Write(wr);
+                    writer.Close();
+                }
             }
         }
 
 
         public void Read_Callback(IAsyncResult ar)
         {
+            StateObject state = (StateObject)ar.AsyncState;
             try
             {
-                StateObject state = (StateObject)ar.AsyncState;
                 NetworkStream handler = (NetworkStream)state.workSocket;
 
                 int bytesRead = handler.EndRead(ar);
@@ -448,6 +461,7 @@ namespace SolmeRio
             }
             catch (Exception ex)
             {
+                state.workSocket.Close();
                 WriteToLog(ex.Message + "|Stacktrace:" + ex.StackTrace);
             }
             return;
@@ -461,11 +475,18 @@ namespace SolmeRio
                 UdpClient u = ((UdpState)ar.AsyncState).u;
                 IPEndPoint e = ((UdpState)ar.AsyncState).e;
                 byte[] receiveBytes = u.EndReceive(ar, ref e);
-                if (receiveBytes.Length > 0)
+                try
                 {
-                    string s = "";
-                    s = System.Text.Encoding.UTF8.GetString(receiveBytes);
-                    ParseMsg(s);
+                    if (receiveBytes.Length > 0)
+                    {
+                        string s = "";
+                        s = System.Text.Encoding.UTF8.GetString(receiveBytes);
+                        ParseMsg(s);
+                    }
+                }
+                finally
+                {
+                    // An empty or unparsable datagram must not end the reception.
                     u.BeginReceive(new AsyncCallback(ReceiveCallback), ar.AsyncState);
                 }
             }
@@ -479,9 +500,9 @@ namespace SolmeRio
 
         public void SSL_Callback(IAsyncResult ar)
         {
+            StateObject state = (StateObject)ar.AsyncState;
             try
             {
-                StateObject state = (StateObject)ar.AsyncState;
                 SslStream handler = (SslStream)state.workSocket;
 
                 int bytesRead = handler.EndRead(ar);
@@ -506,6 +527,7 @@ namespace SolmeRio
             }
             catch (Exception ex)
             {
+                state.workSocket.Close();
                 WriteToLog(ex.Message + "|Stacktrace:" + ex.StackTrace);
             }
             return;

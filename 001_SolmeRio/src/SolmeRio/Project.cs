@@ -43,6 +43,8 @@ namespace SolmeRio
                 }
                 catch (System.IO.IOException)
                 {
+                    if (fs != null)
+                        fs.Close();
                     System.Threading.Thread.Sleep(50);
                 }
             }
@@ -110,9 +112,15 @@ namespace SolmeRio
             }
             catch (Exception)
             {
-                // Any failure, including a null stream from WaitForFile or a faulted channel,
-                // rebuilds the proxy, and the entry is dropped.
-                pipeProxy = pipeFactory.CreateChannel();
+                // Any failure, including a null stream from WaitForFile, an unreadable log or a
+                // faulted channel, closes the log and rebuilds the proxy, and the entry is dropped.
+                if (logStream != null)
+                    logStream.Close();
+                lock (pipeFactory)
+                {
+                    ((System.ServiceModel.ICommunicationObject)pipeProxy).Abort();
+                    pipeProxy = pipeFactory.CreateChannel();
+                }
                 return "";
             }
         }
@@ -124,9 +132,11 @@ namespace SolmeRio
         public string PingDevices()
         {
             DateTime date = DateTime.Now;
-            try
+            // A device whose ping cannot start, such as an address that does not resolve, is
+            // skipped; the others are still pinged.
+            foreach (Collections.TreeNode<NodeTag> node in devList)
             {
-                foreach (Collections.TreeNode<NodeTag> node in devList)
+                try
                 {
                     if (date.Subtract(node.Data.LastSeen).TotalMinutes > 5)
                     {
@@ -135,9 +145,9 @@ namespace SolmeRio
                         p.SendAsync(node.Data.Ip, 10000, node);
                     }
                 }
-            }
-            catch (Exception)
-            {
+                catch (Exception)
+                {
+                }
             }
             return "";
         }
@@ -149,6 +159,7 @@ namespace SolmeRio
         void p_PingCompleted(object sender, System.Net.NetworkInformation.PingCompletedEventArgs e)
         {
             Collections.TreeNode<NodeTag> node = (Collections.TreeNode<NodeTag>)e.UserState;
+            ((System.Net.NetworkInformation.Ping)sender).Dispose();
             if (e.Reply != null && e.Reply.Status == System.Net.NetworkInformation.IPStatus.Success)
             {
                 if (node.Data.LastLost.Subtract(node.Data.LastSeen).TotalSeconds > 1)

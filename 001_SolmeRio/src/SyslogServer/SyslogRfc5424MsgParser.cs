@@ -421,9 +421,8 @@ namespace SyslogServer
 
                     sd.SetVersion(GetVersion(ref msg));
 
-                    // A missing or nil timestamp drops the whole message. Parsed is then reset to
-                    // true by the next successful message, so the result reflects mostly the last
-                    // message handled.
+                    // A missing or nil timestamp drops the whole message, and Parse then returns
+                    // false even when other messages of the buffer were parsed.
                     if (GetTimeStamp(ref msg, ref dt) == true)
                         sd.SetDateTime(dt);
                     else
@@ -446,7 +445,6 @@ namespace SyslogServer
 
                     // Inserting at index 0 keeps the most recently parsed message first.
                     SD.Insert(0, sd);
-                    Parsed = true;
                 }
             }
 
@@ -507,7 +505,8 @@ namespace SyslogServer
         public bool WriteToXmlFile(string uri)
         {
             // Reloads and resaves the file once per event, adding each event at the top. With a
-            // file missing or unreadable, a new "Events" root is started.
+            // file missing or empty, a new "Events" root is started; a file that holds anything
+            // else it cannot read is left as it is and the error is thrown.
             foreach (var sdata in SD)
             {
                 if (sdata is SyslogData)
@@ -520,6 +519,8 @@ namespace SyslogServer
                     }
                     catch
                     {
+                        if (File.Exists(uri) && new FileInfo(uri).Length > 0)
+                            throw;
                         doc = new XDocument();
                         doc.Add(new XElement("Events"));
                     }
@@ -535,9 +536,8 @@ namespace SyslogServer
         }
 
         /// <summary>
-        /// Returns true after writing. A null sd, or any I/O failure, surfaces as
-        /// ArgumentNullException, because the catch swallows the I/O error and falls through to the
-        /// throw.
+        /// Returns true after writing. A null sd throws ArgumentNullException; an I/O failure is
+        /// thrown as it is.
         /// </summary>
         static public bool WriteToTextFile(string uri, SyslogData sd, FileMode fm = FileMode.Append)
         {
@@ -553,7 +553,9 @@ namespace SyslogServer
                 }
             }
             catch
-            { }
+            {
+                throw;
+            }
             throw new System.ArgumentNullException("WriteToTextFile: Syslog data (sd) cannot be null reference");
         }
 
