@@ -81,6 +81,11 @@ public class ComtradeTests
         var cd = Load(Write(cfg, System.Text.Encoding.ASCII.GetBytes("1,0,1,1,0,0\r\n2,0,1,1,0,0\r\n3,0,1,1,0,0\r\n4,0,1,1,0,0\r\n")));
         Assert.Equal(new long[] { 0, 1000, 3000, 5000 }, cd.DatValues.Select(d => d.Timestamp));
         Assert.Equal(new DateTime(2026, 12, 13, 10, 0, 0, 1), cd.TriggerPointTime);
+
+        // Time code lines of a later revision follow the multiplier line.
+        cd = Load(Write(Cfg(",2013", OneRate, Dates, "ASCII\r\n1000\r\n0,0"), System.Text.Encoding.ASCII.GetBytes(Dat)));
+        Assert.Equal("ms", cd.TimeUnit);
+        Assert.Equal(new long[] { 0, 1000, 2000 }, cd.DatValues.Select(d => d.Timestamp));
     }
 
     [Fact]
@@ -121,6 +126,9 @@ public class ComtradeTests
         cd.GetHdrProgramAndSource(file + ".hdr", out program, out source);
         Assert.Equal("Recorder 2\r\nVersion 1.4", program);
         Assert.Equal("Bay 3", source);
+        File.WriteAllText(file + ".hdr", "Recorder 2\r\nVersion 1.4\r\nBay 3\r\n");
+        cd.GetHdrProgramAndSource(file + ".hdr", out program, out source);
+        Assert.Equal("", source);
     }
 
     static DataSource Sine(double peak, double degrees, int harmonic = 1)
@@ -143,6 +151,7 @@ public class ComtradeTests
         Assert.Equal(30f, Calc.FunHRM(cd, Sine(42.43, 0, 3), 3)[30], 2);
         Assert.Equal(500f, Calc.FunMUL(cd, u, i)[30], 1);
         Assert.Equal(250f, Calc.FunMPW(cd, u, i)[30], 1);
+        Assert.Equal(-250f, Calc.FunMPW(cd, u, Sine(-10, -60))[30], 1);
         Assert.Equal(10f, Calc.FunDIV(cd, u, i)[30], 3);
         // The angle is the first phasor's less the second's.
         Assert.Equal(60f, Calc.FunFI0(cd, u, i)[30], 2);
@@ -170,16 +179,17 @@ public class ComtradeTests
 
     // The panes step from grid_off_y by grid_distance_y until they leave the range.
     [Theory]
-    [InlineData(-20f, 20f, -20f, 20f)]
-    [InlineData(5f, 5f, 5f, 5f)]
-    [InlineData(10f, -10f, -10f, 10f)]
-    [InlineData(float.NaN, float.NaN, 0f, 1f)]
-    [InlineData(0.05f, 0.2f, 0.05f, 0.2f)]
-    public void GridStepIsFiniteWithItsOriginInTheRange(float y0, float y1, float low, float high)
+    [InlineData(-20f, 20f, -20f, 20f, 10f)]
+    [InlineData(5f, 5f, 5f, 5f, 1f)]
+    [InlineData(10f, -10f, -10f, 10f, 10f)]
+    [InlineData(float.NaN, float.NaN, 0f, 1f, 1f)]
+    [InlineData(0.05f, 0.2f, 0.05f, 0.2f, 0.1f)]
+    [InlineData(-50f, 50f, -50f, 50f, 100f)]
+    public void GridStepIsFiniteWithItsOriginInTheRange(float y0, float y1, float low, float high, float step)
     {
         var ds = new DataSource(0);
         ds.SetGridDistanceY(y0, y1);
-        Assert.True(ds.grid_distance_y > 0 && !float.IsInfinity(ds.grid_distance_y));
+        Assert.Equal(step, ds.grid_distance_y);
         Assert.InRange(ds.grid_off_y, low, high);
     }
 }

@@ -97,6 +97,16 @@ public class GraficDisplayTests : IDisposable
         Ui.WithModal(() => Click(byMenu, "loadToolStripMenuItem"), fileNames: cfg);
         Assert.Equal(6, byMenu.Display.DataSourceNum);
 
+        // A recording that cannot be read is reported, and the open one stays with its side file.
+        string bad = Path.Combine(Path.GetDirectoryName(cfg), "bad.cfg");
+        File.WriteAllText(bad, "Relay,7,1999\r\nx\r\n");
+        var messages = new List<string>();
+        Ui.WithModal(() => Click(byMenu, "loadToolStripMenuItem"), messages, bad);
+        Assert.Single(messages);
+        Assert.Equal(6, byMenu.Display.DataSourceNum);
+        byMenu.Close();
+        Assert.False(File.Exists(Path.ChangeExtension(bad, ".xml")));
+
         MainForm byDrop = Show(new MainForm("", Language.Default));
         var drop = new DataObject(DataFormats.FileDrop, new[] { cfg });
         Ui.Call(byDrop, "MainForm_DragDrop", byDrop, new DragEventArgs(drop, 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy));
@@ -138,6 +148,12 @@ public class GraficDisplayTests : IDisposable
         Assert.InRange(il3.YD1, 50, 99);
         Click(window, "skalaAutomatycznaGrupowaToolStripMenuItem");
         Assert.Equal(il1.YD1, il3.YD1);
+        // A group whose channels differ in coefficient takes them all at coefficient 1.
+        il1.AnalogData.Coeff = 0.001;
+        double min, max;
+        window.Display.SetGroupAutoGraphScale(2, out min, out max);
+        Assert.Equal(il1.YD1, il3.YD1);
+        Assert.Equal(1, il1.AnalogData.Coeff);
 
         // Each winding command gives the pane the range of the record on the new winding.
         Action fits = () => Assert.Equal(new[] { Ys(il1).Min(), Ys(il1).Max() }, new[] { il1.YD0, il1.YD1 });
@@ -208,6 +224,26 @@ public class GraficDisplayTests : IDisposable
         Assert.True(pane.XD0 > 0 && pane.XD1 < pane.maxXValue, pane.XD0 + " " + pane.XD1);
         Paint(pane.GetSinglePane(0));
         Assert.Equal(t1 + " " + t2, Ui.Get<TextBox>(window.Display, "axis1Box").Text + " " + Ui.Get<TextBox>(window.Display, "axis2Box").Text);
+
+        // A range of an hour in microseconds still gets its grid step.
+        var grid = System.Threading.Tasks.Task.Run(() => window.Display.GetGridDistance(3.6e9f));
+        Assert.True(grid.Wait(5000));
+        Assert.Equal(900000000, grid.Result);
+    }
+
+    // Under the recording's own name the save rewrites it in the other format.
+    [Fact]
+    public void SavesAsBinaryAndAsciiUnderItsOwnName()
+    {
+        string cfg = Recording();
+        MainForm window = Show(new MainForm(cfg, Language.Default));
+        Ui.WithModal(() => Click(window, "zapiszJakoPlikBinarnyToolStripMenuItem"), fileNames: cfg);
+        Assert.Contains("\r\nBINARY\r\n", File.ReadAllText(cfg));
+        Ui.WithModal(() => Click(window, "zapiszJakoToolStripMenuItem"), fileNames: cfg);
+        Assert.Contains("\r\nASCII\r\n", File.ReadAllText(cfg));
+        var saved = new ComtradeData();
+        saved.Load(cfg, Path.ChangeExtension(cfg, ".dat"));
+        Assert.Equal(window.Display.ComData.AnalogChannels[0].DatValues, saved.AnalogChannels[0].DatValues);
     }
 
     [Fact]
@@ -222,6 +258,12 @@ public class GraficDisplayTests : IDisposable
         Assert.Equal("Recorder 2\r\nVersion 1.4", Ui.Get<TextBox>(info, "programBox").Text);
         Assert.Equal("Bay 3", Ui.Get<TextBox>(info, "sourceBox").Text);
         Assert.Equal("Trip L1\r\n", Ui.Get<TextBox>(info, "diaryBox").Text);
+        // The user's close hides it; an application exit closes it.
+        info.Close();
+        Assert.False(info.Visible || info.IsDisposed);
+        var exit = new FormClosingEventArgs(CloseReason.ApplicationExitCall, false);
+        Ui.Call(info, "InfoForm_FormClosing", info, exit);
+        Assert.False(exit.Cancel);
     }
 
     [Fact]
@@ -252,6 +294,15 @@ public class GraficDisplayTests : IDisposable
         Assert.False(again.Display.GetActiveGraph(1));
         Assert.Equal(-7.5f, again.Display.GetDataSource(0).YD0);
         Assert.Equal(7.5f, again.Display.GetDataSource(0).YD1);
+
+        // A side file that cannot be written is reported, and the window still closes.
+        string other = Recording();
+        Directory.CreateDirectory(Path.ChangeExtension(other, ".xml"));
+        MainForm blocked = Show(new MainForm(other, Language.Default));
+        var messages = new List<string>();
+        Ui.WithModal(blocked.Close, messages);
+        Assert.Single(messages);
+        Assert.True(blocked.IsDisposed);
     }
 
     [Fact]
@@ -287,6 +338,11 @@ public class GraficDisplayTests : IDisposable
         list.SetItemChecked(2, false);
         list.SelectedIndex = 2;
         Assert.False(window.Display.GetActiveGraph(2));
+        // An unchecked graph moved up and down stays selected.
+        Ui.Get<Button>(options, "upButton").PerformClick();
+        Assert.Equal(1, list.SelectedIndex);
+        Ui.Get<Button>(options, "downButton").PerformClick();
+        Assert.Equal(2, list.SelectedIndex);
 
         // A right click on item 5 records it and opens the menu over the list, as Mono does it.
         Rectangle item = list.GetItemRectangle(5);

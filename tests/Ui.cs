@@ -46,26 +46,29 @@ static class Ui
     }
 
     // Runs action while a timer answers the modal windows it opens: a message box is recorded in
-    // messages and closed, a file dialog gets fileNames and is accepted, and any other dialog is
-    // handed to answer.
+    // messages and accepted, a file dialog gets fileNames and is accepted, and any other dialog is
+    // handed to answer. A message box over a file dialog, such as its overwrite prompt, is answered
+    // first; the dialog's button is clicked from the message loop, so that such a box is met.
     internal static void WithModal(Action action, List<string> messages = null, string fileNames = null, Action<Form> answer = null)
     {
         var timer = new Timer { Interval = 200 };
         timer.Tick += (s, e) =>
         {
-            foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToArray())
+            Form[] modal = Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToArray();
+            bool box = modal.Any(f => f.GetType().GetField("msgbox_text", Private) != null);
+            foreach (Form form in modal)
             {
                 FieldInfo text = form.GetType().GetField("msgbox_text", Private);
                 if (text != null)
                 {
                     if (messages != null)
                         messages.Add(form.Text + ": " + text.GetValue(form));
-                    form.Close();
+                    form.DialogResult = DialogResult.OK;
                 }
-                else if (fileNames != null && form.GetType().FullName.Contains("DialogForm"))
+                else if (fileNames != null && !box && form.GetType().FullName.Contains("DialogForm"))
                 {
                     form.Controls.OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = fileNames;
-                    form.Controls.OfType<Button>().First(b => b.Text == "Open" || b.Text == "Save").PerformClick();
+                    form.BeginInvoke(new Action(form.Controls.OfType<Button>().First(b => b.Text == "Open" || b.Text == "Save").PerformClick));
                 }
                 else if (answer != null)
                     answer(form);

@@ -355,9 +355,9 @@ namespace GraficDisplay
                 a += SourceData1[n] * SourceData2[n];
             }
             a /= N;
-            // b only grows when a window average is positive. If every average is zero or
-            // negative, b stays 0 and the output is all zeros.
-            if (a > b) b = a;
+            // b is the largest window average by magnitude, so power flowing either way is kept;
+            // only when every average is zero is the output all zeros.
+            if (System.Math.Abs(a) > b) b = System.Math.Abs(a);
             for (int I = 0; I < N; I++)
                 dst1[I] = a;
             for (int i = N; i < src1.Length; i++)
@@ -368,7 +368,7 @@ namespace GraficDisplay
                     a += SourceData1[n] * SourceData2[n];
                 }
                 a /= N;
-                if (a > b) b = a;
+                if (System.Math.Abs(a) > b) b = System.Math.Abs(a);
                 dst1[i] = a;
             }
 

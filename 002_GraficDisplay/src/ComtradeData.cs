@@ -244,7 +244,7 @@ namespace GraficDisplay
 
 		/// <summary>
 		/// The first two non-empty header lines become the program text and the third, minus its
-		/// first ten characters, the source; a third line shorter than ten characters throws.
+		/// first ten characters, the source; a third line of ten characters or fewer gives none.
 		/// </summary>
 		public void GetHdrProgramAndSource(string hdr, out String program, out String source)
 		{
@@ -264,7 +264,7 @@ namespace GraficDisplay
 			{
 				if (i == 0) program += lines[i] + "\r\n";
 				if (i == 1) program += lines[i];
-				if (i == 2) source += lines[i].Substring(10);
+				if (i == 2) source += lines[i].Substring(Math.Min(10, lines[i].Length));
 			}
 		}
 
@@ -374,6 +374,7 @@ namespace GraficDisplay
 			int phase = 0;
 			int cnt = 0;
 			timeMultiplier = 1.0;
+			timeUnit = "µs";
 			for (int i = 0; i < lines.Length; i++)
 			{
 				string line = lines[i].Trim();
@@ -556,24 +557,21 @@ namespace GraficDisplay
 				}
 				else if (phase == 10) // time multiplier
 				{
-					// Phase 10 never advances, so every line after it overwrites the multiplier
-					// and the last one wins.
+					// Only the line after the format is the multiplier; the time code lines of
+					// later revisions follow it and are not read. The unit is taken from it once.
 					timeMultiplier = ParseDouble(items[0]);
-				}
+					phase++;
 
-				// This runs after every CFG line, not once, so a multiplier of a million or more
-				// is divided again on each later line; with one line after it, 1000000 becomes 1
-				// with unit "s".
-				timeUnit = "µs";
-				if (TimeMultiplier >= 1000000) // seconds
-				{
-					timeUnit = "s";
-					TimeMultiplier /= 1000000;
-				}
-				else if (TimeMultiplier >= 1000) // miliseconds
-				{
-					timeUnit = "ms";
-					TimeMultiplier /= 1000;
+					if (TimeMultiplier >= 1000000) // seconds
+					{
+						timeUnit = "s";
+						TimeMultiplier /= 1000000;
+					}
+					else if (TimeMultiplier >= 1000) // miliseconds
+					{
+						timeUnit = "ms";
+						TimeMultiplier /= 1000;
+					}
 				}
 
 			}

@@ -6,7 +6,7 @@ namespace GraficDisplay
 {
   /// <summary>
   /// Read-only window of recording details. All six text boxes are filled once by the constructor,
-  /// and each close is canceled, so one instance keeps its text for every showing.
+  /// and a close by the user is canceled, so one instance keeps its text for every showing.
   /// </summary>
   public class InfoForm : System.Windows.Forms.Form
   {
@@ -55,10 +55,13 @@ namespace GraficDisplay
     #region Event Handlers
     private void InfoForm_FormClosing(object sender, FormClosingEventArgs e)
     {
-      this.Hide();
-
-      // Cancel the close so the form is only hidden and can be shown again.
-      e.Cancel = true;
+      // Cancel the user's close so the form is only hidden and can be shown again; an application
+      // exit or a shutdown closes it.
+      if (e.CloseReason == CloseReason.UserClosing)
+      {
+        this.Hide();
+        e.Cancel = true;
+      }
     }
     #endregion
 

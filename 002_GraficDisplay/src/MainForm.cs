@@ -316,7 +316,6 @@ namespace GraficDisplay
         /// </summary>
         public void LoadFile(string cfg)
         {
-            openCfgFile = cfg;
             // Companion files share the .cfg's folder and base name and differ only in extension.
             string dat = Path.GetDirectoryName(cfg) + "\\" + Path.GetFileNameWithoutExtension(cfg) + ".dat";
             string hdr = Path.GetDirectoryName(cfg) + "\\" + Path.GetFileNameWithoutExtension(cfg) + ".hdr";
@@ -325,6 +324,8 @@ namespace GraficDisplay
 
             ComtradeData cd = new ComtradeData();
             cd.Load(cfg, dat);
+            // A recording that cannot be read leaves the open one, and its side file, as they were.
+            openCfgFile = cfg;
 
             string diary = cd.GetInfDiary(inf);
 
@@ -489,9 +490,10 @@ namespace GraficDisplay
                     LoadFile(cfg);
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-                // Any failure while opening ends the handler without a message.
+                // A failure while opening ends the handler with its message.
+                MessageBox.Show(ex.Message, Strings.Warning, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 return;
             }
 
@@ -526,8 +528,9 @@ namespace GraficDisplay
                         LoadFile(filePath);
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                MessageBox.Show(ex.Message, Strings.Warning, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 return;
             }
         }
@@ -644,7 +647,10 @@ namespace GraficDisplay
                         // written after the copy so they replace the copied ones.
                         foreach (string file in files)
                         {
-                            File.Copy(file, Path.GetDirectoryName(saveFileDialog.FileName) + "\\" + Path.GetFileNameWithoutExtension(saveFileDialog.FileName) + Path.GetExtension(file), true);
+                            // Under the recording's own name its files stay, and the .dat and .cfg
+                            // are rewritten below.
+                            if (Path.GetFullPath(saveFileDialog.FileName) != Path.GetFullPath(cfg))
+                                File.Copy(file, Path.GetDirectoryName(saveFileDialog.FileName) + "\\" + Path.GetFileNameWithoutExtension(saveFileDialog.FileName) + Path.GetExtension(file), true);
                         }
                         cd.SaveASCIIDat(Path.GetDirectoryName(saveFileDialog.FileName) + "\\" + Path.GetFileNameWithoutExtension(saveFileDialog.FileName) + ".dat");
 
@@ -662,9 +668,10 @@ namespace GraficDisplay
                     }
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-                // Any failure during the save ends the handler without a message.
+                // A failure during the save ends the handler with its message.
+                MessageBox.Show(ex.Message, Strings.Warning, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 return;
             }
         }
@@ -732,7 +739,8 @@ namespace GraficDisplay
                         string[] files = Directory.GetFiles(Path.GetDirectoryName(openCfgFile), Path.GetFileNameWithoutExtension(openCfgFile) + ".*");
                         foreach (string file in files)
                         {
-                            File.Copy(file, Path.GetDirectoryName(saveFileDialog.FileName) + "\\" + Path.GetFileNameWithoutExtension(saveFileDialog.FileName) + Path.GetExtension(file), true);
+                            if (Path.GetFullPath(saveFileDialog.FileName) != Path.GetFullPath(cfg))
+                                File.Copy(file, Path.GetDirectoryName(saveFileDialog.FileName) + "\\" + Path.GetFileNameWithoutExtension(saveFileDialog.FileName) + Path.GetExtension(file), true);
                         }
                         cd.SaveBinaryDat(Path.GetDirectoryName(saveFileDialog.FileName) + "\\" + Path.GetFileNameWithoutExtension(saveFileDialog.FileName) + ".dat");
 
@@ -748,8 +756,9 @@ namespace GraficDisplay
                     }
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                MessageBox.Show(ex.Message, Strings.Warning, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 return;
             }
         }
@@ -984,10 +993,19 @@ namespace GraficDisplay
                                 break;
                             }
 
-                    if (File.Exists(xml))
-                        File.Delete(xml);
+                    // A side file that cannot be written, as in a read-only folder, is reported and
+                    // the window still closes.
+                    try
+                    {
+                        if (File.Exists(xml))
+                            File.Delete(xml);
 
-                    doc.Save(xml);
+                        doc.Save(xml);
+                    }
+                    catch (Exception ex)
+                    {
+                        MessageBox.Show(ex.Message, Strings.Warning, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    }
                 }
             }
         }

@@ -402,9 +402,11 @@ namespace GraficDisplay
                     }
                     return grid;
                 }
-                // This has no upper bound. For a range of 1e9 or more, scale overflows int, and
-                // the loop only ends when a wrapped value happens to exceed the range.
-                scale *= 10;
+                // scale stops at 1e9, the largest power of ten an int holds; a range at or above it
+                // takes a quarter of itself below.
+                end = scale > int.MaxValue / 10;
+                if (!end)
+                    scale *= 10;
 
             } while (!end);
 
@@ -584,10 +586,8 @@ namespace GraficDisplay
             ds.SetDisplayRangeY(ymin, ymax);
             ds.SetGridDistanceY(ymin, ymax);
             int gc = 0;
-            // The new trace is added to mf's pane. The third argument is this pane's PanelFull,
-            // not the target's. In a new window the target pane is empty while the source pane may
-            // be full.
-            mf.Display.gPane.InsertDataSource(ds, true, this.gPane.PanelFull);
+            // The new trace is added to mf's pane, hidden only when that pane is full.
+            mf.Display.gPane.InsertDataSource(ds, true, mf.Display.gPane.PanelFull);
             // The colour is set after insertion, always from slot 0 of mf's colour schema.
             ds.GraphColor = mf.GetGraphColorFromSchema(gc);
             mf.NumGraphs++;
@@ -660,7 +660,7 @@ namespace GraficDisplay
             ds.SetDisplayRangeY(ymin, ymax);
             ds.SetGridDistanceY(ymin, ymax);
             int gc = 0;
-            mf.Display.gPane.InsertDataSource(ds, true, this.gPane.PanelFull);
+            mf.Display.gPane.InsertDataSource(ds, true, mf.Display.gPane.PanelFull);
             ds.GraphColor = mf.GetGraphColorFromSchema(gc);
             mf.NumGraphs++;
         }
@@ -758,7 +758,7 @@ namespace GraficDisplay
             ds.SetDisplayRangeY(ymin, ymax);
             ds.SetGridDistanceY(ymin, ymax);
             int gc = 0;
-            mf.Display.gPane.InsertDataSource(ds, true, this.gPane.PanelFull);
+            mf.Display.gPane.InsertDataSource(ds, true, mf.Display.gPane.PanelFull);
             ds.GraphColor = mf.GetGraphColorFromSchema(gc);
             mf.NumGraphs++;
         }
@@ -807,7 +807,7 @@ namespace GraficDisplay
                 ds.SetDisplayRangeY(ymin, ymax);
                 ds.SetGridDistanceY(ymin, ymax);
                 int gc = 0;
-                mf.Display.gPane.InsertDataSource(ds, true, this.gPane.PanelFull);
+                mf.Display.gPane.InsertDataSource(ds, true, mf.Display.gPane.PanelFull);
                 ds.GraphColor = mf.GetGraphColorFromSchema(gc);
                 mf.NumGraphs++;
             }
@@ -877,7 +877,7 @@ namespace GraficDisplay
             ds.SetDisplayRangeY(ymin, ymax);
             ds.SetGridDistanceY(ymin, ymax);
             int gc = 0;
-            mf.Display.gPane.InsertDataSource(ds, true, this.gPane.PanelFull);
+            mf.Display.gPane.InsertDataSource(ds, true, mf.Display.gPane.PanelFull);
             ds.GraphColor = mf.GetGraphColorFromSchema(gc);
             mf.NumGraphs++;
         }
@@ -951,7 +951,7 @@ namespace GraficDisplay
             ds.SetDisplayRangeY(ymin, ymax);
             ds.SetGridDistanceY(ymin, ymax);
             int gc = 0;
-            mf.Display.gPane.InsertDataSource(ds, true, this.gPane.PanelFull);
+            mf.Display.gPane.InsertDataSource(ds, true, mf.Display.gPane.PanelFull);
             ds.GraphColor = mf.GetGraphColorFromSchema(gc);
             mf.NumGraphs++;
         }
@@ -973,7 +973,7 @@ namespace GraficDisplay
             ds.SetDisplayRangeY(ymin, ymax);
             ds.SetGridDistanceY(ymin, ymax);
             int gc = 0;
-            mf.Display.gPane.InsertDataSource(ds, true, this.gPane.PanelFull);
+            mf.Display.gPane.InsertDataSource(ds, true, mf.Display.gPane.PanelFull);
             ds.GraphColor = mf.GetGraphColorFromSchema(gc);
             mf.NumGraphs++;
         }

@@ -905,6 +905,13 @@ namespace GraficDisplay
 
             }
 
+            // With differing coefficients the range taken with the selected channel's own
+            // coefficient is dropped, and the group channels, ds among them, give it anew.
+            if (diff_coeff)
+            {
+              min = double.MaxValue;
+              max = double.MinValue;
+            }
             for (int i = 0; i < this.DataSourceNum; i++)
             {
               DataSource curr_ds = GetDataSource(i);
@@ -920,10 +927,6 @@ namespace GraficDisplay
                     {
                       curr_ds.AnalogData.Coeff = 1;
                       curr_ds.AnalogData.UnitPrefix = "";
-
-                      // 获取当前窗口数据最大、最小值 
-                      ds.AnalogData.GetMaxAndMin(out min, out max,
-                          ds.SelectedWinding, false, true, endReal, startReal);
                     }
                     double min1, max1;
                     curr_ds.AnalogData.GetMaxAndMin(out min1, out max1,

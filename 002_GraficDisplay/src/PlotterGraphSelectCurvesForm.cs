@@ -135,7 +135,7 @@ namespace GraficDisplay
         {
             // The check mark is cleared before RefreshGraphs so the curve that would overflow the
             // pane is not made active.
-            if (gpane.PanelFull)
+            if (gpane.PanelFull && lb_Graphs.SelectedIndex >= 0)
             {
                 // show a warning message that the graph is full
                 MessageBox.Show(Strings.MaxGraphs, Strings.Warning, MessageBoxButtons.OK, MessageBoxIcon.Warning);
@@ -353,7 +353,7 @@ namespace GraficDisplay
                 lb_Graphs.Items.Insert(index - 1, o);
                 
                 lb_Graphs.SetItemChecked(index - 1, ch);
-                lb_Graphs.SetSelected(index - 1, ch);
+                lb_Graphs.SetSelected(index - 1, true);
 
                 //move the graph colors
                 Color col = lb_Graphs.colors[index];
@@ -386,7 +386,7 @@ namespace GraficDisplay
                 lb_Graphs.Items.Insert(index + 1, o);
                 
                 lb_Graphs.SetItemChecked(index + 1, ch);
-                lb_Graphs.SetSelected(index + 1, ch);
+                lb_Graphs.SetSelected(index + 1, true);
                 
                 //move the graph colors
                 Color col = lb_Graphs.colors[index];

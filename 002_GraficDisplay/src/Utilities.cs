@@ -15,7 +15,7 @@ namespace GraficDisplay
 
 			if (value > 1)
 			{
-				while (digit < value)
+				while (digit <= value)
 				{
 					digit *= 10;
 				}
