@@ -82,6 +82,15 @@ public class DiaryViewerTests : IDisposable
         RichTextBox box = Get<RichTextBox>("diaryBox");
         box.Select(box.Text.IndexOf("Device restart"), 1);
         Assert.Equal(Color.Red.ToArgb(), box.SelectionColor.ToArgb());
+
+        // A diary that its writer holds open, sharing only reading, is read too.
+        string held = WriteDiary("held.log", Diary);
+        using (new FileStream(held, FileMode.Open, FileAccess.ReadWrite, FileShare.Read))
+        {
+            viewer.Close();
+            Show(new Viewer(held, 0));
+        }
+        Assert.Equal(4, Rows().Length);
     }
 
     [Fact]
@@ -102,6 +111,14 @@ public class DiaryViewerTests : IDisposable
         string later = WriteDiary("b.log", "14.12.2026 09:00:00,E06,Relay B\r\n14.12.2026 08:00:00,E05,Relay A\r\n");
         WithModal(Get<ToolStripMenuItem>("otwórzToolStripMenuItem").PerformClick, "\"" + later + "\"");
         Assert.Equal(new[] { "2026-12-14 08:00:00,Relay A", "2026-12-14 09:00:00,Relay B" }, Rows());
+
+        // The caret's entry stays under it across a change of view, also below a line that wraps.
+        viewer.Close();
+        Show(new Viewer(WriteDiary("long.log", "13.12.2026 08:00:00,E09," + string.Join(" ", Enumerable.Repeat("overload", 300)) + "\r\n" + Diary), 0));
+        RichTextBox box = Get<RichTextBox>("diaryBox");
+        box.SelectionStart = box.Text.IndexOf("Overcurrent");
+        Get<ComboBox>("typeBox").SelectedIndex = 1;
+        Assert.StartsWith("2026-12-13 12:00:00,Overcurrent stage 1,W07", box.Text.Substring(box.SelectionStart));
     }
 
     [Fact]
@@ -133,6 +150,9 @@ public class DiaryViewerTests : IDisposable
         Get<RadioButton>("printButton").Checked = true;
         Search("W0?");
         Assert.Equal(new[] { "2026-12-13 12:00:00,Overcurrent stage 1" }, Rows());
+        // Every character but * and ? is matched as it is.
+        Search("+5");
+        Assert.Empty(Rows());
         Get<Button>("unsearchButton").PerformClick();
         Assert.Equal(4, Rows().Length);
     }

@@ -553,15 +553,16 @@ namespace DiaryViewer
 
 		/// <summary>
 		/// Appends to the lists without clearing them, so callers reset them first. Any exception
-		/// ends the load silently, and rows added before it stay.
+		/// ends the load with its message, and rows added before it stay.
 		/// </summary>
 		private void LoadDiary(String path, Boolean sort)
 		{
 			try
 			{
-				// FileShare.ReadWrite lets a log that another process still has open be read.
+				// Read access and FileShare.ReadWrite let a read-only log, or one that another process
+				// still has open, be read.
 				BinaryReader br = new BinaryReader(File.Open(path, FileMode.Open,
-					FileAccess.ReadWrite, FileShare.ReadWrite), Encoding.Default);
+					FileAccess.Read, FileShare.ReadWrite), Encoding.Default);
 				FileInfo fi = new FileInfo(path);
 				Byte[] buffer = br.ReadBytes((int)fi.Length);
 				int d = 0;
@@ -688,8 +689,9 @@ namespace DiaryViewer
 					}
 				}
 			}
-			catch (Exception)
+			catch (Exception ex)
 			{
+				MessageBox.Show(ex.Message, Forms.warning, MessageBoxButtons.OK);
 			}
 		}
 
@@ -720,7 +722,8 @@ namespace DiaryViewer
 		{
 			if (diaryBox.Text.Length > 0)
 			{
-				int i = diaryBox.GetLineFromCharIndex(diaryBox.SelectionStart);
+				// The caret's line of the text, not of the screen, where long lines wrap.
+				int i = diaryBox.Text.Substring(0, diaryBox.SelectionStart).Split('\n').Length - 1;
 				String s = "";
 
 				if (i >= 0)
@@ -754,13 +757,15 @@ namespace DiaryViewer
 		}
 
 		/// <summary>
-		/// "*" means any run and "?" one character; other regex characters stay active.
+		/// "*" means any run and "?" one character; every other character is matched as it is.
 		/// </summary>
 		private void searchButton_Click(object sender, EventArgs e)
 		{
-			String regexp = searchBox.Text;
-			regexp = regexp.Replace("*", ".*");
-			regexp = regexp.Replace("?", ".");
+			String regexp = Regex.Escape(searchBox.Text);
+			// ShowDiary escapes parentheses and brackets itself.
+			regexp = regexp.Replace("\\(", "(").Replace("\\)", ")").Replace("\\[", "[");
+			regexp = regexp.Replace("\\*", ".*");
+			regexp = regexp.Replace("\\?", ".");
 
 			ShowDiary(regexp);
 		}
