@@ -98,8 +98,7 @@ public class ComtradeTests
         var back = Load(ascii);
         Assert.Equal(3, back.DatValues.Count);
         Assert.Equal(cd.AnalogChannels[0].DatValues, back.AnalogChannels[0].DatValues);
-        // The ASCII writer stores a missing sample as -32768, which the reader keeps as a value.
-        Assert.Equal(new[] { -32768, -5, 7 }, back.AnalogChannels[1].DatValues);
+        Assert.Equal(cd.AnalogChannels[1].DatValues, back.AnalogChannels[1].DatValues);
         Assert.Equal(cd.DigitalChannels[1].DatValues, back.DigitalChannels[1].DatValues);
 
         string binary = Write(Cfg(",1999", OneRate, Dates, "BINARY"), BinaryDat().Concat(BinaryDat()).ToArray());

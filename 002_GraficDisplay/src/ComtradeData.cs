@@ -325,7 +325,7 @@ namespace GraficDisplay
 						if (index != -1 && index < lines[a].Length)
 						{
 							int index_end = lines[a].IndexOf(",", index) + 1;
-							if (index_end != -1 && index_end < lines[a].Length)
+							if (index_end > 0 && index_end < lines[a].Length)
 							{
 								string number = lines[a].Substring(index, index_end - index - 1);
 								string content = lines[a].Substring(index_end).Trim();
@@ -707,9 +707,9 @@ namespace GraficDisplay
 					unit = "min";
 					divider = 60;
 				}
-				// Labels are truncated to whole numbers one unit larger, e.g. 2500 µs with
-				// multiplier 1 reads "2 ms".
-				result[a] = ((int)(DatValues[a].Timestamp / TimeMultiplier / divider)).ToString() + " " + unit;
+				// Timestamps are already scaled by the multiplier. Labels are truncated to whole
+				// numbers one unit larger, e.g. 2500 µs reads "2 ms".
+				result[a] = ((int)(DatValues[a].Timestamp / divider)).ToString() + " " + unit;
 			}
 			return result;
 		}
@@ -727,13 +727,13 @@ namespace GraficDisplay
 				{
 					if (entry.AnalogValues[a] == int.MaxValue)
 					{
-						// Missing samples are written as -32768; larger raw values wrap when cast
-						// to Int16.
-						sw.Write("," + ((Int16)(-32768)));
+						// Missing samples are written as 99999, the ASCII reader's marker; other
+						// values are written whole, as ASCII data allows.
+						sw.Write(",99999");
 					}
 					else
 					{
-						sw.Write("," + (Int16)entry.AnalogValues[a]);
+						sw.Write("," + entry.AnalogValues[a]);
 					}
 				}
 				for (int a = 0; a < entry.DigitalValues.Length; a++)
@@ -899,8 +899,10 @@ namespace GraficDisplay
 
 				}
 			}
-			catch (Exception) { }
-			bw.Close();
+			finally
+			{
+				bw.Close();
+			}
 		}
 
 		private void LoadBinaryDat(string dat)

@@ -316,6 +316,8 @@ namespace GraficDisplay
         /// </summary>
         public void LoadFile(string cfg)
         {
+            // A bare file name gets its folder, so the companion files are found beside it.
+            cfg = Path.GetFullPath(cfg);
             // Companion files share the .cfg's folder and base name and differ only in extension.
             string dat = Path.GetDirectoryName(cfg) + "\\" + Path.GetFileNameWithoutExtension(cfg) + ".dat";
             string hdr = Path.GetDirectoryName(cfg) + "\\" + Path.GetFileNameWithoutExtension(cfg) + ".hdr";
@@ -563,6 +565,7 @@ namespace GraficDisplay
             // printer, so the rectangle maps straight onto the page.
             graphics.PageUnit = GraphicsUnit.Display;            
             graphics.DrawImage(bmp, nb);
+            bmp.Dispose();
         }
 
         private void printDocument1_PrintPage(object sender, System.Drawing.Printing.PrintPageEventArgs e)

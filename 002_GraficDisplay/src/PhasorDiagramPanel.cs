@@ -118,6 +118,9 @@ namespace GraficDisplay
                 width = this.Width-100;	
             if((this.Height-40)<width)
                 width = this.Height-40;	
+            // A panel too small for the margins keeps a dial of one pixel.
+            if(width < 1)
+                width = 1;
 
             this.BigCirecleRect = new Rectangle(
                 this.BigCircleLeft,
@@ -193,6 +196,8 @@ namespace GraficDisplay
                 PathGradientBrush pthGrBrush = new PathGradientBrush(path);		
                 pthGrBrush.CenterColor = Color.White;
                 g.FillEllipse(pthGrBrush, rect);
+                pthGrBrush.Dispose();
+                path.Dispose();
             }
             
             return 1;
@@ -299,9 +304,9 @@ namespace GraficDisplay
 
             float wynik = (float)Math.Sqrt((x0*x0)+(y0*y0));
             val = this.MaxPhasorValue/wynik;
-            // A zero magnitude makes the float division infinite. In that case a message is
-            // returned instead of a number, and val stays infinite.
-            if(Single.IsInfinity(val))
+            // A zero magnitude makes the float division infinite, or NaN when the largest is zero
+            // too. In that case a message is returned instead of a number, and val stays as it is.
+            if(Single.IsInfinity(val) || Single.IsNaN(val))
                 return "Zbyt mała wartość by przeskalować";
             return val.ToString("0.0");
         }
@@ -387,7 +392,7 @@ namespace GraficDisplay
             if(x0 != 0)
                 angle = (float)(180/Math.PI*Math.Atan(y0/x0));
             else
-                angle = 90;
+                angle = y0 < 0 ? -90 : 90;
 
             if(x0 < 0)
                 angle -= 180;
@@ -419,7 +424,8 @@ namespace GraficDisplay
             float penWidth = 1;
             if(pin)
                 penWidth = 2;
-            g.DrawLine(new Pen(phasorColor,penWidth), this.center.X, this.center.Y, (int)x0, (int)y0);
+            Pen phasorPen = new Pen(phasorColor,penWidth);
+            g.DrawLine(phasorPen, this.center.X, this.center.Y, (int)x0, (int)y0);
 
             // The base edge plus the two edges from the tip form the triangle that FillPath
             // paints.
@@ -437,12 +443,16 @@ namespace GraficDisplay
             {
                 SolidBrush textBrush = new SolidBrush(phasorColor);
                 g.DrawString(name, this.font,textBrush,(float)x0+10,(float)y0);
+                textBrush.Dispose();
             }
             
             //drawPhasorAnchor
             SolidBrush solidBrush3 = new SolidBrush(phasorColor);
-            g.DrawPath(new Pen(phasorColor,penWidth), graphicsPath2);
+            g.DrawPath(phasorPen, graphicsPath2);
             g.FillPath(solidBrush3, graphicsPath2);
+            solidBrush3.Dispose();
+            phasorPen.Dispose();
+            graphicsPath2.Dispose();
             
             return 1;
         }
@@ -558,6 +568,7 @@ namespace GraficDisplay
                 {
                     if(charts[i].DrawPhasor == true)
                     {
+                        brush.Dispose();
                         brush = new SolidBrush(charts[i].samplePen.Color);
                         // The pinned reference signal is listed in bold.
                         if(charts[i].Pin)
@@ -572,6 +583,10 @@ namespace GraficDisplay
                     }
                 }
             }
+            backgroundBrush.Dispose();
+            brush.Dispose();
+            font.Dispose();
+            bFont.Dispose();
 
             return 1;
         }

@@ -888,7 +888,8 @@ namespace GraficDisplay
             GraphSumForm gsf = new GraphSumForm();
             gsf.GraphPanel = this.gPane;
             gsf.ShowDialog();
-            if (gsf.DialogResult == DialogResult.OK)
+            // As for the sum graph, nothing is made when no graph was chosen.
+            if (gsf.DialogResult == DialogResult.OK && gsf.chosenGraphs.Length > 0)
             {
                 MainForm newmf = (MainForm)this.Parent;
                 if (newWindow)

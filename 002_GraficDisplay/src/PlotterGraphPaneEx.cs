@@ -998,11 +998,11 @@ namespace GraficDisplay
       }
       else
       {
-        // Beyond 100 the value moves away by 10 - number % 10, so a multiple of 10 moves a full
-        // step: 120 rounds up to 130. Negative values use the signed remainder, so -123 rounds up
-        // to -110.
+        // Beyond 100 rounding down goes to the multiple of 10 at or below: 123 gives 120. Rounding
+        // up moves by 10 - number % 10, so a multiple of 10 moves a full step: 120 rounds up to
+        // 130. Negative values use the signed remainder, so -123 rounds up to -110.
         if(floor)
-          result = Math.Floor(number - (10 - number % 10));
+          result = Math.Floor(number / 10) * 10;
         else
           result = Math.Ceiling(number + (10 - number % 10));
       }

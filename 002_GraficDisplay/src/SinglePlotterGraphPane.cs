@@ -59,6 +59,7 @@ namespace GraficDisplay
             this.source = source;
             Graphics g = this.CreateGraphics();
             float labelWidth = parentPane.CalcLabelWidth(g);
+            g.Dispose();
             source.CurGraphWidth = this.Width - parentPane.pad_left - labelWidth - parentPane.pad_right;
             this.MouseWheel += SinglePlotterGraphPane_MouseWheel;
         }
@@ -72,6 +73,7 @@ namespace GraficDisplay
             {
                 Graphics g = this.CreateGraphics();
                 float labelWidth = parentPane.CalcLabelWidth(g);
+                g.Dispose();
                 float newOffset = parentPane.pad_left + labelWidth;
                 // Take the sample indices under both cursors before the range changes, so the
                 // cursors can be put back on the same samples after the zoom.
@@ -185,6 +187,7 @@ namespace GraficDisplay
             {
                 Graphics g = this.CreateGraphics();
                 float labelWidth = parentPane.CalcLabelWidth(g);
+                g.Dispose();
                 source.CurGraphWidth = this.Width - parentPane.pad_left - labelWidth - parentPane.pad_right;
             }
         }
@@ -1005,8 +1008,8 @@ namespace GraficDisplay
                             }
                         }
                         using (Pen pen = new Pen(color))
+                        using (Brush brush = new SolidBrush(color))
                         {
-                            Brush brush = new SolidBrush(color);
                             if (points.Count > 1)
                             {
                                 g.DrawLines(pen, points.ToArray());
@@ -1386,7 +1389,7 @@ namespace GraficDisplay
                 }
             }
 
-            AdjustableArrowCap cap = new AdjustableArrowCap(4, 4);
+            using (AdjustableArrowCap cap = new AdjustableArrowCap(4, 4))
             using (Pen mGridPen = new Pen(mGridColor))
             {
                 mGridPen.DashPattern = parentPane.MinorGridPattern;
