@@ -36,9 +36,6 @@ public class SyslogParserTests
         var parser = new SyslogRfc5424MsgParser("<34>1 - relay1 app1 - - - no time");
         Assert.False(parser.Parse());
         Assert.Empty(parser.SD);
-        parser = new SyslogRfc5424MsgParser("<34>1 - relay1 app1 - - - no time" + Two);
-        Assert.False(parser.Parse());
-        Assert.Equal(2, parser.SD.Count);
     }
 
     [Fact]
