@@ -385,13 +385,6 @@ namespace DiaryViewer
 			foundlist = new int[100];
 			foundlistindex = 0;
 
-            // Brackets and parentheses are matched literally; the ".*" and "." made from wildcards
-            // stay as patterns.
-            regexp = regexp.Replace("(", "\\(");
-            regexp = regexp.Replace(")", "\\)");
-            regexp = regexp.Replace("[", "\\[");
-            regexp = regexp.Replace("]", "\\]");
-
 			if ((dates != null) && (texts != null))
 			{
 				Boolean filter = false;
@@ -762,8 +755,6 @@ namespace DiaryViewer
 		private void searchButton_Click(object sender, EventArgs e)
 		{
 			String regexp = Regex.Escape(searchBox.Text);
-			// ShowDiary escapes parentheses and brackets itself.
-			regexp = regexp.Replace("\\(", "(").Replace("\\)", ")").Replace("\\[", "[");
 			regexp = regexp.Replace("\\*", ".*");
 			regexp = regexp.Replace("\\?", ".");
 

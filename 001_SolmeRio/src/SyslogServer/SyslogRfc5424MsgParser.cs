@@ -541,20 +541,13 @@ namespace SyslogServer
         /// </summary>
         static public bool WriteToTextFile(string uri, SyslogData sd, FileMode fm = FileMode.Append)
         {
-            try
+            if (sd != null)
             {
-                if (sd != null)
+                using (StreamWriter outfile = new StreamWriter(uri, fm == FileMode.Append ? true : false))
                 {
-                    using (StreamWriter outfile = new StreamWriter(uri, fm == FileMode.Append ? true : false))
-                    {
-                        outfile.WriteLine(sd.ToString() + System.Environment.NewLine);
-                    }
-                    return true;
+                    outfile.WriteLine(sd.ToString() + System.Environment.NewLine);
                 }
-            }
-            catch
-            {
-                throw;
+                return true;
             }
             throw new System.ArgumentNullException("WriteToTextFile: Syslog data (sd) cannot be null reference");
         }
