@@ -100,12 +100,19 @@ public class GraficDisplayTests : IDisposable
         // A recording that cannot be read is reported, and the open one stays with its side file.
         string bad = Path.Combine(Path.GetDirectoryName(cfg), "bad.cfg");
         File.WriteAllText(bad, "Relay,7,1999\r\nx\r\n");
+        // A .dat whose rows hold too few fields gives no sample.
+        string noSamples = Path.Combine(Path.GetDirectoryName(cfg), "nosamples.cfg");
+        File.Copy(cfg, noSamples);
+        File.WriteAllText(Path.ChangeExtension(noSamples, ".dat"), "1,0\r\n");
         var messages = new List<string>();
         Ui.WithModal(() => Click(byMenu, "loadToolStripMenuItem"), messages, bad);
-        Assert.Single(messages);
+        Ui.WithModal(() => Click(byMenu, "loadToolStripMenuItem"), messages, noSamples);
+        Assert.Equal(2, messages.Count);
         Assert.Equal(6, byMenu.Display.DataSourceNum);
+        Assert.Equal("ComtradeViewer - " + cfg, byMenu.Text);
         byMenu.Close();
         Assert.False(File.Exists(Path.ChangeExtension(bad, ".xml")));
+        Assert.False(File.Exists(Path.ChangeExtension(noSamples, ".xml")));
 
         MainForm byDrop = Show(new MainForm("", Language.Default));
         var drop = new DataObject(DataFormats.FileDrop, new[] { cfg });
@@ -229,6 +236,22 @@ public class GraficDisplayTests : IDisposable
         var grid = System.Threading.Tasks.Task.Run(() => window.Display.GetGridDistance(3.6e9f));
         Assert.True(grid.Wait(5000));
         Assert.Equal(900000000, grid.Result);
+        // So does a range whose quarter is past an int, and a recording of 9e9 µs keeps its
+        // cursor times and its time labels.
+        window.Display.SetDisplayRangeX(0, 9e9);
+        Assert.True(pane.grid_distance_x > 0, pane.grid_distance_x.ToString());
+        string cfg = Recording();
+        File.WriteAllText(cfg, File.ReadAllText(cfg).Replace("ASCII\r\n1\r\n", "ASCII\r\n900\r\n"));
+        string dat = Path.ChangeExtension(cfg, ".dat");
+        File.WriteAllText(dat, string.Join("\r\n", File.ReadAllLines(dat).Select((row, i) => i + 1 + "," + i * 50000 + row.Substring(row.IndexOf(',', row.IndexOf(',') + 1)))));
+        MainForm hours = Show(new MainForm(cfg, Language.Default));
+        SinglePlotterGraphPane single = Pane(hours).GetSinglePane(0);
+        hours.Display.axisBar.Axis1Value = hours.Display.axisBar.Axis2Value = hours.Display.axisBar.Width * 9 / 10;
+        Paint(single);
+        Assert.InRange(int.Parse(Ui.Get<TextBox>(hours.Display, "axis1Box").Text), 7000000, 9000000);
+        using (var bitmap = new Bitmap(single.Width, single.Height))
+        using (Graphics g = Graphics.FromImage(bitmap))
+            Assert.Equal(5, ((List<int>)Ui.Call(single, "DrawGraphCurve", g, hours.Display.GetDataSource(0), hours.Display.GetDataSource(0).Samples, Color.Red, 0f, 0f, false)).Count);
     }
 
     // Under the recording's own name the save rewrites it in the other format.

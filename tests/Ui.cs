@@ -17,9 +17,9 @@ static class Ui
         return (T)type.GetField(field, Private).GetValue(owner);
     }
 
-    internal static void Call(object owner, string method, params object[] args)
+    internal static object Call(object owner, string method, params object[] args)
     {
-        owner.GetType().GetMethod(method, Private).Invoke(owner, args);
+        return owner.GetType().GetMethod(method, Private).Invoke(owner, args);
     }
 
     // Holds key down, as Control.ModifierKeys reads it from Mono's X11 keyboard state, while action runs.

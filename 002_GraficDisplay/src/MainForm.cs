@@ -326,6 +326,9 @@ namespace GraficDisplay
 
             ComtradeData cd = new ComtradeData();
             cd.Load(cfg, dat);
+            // The X range ends at the last sample's timestamp; a recording without a sample fails
+            // here, before anything is cleared.
+            long lastTimestamp = cd.DatValues[cd.DatValues.Count - 1].Timestamp;
             // A recording that cannot be read leaves the open one, and its side file, as they were.
             openCfgFile = cfg;
 
@@ -341,10 +344,8 @@ namespace GraficDisplay
 
             // Drops the previous recording's graphs, so a second load replaces them.
             display.ClearDataSource();
-            // The X range ends at the last sample's timestamp, so the recording must hold at least
-            // one sample.
-            display.SetDisplayRangeX(0, cd.DatValues[cd.DatValues.Count - 1].Timestamp);
-            display.SetMaxXValue(cd.DatValues[cd.DatValues.Count - 1].Timestamp);
+            display.SetDisplayRangeX(0, lastTimestamp);
+            display.SetMaxXValue(lastTimestamp);
             // Timestamps are shown with six fractional digits, down to the microsecond.
             display.SetInfo(cd.StationName + ", " + cd.IdNumber, cd.FirstDataTime.ToString("dd/MM/yyyy HH:mm:ss.ffffff"),
                             cd.TriggerPointTime.ToString("dd/MM/yyyy HH:mm:ss.ffffff"), diary, hdrFileProgram, hdrFileSource);

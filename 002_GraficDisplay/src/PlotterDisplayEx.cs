@@ -379,7 +379,8 @@ namespace GraficDisplay
         /// 100) above the range. The step is about a quarter of the range, rounded down to a
         /// multiple of scale/10. It falls back to a third, then to a multiple of scale/100.
         /// Example: range 730 gives scale 1000 and grid (int)(182.5/100)*100 = 100. Ranges under 10
-        /// can still yield 0, and the caller checks for that.
+        /// can still yield 0, as does a range whose quarter is past an int, and the caller checks
+        /// for that.
         /// </summary>
         public int GetGridDistance(float range)
         {
@@ -403,14 +404,14 @@ namespace GraficDisplay
                     return grid;
                 }
                 // scale stops at 1e9, the largest power of ten an int holds; a range at or above it
-                // takes a quarter of itself below.
+                // takes a quarter of itself below, or 0 where an int cannot hold that quarter.
                 end = scale > int.MaxValue / 10;
                 if (!end)
                     scale *= 10;
 
             } while (!end);
 
-            return (int)(range / 4);
+            return range / 4 < int.MaxValue ? (int)(range / 4) : 0;
         }
       
 

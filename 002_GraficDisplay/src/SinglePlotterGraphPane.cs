@@ -948,7 +948,7 @@ namespace GraficDisplay
                             }
                             double tmpX = data[i].x * scale_x + off_x;
                             float tmpY = data[i].y * scale_y + source.off_Y;
-                            int timeStamp = (int)data[i].x;
+                            long timeStamp = (long)data[i].x;
                             // A sample becomes a label position once its x reaches the next
                             // multiple of grid_distance_x, counted from startIndex, within
                             // pad_xlabel beyond either edge. Example: grid 100, first in-range
@@ -1279,19 +1279,19 @@ namespace GraficDisplay
                 {
                     float scale_x = source.CurGraphWidth / parentPane.DX;
                     double off_x = off_X - parentPane.starting_idx * scale_x;
-                    int axisVal1 = -1;
-                    int axisVal2 = -1;
+                    long axisVal1 = -1;
+                    long axisVal2 = -1;
                     // axisVal1 holds the x under cursor 2 and axisVal2 the x under cursor 1, so
                     // TimeDifference is cursor 2 minus cursor 1.
                     double tmpX = source.Samples[xNum2].x * scale_x + off_x;
                     if (tmpX >= 0 && tmpX <= source.CurGraphWidth)
                     {
-                        axisVal1 = (int)source.Samples[xNum2].x;
+                        axisVal1 = (long)source.Samples[xNum2].x;
                     }
                     tmpX = source.Samples[xNum1].x * scale_x + off_x;
                     if (tmpX >= 0 && tmpX <= source.CurGraphWidth)
                     {
-                        axisVal2 = (int)source.Samples[xNum1].x;
+                        axisVal2 = (long)source.Samples[xNum1].x;
                     }
                     if (axisVal1 != -1 && axisVal2 != -1)
                     {
@@ -1299,15 +1299,15 @@ namespace GraficDisplay
                         {
                             // Integer division truncates. Example: 45500 - 12000 gives 33 for "ms"
                             // or "s". Units other than ms, s and min write nothing.
-                            parentPane.parentDisplay.TimeDifference = (axisVal1 - axisVal2) / 1000;
-                            parentPane.parentDisplay.Axis1Value = axisVal2 / 1000;
-                            parentPane.parentDisplay.Axis2Value = axisVal1 / 1000;
+                            parentPane.parentDisplay.TimeDifference = (int)((axisVal1 - axisVal2) / 1000);
+                            parentPane.parentDisplay.Axis1Value = (int)(axisVal2 / 1000);
+                            parentPane.parentDisplay.Axis2Value = (int)(axisVal1 / 1000);
                         }
                         else if (parentPane.unit == "min")
                         {
-                            parentPane.parentDisplay.TimeDifference = (axisVal1 - axisVal2) / 60; ;
-                            parentPane.parentDisplay.Axis1Value = axisVal2 / 60;
-                            parentPane.parentDisplay.Axis2Value = axisVal1 / 60;
+                            parentPane.parentDisplay.TimeDifference = (int)((axisVal1 - axisVal2) / 60); ;
+                            parentPane.parentDisplay.Axis1Value = (int)(axisVal2 / 60);
+                            parentPane.parentDisplay.Axis2Value = (int)(axisVal1 / 60);
                         }
                         if (parentPane.unit == "ms")
                         {
