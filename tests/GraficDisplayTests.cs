@@ -237,7 +237,7 @@ public class GraficDisplayTests : IDisposable
         Assert.True(grid.Wait(5000));
         Assert.Equal(900000000, grid.Result);
         // So does a range whose quarter is past an int, and a recording of 9e9 µs keeps its
-        // cursor times and its time labels.
+        // cursor times, its time labels and its zoom.
         window.Display.SetDisplayRangeX(0, 9e9);
         Assert.True(pane.grid_distance_x > 0, pane.grid_distance_x.ToString());
         string cfg = Recording();
@@ -246,12 +246,16 @@ public class GraficDisplayTests : IDisposable
         File.WriteAllText(dat, string.Join("\r\n", File.ReadAllLines(dat).Select((row, i) => i + 1 + "," + i * 50000 + row.Substring(row.IndexOf(',', row.IndexOf(',') + 1)))));
         MainForm hours = Show(new MainForm(cfg, Language.Default));
         SinglePlotterGraphPane single = Pane(hours).GetSinglePane(0);
-        hours.Display.axisBar.Axis1Value = hours.Display.axisBar.Axis2Value = hours.Display.axisBar.Width * 9 / 10;
+        hours.Display.axisBar.Axis1Value = hours.Display.axisBar.Width * 8 / 10;
+        hours.Display.axisBar.Axis2Value = hours.Display.axisBar.Width * 9 / 10;
         Paint(single);
-        Assert.InRange(int.Parse(Ui.Get<TextBox>(hours.Display, "axis1Box").Text), 7000000, 9000000);
+        int cursor1 = int.Parse(Ui.Get<TextBox>(hours.Display, "axis1Box").Text);
+        Assert.InRange(cursor1, 6000000, 9000000);
         using (var bitmap = new Bitmap(single.Width, single.Height))
         using (Graphics g = Graphics.FromImage(bitmap))
             Assert.Equal(5, ((List<int>)Ui.Call(single, "DrawGraphCurve", g, hours.Display.GetDataSource(0), hours.Display.GetDataSource(0).Samples, Color.Red, 0f, 0f, false)).Count);
+        Click(hours, "przybliżToolStripMenuItem");
+        Assert.Equal(cursor1 * 1000.0, Pane(hours).XD0);
     }
 
     // Under the recording's own name the save rewrites it in the other format.

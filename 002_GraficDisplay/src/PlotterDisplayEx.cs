@@ -517,7 +517,7 @@ namespace GraficDisplay
             // The cursor boxes show whole numbers in gPane.unit. They are scaled by 1000 for ms
             // and s, and by 60 for min, before being applied as x values. Int32.Parse throws if a
             // box holds a non-integer.
-            int unit = 1;
+            long unit = 1;
             if (gPane.unit == "ms" || gPane.unit == "s")
             {
                 unit = 1000;
