@@ -24,12 +24,12 @@ namespace InstallSettings
             // The well-known SID names the local Users group whatever its localized name.
             var securityIdentifier = new SecurityIdentifier(WellKnownSidType.BuiltinUsersSid, null);
 
-            var permissionRule = new FileSystemAccessRule(securityIdentifier,
-                                                          FileSystemRights.Write, AccessControlType.Allow);
+            var writePermission = new FileSystemAccessRule(securityIdentifier,
+                                                           FileSystemRights.Write, AccessControlType.Allow);
             var deletePermission = new FileSystemAccessRule(securityIdentifier,
                                                             FileSystemRights.Delete, AccessControlType.Allow);
-            var fullPermission = new FileSystemAccessRule(securityIdentifier,
-                                                          FileSystemRights.Modify, AccessControlType.Allow);
+            var modifyPermission = new FileSystemAccessRule(securityIdentifier,
+                                                            FileSystemRights.Modify, AccessControlType.Allow);
 
 
 
@@ -38,9 +38,9 @@ namespace InstallSettings
             if (!string.IsNullOrEmpty(folder) && Directory.Exists(folder))
             {
                 DirectorySecurity directorySecurity = Directory.GetAccessControl(folder);
-                directorySecurity.AddAccessRule(permissionRule);
+                directorySecurity.AddAccessRule(writePermission);
                 directorySecurity.AddAccessRule(deletePermission);
-                directorySecurity.AddAccessRule(fullPermission);
+                directorySecurity.AddAccessRule(modifyPermission);
 
                 // Added rules take effect only once written back here.
                 Directory.SetAccessControl(folder, directorySecurity);
@@ -52,9 +52,9 @@ namespace InstallSettings
                 foreach (var file in files)
                 {
                     FileSecurity fileSecurity = File.GetAccessControl(file);
-                    fileSecurity.AddAccessRule(permissionRule);
+                    fileSecurity.AddAccessRule(writePermission);
                     fileSecurity.AddAccessRule(deletePermission);
-                    fileSecurity.AddAccessRule(fullPermission);
+                    fileSecurity.AddAccessRule(modifyPermission);
                     File.SetAccessControl(file, fileSecurity);
                 }
             }
