@@ -240,7 +240,7 @@ namespace DiaryViewer
 			resources.ApplyResources(this.typeBox, "typeBox");
 			this.typeBox.Name = "typeBox";
 			// SelectedIndexChanged, not TextChanged: Mono raises no TextChanged for a drop-down list.
-			this.typeBox.SelectedIndexChanged += new System.EventHandler(this.typeBox_TextChanged);
+			this.typeBox.SelectedIndexChanged += new System.EventHandler(this.typeBox_SelectedIndexChanged);
 			// 
 			// menuStrip1
 			// 
@@ -391,7 +391,7 @@ namespace DiaryViewer
 				Boolean user = false;
 				Boolean full = false;
 				Boolean paint = false;
-				Boolean system = false;
+				Boolean matchTexts = false;
 
 				if (regexp != "")
 				{
@@ -421,7 +421,7 @@ namespace DiaryViewer
 				// userButton makes the pattern match texts; otherwise it matches codes.
 				if (userButton.Checked)
 				{
-					system = true;
+					matchTexts = true;
 				}
 
 				diaryBox.Text = "";
@@ -435,12 +435,12 @@ namespace DiaryViewer
 				{
 					// Plain rows are buffered and flushed past 200000 characters; capacity sits
 					// just above that threshold.
-					StringBuilder temp = new StringBuilder(201000);
-					String temp2 = "";
+					StringBuilder plainRows = new StringBuilder(201000);
+					String row = "";
 
 					for (i = 0; i < texts.Count; i++)
 					{
-						temp2 = "";
+						row = "";
 
 						if (i < progressBar.Maximum)
 						{
@@ -453,37 +453,35 @@ namespace DiaryViewer
 							// The user view needs text longer than one character, because texts
 							// always start with a comma and a bare "," is the placeholder for a
 							// line that could not be split.
-							if (((user) && (filter == false) && (texts[i].Length > 1)) ||
-								((user) && (filter != false) && (paint != false) && (texts[i].Length >
+							if (((user) && (!filter) && (texts[i].Length > 1)) ||
+								((user) && (filter) && (paint) && (texts[i].Length >
 								1)) ||
-								((user) && (filter != false) && (system != false) &&
+								((user) && (filter) && (matchTexts) &&
 								(Regex.IsMatch(texts[i], regexp)) && (texts[i].Length > 1)) ||
-								((user) && (filter != false) && (system == false) && (Regex.IsMatch(
+								((user) && (filter) && (!matchTexts) && (Regex.IsMatch(
 								codes[i], regexp)) && (texts[i].Length > 1)))
 							{
-								temp2 = dates[i] + texts[i] + "\r\n";
+								row = dates[i] + texts[i] + "\r\n";
 							}
 							else
 							{
-								if (((full) && (filter == false)) ||
-									((full) && (filter != false) && (paint != false)) ||
-									((full) && (filter != false) && (system != false) && (Regex.IsMatch(
+								if (((full) && (!filter)) ||
+									((full) && (filter) && (paint)) ||
+									((full) && (filter) && (matchTexts) && (Regex.IsMatch(
 									texts[i], regexp))) ||
-									((full) && (filter != false) && (system == false) && (Regex.IsMatch(
+									((full) && (filter) && (!matchTexts) && (Regex.IsMatch(
 									codes[i], regexp))))
 								{
-									temp2 = dates[i] + texts[i] + codes[i] + "\r\n";
+									row = dates[i] + texts[i] + codes[i] + "\r\n";
 								}
 							}
 
 							// Buffered plain text is flushed first so rows keep their order, and
 							// the offset is taken before the green row is appended.
-							if (((temp2 != "") && (filter != false) && (paint != false) && (system !=
-								false) && (Regex.IsMatch(texts[i], regexp))) ||
-								((temp2 != "") && (filter != false) && (paint != false) && (system ==
-								false) && (Regex.IsMatch(codes[i], regexp))))
+							if (((row != "") && (filter) && (paint) && (matchTexts) && (Regex.IsMatch(texts[i], regexp))) ||
+								((row != "") && (filter) && (paint) && (!matchTexts) && (Regex.IsMatch(codes[i], regexp))))
 							{
-								diaryBox.AppendText(temp.ToString());
+								diaryBox.AppendText(plainRows.ToString());
 
 								if (foundlistindex >= foundlist.Length)
 								{
@@ -491,9 +489,9 @@ namespace DiaryViewer
 								}
 								foundlist[foundlistindex] = diaryBox.Text.Length;
 								foundlistindex++;
-								temp.Length = 0;
+								plainRows.Length = 0;
 								diaryBox.SelectionColor = Color.Green;
-								diaryBox.AppendText(temp2);
+								diaryBox.AppendText(row);
 								diaryBox.SelectionColor = Color.Black;
 							}
 							else
@@ -501,32 +499,32 @@ namespace DiaryViewer
 								// Restart rows are red only when they are not already a green
 								// match.
 								if (codes[i].Contains("restart") &&
-									(temp2 != ""))
+									(row != ""))
 								{
-									diaryBox.AppendText(temp.ToString());
-									temp.Length = 0;
+									diaryBox.AppendText(plainRows.ToString());
+									plainRows.Length = 0;
 									diaryBox.SelectionColor = Color.Red;
-									diaryBox.AppendText(temp2);
+									diaryBox.AppendText(row);
 									diaryBox.SelectionColor = Color.Black;
 								}
 								else
 								{
-									if (temp2 != "")
+									if (row != "")
 									{
-										temp.Append(temp2);
+										plainRows.Append(row);
 									}
 								}
 							}
 
-							if (temp.Length > 200000)
+							if (plainRows.Length > 200000)
 							{
-								diaryBox.AppendText(temp.ToString());
-								temp.Length = 0;
+								diaryBox.AppendText(plainRows.ToString());
+								plainRows.Length = 0;
 							}
 						}
 					}
 
-					diaryBox.AppendText(temp.ToString());
+					diaryBox.AppendText(plainRows.ToString());
 					progressBar.Value = progressBar.Maximum;
 
 					diaryBox.Focus();
@@ -558,7 +556,7 @@ namespace DiaryViewer
 					FileAccess.Read, FileShare.ReadWrite), Encoding.Default);
 				FileInfo fi = new FileInfo(path);
 				Byte[] buffer = br.ReadBytes((int)fi.Length);
-				int d = 0;
+				int nulCount = 0;
 
 				for (int i = 0; i < buffer.Length; i++)
 				{
@@ -566,14 +564,13 @@ namespace DiaryViewer
 					if (buffer[i] == 0)
 					{
 						buffer[i] = 33; // 33 = "!"
-						d++;
+						nulCount++;
 					}
 				}
 
-				if (d > 0)
+				if (nulCount > 0)
 				{
-					MessageBoxButtons button = MessageBoxButtons.OK;
-					MessageBox.Show(Forms.diaryError + "!!!\r\n" + Forms.errors + ": " + d, Forms.warning, button);
+					MessageBox.Show(Forms.diaryError + "!!!\r\n" + Forms.errors + ": " + nulCount, Forms.warning, MessageBoxButtons.OK);
 				}
 
 				br.Close();
@@ -690,8 +687,8 @@ namespace DiaryViewer
 
 		private void DiaryViewer_Shown(object sender, EventArgs e)
 		{
-			// Setting the index raises typeBox_TextChanged, which does nothing here because
-			// diaryBox is still empty.
+			// Setting the index raises typeBox_SelectedIndexChanged, which does nothing here
+			// because diaryBox is still empty.
 			typeBox.SelectedIndex = 0;
 			dates = new List<String>();
 			texts = new List<String>();
@@ -711,7 +708,7 @@ namespace DiaryViewer
 		/// its last comma, which drops the code part, since a code holds only its leading comma.
 		/// The full line starts with the user line, so Find still succeeds.
 		/// </summary>
-		private void typeBox_TextChanged(object sender, EventArgs e)
+		private void typeBox_SelectedIndexChanged(object sender, EventArgs e)
 		{
 			if (diaryBox.Text.Length > 0)
 			{
@@ -836,35 +833,35 @@ namespace DiaryViewer
 				codes = new List<String>();
 				filepath = new List<String>();
 
-				foreach (String fnn in ofd.FileNames)
+				foreach (String fileName in ofd.FileNames)
 				{
-					filepath.Add(fnn);
+					filepath.Add(fileName);
 
 					// The label is the last three directory components of the first file, e.g.
 					// "C:\a\b\c\d\x.log" gives "b\c\d", followed by every file name.
-					int i = Path.GetDirectoryName(fnn).Length;
+					int i = Path.GetDirectoryName(fileName).Length;
 
 					if (s == "")
 					{
-						String ss = Path.GetDirectoryName(fnn);
+						String directory = Path.GetDirectoryName(fileName);
 
 						for (int j = 0; j < 3; j++)
 						{
 							if (i > 0)
 							{
-								i = ss.LastIndexOf("\\", i - 1);
+								i = directory.LastIndexOf("\\", i - 1);
 							}
 						}
 
 						if (i >= 0)
 						{
-							s = ss.Substring(i + 1);
+							s = directory.Substring(i + 1);
 						}
 					}
 
-					s = s + " " + Path.GetFileName(fnn);
+					s = s + " " + Path.GetFileName(fileName);
 
-					LoadDiary(fnn, sortCheckBox.Checked);
+					LoadDiary(fileName, sortCheckBox.Checked);
 				}
 
 				nameLabel.Text = s;
