@@ -218,7 +218,7 @@ public class ServiceTests
         using (new TcpClient("127.0.0.1", 25603))
             Thread.Sleep(2000);
         service.Stop();
-        Desktop.Use((Project)typeof(MyNewService).GetField("p", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(service));
+        Desktop.Use((Project)typeof(MyNewService).GetField("project", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(service));
         string log = File.ReadAllText(Path.Combine(Path.GetDirectoryName(Path.GetDirectoryName(project)), "servicelog.txt"));
         Assert.Contains("Operation is not supported on this platform.|Stacktrace:  at SolmeRio.MyNewService.ListenerThread", log);
     }

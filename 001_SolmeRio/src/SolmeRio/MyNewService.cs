@@ -37,13 +37,13 @@ namespace SolmeRio
         private System.ComponentModel.IContainer components;
         internal static IUnityContainer Container { get; private set; }
         Lextm.SharpSnmpLib.Pipeline.SnmpEngine engine;
-        Project p = null;
-        string path = Application.StartupPath + "\\log.txt";
+        Project project = null;
+        string projectPath = Application.StartupPath + "\\log.txt";
         MIBObjectRegistry mib = null;
         private System.Timers.Timer timer;
         TcpListener server = null;
         UdpClient udpClient = null;
-        DateTime last = new DateTime(0);
+        DateTime settingsWriteTime = new DateTime(0);
         private Thread thread = null;
         private readonly object logLock = new object();
 
@@ -79,14 +79,13 @@ namespace SolmeRio
         private string GetTextDecryptValue(string xpath, XmlDocument settings)
         {
 
-            XmlNode userInfo = settings.DocumentElement.SelectSingleNode(xpath);
-            if (userInfo != null)
+            XmlNode node = settings.DocumentElement.SelectSingleNode(xpath);
+            if (node != null)
             {
-                string tmp = FindAttrValue(userInfo, "value");
+                string tmp = FindAttrValue(node, "value");
                 if (tmp != "")
                 {
-                    string r = Decrypt(tmp, "ENCRYPTION_KEY_PLACEHOLDER");
-                    return r;
+                    return Decrypt(tmp, "ENCRYPTION_KEY_PLACEHOLDER");
                 }
             }
             return "";
@@ -113,10 +112,10 @@ namespace SolmeRio
         private string GetTextValue(string xpath, XmlDocument settings)
         {
 
-            XmlNode userInfo = settings.DocumentElement.SelectSingleNode(xpath);
-            if (userInfo != null)
+            XmlNode node = settings.DocumentElement.SelectSingleNode(xpath);
+            if (node != null)
             {
-                string tmp = FindAttrValue(userInfo, "value");
+                string tmp = FindAttrValue(node, "value");
                 return tmp;
             }
             return "";
@@ -125,10 +124,10 @@ namespace SolmeRio
         private int GetIntValue(string xpath, XmlDocument settings, int defaultVal)
         {
 
-            XmlNode userInfo = settings.DocumentElement.SelectSingleNode(xpath);
-            if (userInfo != null)
+            XmlNode node = settings.DocumentElement.SelectSingleNode(xpath);
+            if (node != null)
             {
-                string tmp = FindAttrValue(userInfo, "value");
+                string tmp = FindAttrValue(node, "value");
                 int val = 0;
                 if (Int32.TryParse(tmp, out val))
                     return val;
@@ -140,10 +139,10 @@ namespace SolmeRio
         private bool GetBoolValue(string xpath, XmlDocument settings)
         {
 
-            XmlNode userInfo = settings.DocumentElement.SelectSingleNode(xpath);
-            if (userInfo != null)
+            XmlNode node = settings.DocumentElement.SelectSingleNode(xpath);
+            if (node != null)
             {
-                string tmp = FindAttrValue(userInfo, "value");
+                string tmp = FindAttrValue(node, "value");
                 if (tmp == "True")
                 {
                     return true;
@@ -160,9 +159,9 @@ namespace SolmeRio
                 if (File.Exists(path))
                 {
                     FileInfo info = new FileInfo(path);
-                    if (info.LastWriteTime > last)
+                    if (info.LastWriteTime > settingsWriteTime)
                     {
-                        last = info.LastWriteTime;
+                        settingsWriteTime = info.LastWriteTime;
                         XmlDocument settings = new XmlDocument();
                         string certPath = "";
                         string keyPath = "";
@@ -171,7 +170,7 @@ namespace SolmeRio
                         bool tls = false;
                         bool udp = false;
                         settings.Load(path);
-                        this.path = GetTextValue("//OTHER/SERVICEPATH", settings);
+                        projectPath = GetTextValue("//OTHER/SERVICEPATH", settings);
                         certPath = GetTextValue("//OTHER/SYSLOGCERTPATH", settings);
                         keyPath = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + @"\Branorio\BrabeNex" + @"\key.file";
                         syslogPort = GetIntValue("//OTHER/SYSLOGPORT", settings, 514);
@@ -189,7 +188,7 @@ namespace SolmeRio
                         string encPass = GetTextDecryptValue("//OTHER/ENCPASS", settings);
 
 
-                        Project project = new Project();
+                        Project newProject = new Project();
 
                         if (timer != null)
                             timer.Stop();
@@ -257,12 +256,12 @@ namespace SolmeRio
                             engine.Stop();
 
                         
-                        var handler1 = Container.Resolve<TrapV1MessageHandler>("TrapV1Handler");
-                        handler1.MessageReceived += WatcherTrapV1Received;
-                        var handler2 = Container.Resolve<TrapV2MessageHandler>("TrapV2Handler");
-                        handler2.MessageReceived += WatcherTrapV2Received;
-                        var handler3 = Container.Resolve<Lextm.SharpSnmpLib.Pipeline.InformRequestMessageHandler>("InformHandler");
-                        handler3.MessageReceived += WatcherInformRequestReceived;
+                        var trapV1Handler = Container.Resolve<TrapV1MessageHandler>("TrapV1Handler");
+                        trapV1Handler.MessageReceived += WatcherTrapV1Received;
+                        var trapV2Handler = Container.Resolve<TrapV2MessageHandler>("TrapV2Handler");
+                        trapV2Handler.MessageReceived += WatcherTrapV2Received;
+                        var informHandler = Container.Resolve<Lextm.SharpSnmpLib.Pipeline.InformRequestMessageHandler>("InformHandler");
+                        informHandler.MessageReceived += WatcherInformRequestReceived;
 
 
                         Container.RegisterInstance(typeof(OctetString), "eId", new OctetString(eid, 0));
@@ -281,12 +280,12 @@ namespace SolmeRio
                         mib = new MIBObjectRegistry(Application.StartupPath + "\\mib");
 
                         
-                        if (File.Exists(this.path))
+                        if (File.Exists(projectPath))
                         {
-                            project.OpenProject(this.path);
-                            project.PingDevices();
+                            newProject.OpenProject(projectPath);
+                            newProject.PingDevices();
                         }
-                        p = project;
+                        project = newProject;
 
                         if (thread != null)
                         {
@@ -342,10 +341,10 @@ namespace SolmeRio
                 }
                 if (udp)
                 {
-                    IPEndPoint iPEndPoint = new IPEndPoint(IPAddress.Any, syslogPort);
-                    udpClient = new UdpClient(iPEndPoint);
+                    IPEndPoint endPoint = new IPEndPoint(IPAddress.Any, syslogPort);
+                    udpClient = new UdpClient(endPoint);
                     UdpState udpState = new UdpState();
-                    udpState.e = iPEndPoint;
+                    udpState.e = endPoint;
                     udpState.u = udpClient;
                     udpClient.BeginReceive(new AsyncCallback(ReceiveCallback), udpState);
                 }
@@ -363,16 +362,12 @@ namespace SolmeRio
 
                             X509Certificate2 certificate = new X509Certificate2(certPath);
                             BinaryReader reader = new BinaryReader(File.Open(keyPath, FileMode.Open, FileAccess.Read));
-                            byte[] doc2 = reader.ReadBytes((int)reader.BaseStream.Length);
+                            byte[] encryptedKey = reader.ReadBytes((int)reader.BaseStream.Length);
                             reader.Close();
-                            byte[] dataBytesd = DecryptArr(doc2, "ENCRYPTION_KEY_PLACEHOLDER");
-                            Stream st = new MemoryStream(dataBytesd);
-                            StreamReader rd = new StreamReader(st);
-                            Stream st1 = new MemoryStream(dataBytesd);
-                            StreamReader rd1 = new StreamReader(st1);
+                            byte[] keyBytes = DecryptArr(encryptedKey, "ENCRYPTION_KEY_PLACEHOLDER");
+                            StreamReader keyReader = new StreamReader(new MemoryStream(keyBytes));
 
-                            string PrKey = rd1.ReadToEnd();
-                            PemReader pemReader = new PemReader(rd);
+                            PemReader pemReader = new PemReader(keyReader);
                             RSAParameters parameter = DotNetUtilities.ToRSAParameters((Org.BouncyCastle.Crypto.Parameters.RsaPrivateCrtKeyParameters)pemReader.ReadObject());
 
                             CspParameters csp = new CspParameters
@@ -382,14 +377,12 @@ namespace SolmeRio
                             RSACryptoServiceProvider provider = new RSACryptoServiceProvider(csp);
                             provider.ImportParameters(parameter);
                             certificate.PrivateKey = provider;
-                            var protocol = (SslProtocols)Enum.Parse(typeof(SslProtocols), "Tls12");
-                            
                             try
                             {
                                 var sslStream = new SslStream(socketStream, false);
-                                sslStream.AuthenticateAsServer(certificate, false, protocol, false);
+                                sslStream.AuthenticateAsServer(certificate, false, SslProtocols.Tls12, false);
                                 StateObject state = new StateObject();
-                                state.workSocket = sslStream;
+                                state.workStream = sslStream;
                                 sslStream.BeginRead(state.buffer, 0, StateObject.BUFFER_SIZE, new AsyncCallback(SSL_Callback), state);
                             }
                             catch (Exception ex)
@@ -402,7 +395,7 @@ namespace SolmeRio
                         else
                         {
                             StateObject state = new StateObject();
-                            state.workSocket = socketStream;
+                            state.workStream = socketStream;
                             socketStream.BeginRead(state.buffer, 0, StateObject.BUFFER_SIZE, new AsyncCallback(Read_Callback), state);
 
                         }
@@ -418,14 +411,14 @@ namespace SolmeRio
 
         public void WriteToLog(string message)
         {
-            if (this.path != "")
+            if (projectPath != "")
             {
-                string dir_path = Path.GetDirectoryName(Path.GetDirectoryName(this.path)) + @"\servicelog.txt";
+                string logPath = Path.GetDirectoryName(Path.GetDirectoryName(projectPath)) + @"\servicelog.txt";
                 string wr = DateTime.Now.ToString() + ": " + message + "\r\n";
                 // Callbacks on several threads log at once; each waits for the file to be free.
                 lock (logLock)
                 {
-                    StreamWriter writer = new StreamWriter(File.Open(dir_path, FileMode.Append), Encoding.Default);
+                    StreamWriter writer = new StreamWriter(File.Open(logPath, FileMode.Append), Encoding.Default);
                     writer.Write(wr);
                     writer.Close();
                 }
@@ -438,14 +431,12 @@ namespace SolmeRio
             StateObject state = (StateObject)ar.AsyncState;
             try
             {
-                NetworkStream handler = (NetworkStream)state.workSocket;
+                NetworkStream handler = (NetworkStream)state.workStream;
 
                 int bytesRead = handler.EndRead(ar);
                 if (bytesRead > 0)
                 {
-                    String s = "";
-                    s = System.Text.Encoding.UTF8.GetString(state.buffer, 0, bytesRead);
-                    ParseMsg(s);
+                    ParseMsg(Encoding.UTF8.GetString(state.buffer, 0, bytesRead));
                     handler.BeginRead(state.buffer, 0, StateObject.BUFFER_SIZE, new AsyncCallback(Read_Callback), state);
                 }
                 else
@@ -461,7 +452,7 @@ namespace SolmeRio
             }
             catch (Exception ex)
             {
-                state.workSocket.Close();
+                state.workStream.Close();
                 WriteToLog(ex.Message + "|Stacktrace:" + ex.StackTrace);
             }
             return;
@@ -479,9 +470,7 @@ namespace SolmeRio
                 {
                     if (receiveBytes.Length > 0)
                     {
-                        string s = "";
-                        s = System.Text.Encoding.UTF8.GetString(receiveBytes);
-                        ParseMsg(s);
+                        ParseMsg(Encoding.UTF8.GetString(receiveBytes));
                     }
                 }
                 finally
@@ -503,14 +492,12 @@ namespace SolmeRio
             StateObject state = (StateObject)ar.AsyncState;
             try
             {
-                SslStream handler = (SslStream)state.workSocket;
+                SslStream handler = (SslStream)state.workStream;
 
                 int bytesRead = handler.EndRead(ar);
                 if (bytesRead > 0)
                 {
-                    String s = "";
-                    s = Encoding.UTF8.GetString(state.buffer, 0, bytesRead);
-                    ParseMsg(s);
+                    ParseMsg(Encoding.UTF8.GetString(state.buffer, 0, bytesRead));
 
                     handler.BeginRead(state.buffer, 0, StateObject.BUFFER_SIZE, new AsyncCallback(SSL_Callback), state);
                 }
@@ -527,7 +514,7 @@ namespace SolmeRio
             }
             catch (Exception ex)
             {
-                state.workSocket.Close();
+                state.workStream.Close();
                 WriteToLog(ex.Message + "|Stacktrace:" + ex.StackTrace);
             }
             return;
@@ -536,13 +523,13 @@ namespace SolmeRio
 
         private void ParseMsg(string packet)
         {
-            SyslogRfc5424MsgParser objSyslogRfc5424MsgParser = new SyslogRfc5424MsgParser(packet);
-            objSyslogRfc5424MsgParser.Parse();
+            SyslogRfc5424MsgParser parser = new SyslogRfc5424MsgParser(packet);
+            parser.Parse();
 
-            foreach (SyslogRfc5424MsgParser.SyslogData item in objSyslogRfc5424MsgParser.SD)
+            foreach (SyslogRfc5424MsgParser.SyslogData item in parser.SD)
             {
                 string date = item.DataDateTime.MsgTime.ToString("dd-MM-yyyy HH:mm:ss.fff");
-                p.WriteToDevice(item.HostName, item.AppName, date + ": " + item.SyslogMessage, "Syslog");
+                project.WriteToDevice(item.HostName, item.AppName, date + ": " + item.SyslogMessage, "Syslog");
             }
         }
 
@@ -567,7 +554,7 @@ namespace SolmeRio
         {
             try
             {
-                p.PingDevices();
+                project.PingDevices();
                 LoadSettings();
             }
             catch (Exception ex)
@@ -601,10 +588,9 @@ namespace SolmeRio
                 foreach (var v in e.TrapV2Message.Scope.Pdu.Variables)
                 {
                     description = mib.GetDescription(v.Id.ToNumerical());
-                    string s = enterprise;
-                    enterprise = s + " | " + description + " : " + v.Data.ToString();
+                    enterprise = enterprise + " | " + description + " : " + v.Data.ToString();
                 }
-                p.WriteToDevice(ip, e.TrapV2Message.Enterprise.ToString(), enterprise, "Trap");
+                project.WriteToDevice(ip, e.TrapV2Message.Enterprise.ToString(), enterprise, "Trap");
             }
             catch (Exception ex)
             {

@@ -53,7 +53,6 @@ namespace SolmeRio
         }
         public void WriteToDevice(string ip, string text, string description, string type)
         {
-            System.IO.FileStream logStream = null;
             try
             {
                 foreach (Collections.TreeNode<NodeTag> node in devList)
@@ -75,11 +74,6 @@ namespace SolmeRio
             }
             catch (Exception)
             {
-            }
-            finally
-            {
-                if (logStream != null)
-                    logStream.Close();
             }
         }
 

@@ -17,6 +17,6 @@ namespace SolmeRio
         public byte[] buffer = new byte[BUFFER_SIZE];
         // Received data string.
         public StringBuilder sb = new StringBuilder();
-        public Stream workSocket = null;
+        public Stream workStream = null;
     }
 }
