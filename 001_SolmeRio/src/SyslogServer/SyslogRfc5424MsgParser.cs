@@ -69,8 +69,8 @@ namespace SyslogServer
         {
             public const int MAX_MSG_LEN = 2048;
             public const int MIN_MSG_LEN = 480;
-            public const char START_LEDING = '<';
-            public const char END_LEDING = '>';
+            public const char START_LEADING = '<';
+            public const char END_LEADING = '>';
             public const char NIL_VALUE = '-';
 
             public const string EXT_DATETIME_FORMAT = "dd-MM-yyyy HH:mm:ss.FFF";
@@ -79,7 +79,7 @@ namespace SyslogServer
             public const string TIME_FORMAT = "HH:mm:ss";
             public const string DATE_FORMAT = "dd-MM-yyyy";
 
-            public SyslogEktMessage EktMessage = null;
+            public SyslogExtMessage ExtMessage = null;
 
             public int FacilityVal { get { return this.Facility; } }
             public int SeverityVal { get { return this.Severity; } }
@@ -214,11 +214,11 @@ namespace SyslogServer
                 return this.SyslogMessage;
             }
 
-            public SyslogEktMessage GetEktMessage()
+            public SyslogExtMessage GetExtMessage()
             {
-                if (this.EktMessage == null)
-                    return new SyslogEktMessage("", true);
-                return this.EktMessage;
+                if (this.ExtMessage == null)
+                    return new SyslogExtMessage("", true);
+                return this.ExtMessage;
             }
 
 
@@ -262,37 +262,37 @@ namespace SyslogServer
             public bool SetHostName(string host)
             {
                 this.HostName = host;
-                return this.HostName != null ? true : false;
+                return this.HostName != null;
             }
 
             public bool SetAppName(string name)
             {
                 this.AppName = name;
-                return this.AppName != null ? true : false;
+                return this.AppName != null;
             }
 
             public bool SetProcId(string name)
             {
                 this.ProcId = name;
-                return this.ProcId != null ? true : false;
+                return this.ProcId != null;
             }
 
             public bool SetMsgId(string name)
             {
                 this.MsgId = name;
-                return this.MsgId != null ? true : false;
+                return this.MsgId != null;
             }
 
             public bool SetSD(string sd)
             {
                 this.StructuredData = sd;
-                return this.StructuredData != null ? true : false;
+                return this.StructuredData != null;
             }
 
             /// <summary>
             /// When no valid timestamp was parsed earlier, the time and the text are taken from the
             /// embedded message instead. That means SetDateTime must run before this call for the
-            /// parsed time to win. Any exception from SyslogEktMessage leaves SyslogMessage as the
+            /// parsed time to win. Any exception from SyslogExtMessage leaves SyslogMessage as the
             /// raw text and returns false.
             /// </summary>
             public bool SetSysMsg(string sd, bool fromOriginalMsg = false)
@@ -300,11 +300,11 @@ namespace SyslogServer
                 this.SyslogMessage = sd;
                 try
                 {
-                    this.EktMessage = new SyslogEktMessage(sd, !fromOriginalMsg);
+                    this.ExtMessage = new SyslogExtMessage(sd, !fromOriginalMsg);
                     if (this.DataDateTime.IsValid == false)
                     {
-                        this.DataDateTime = this.EktMessage.MessageTimestamp;
-                        this.SyslogMessage = this.EktMessage.MessageData;
+                        this.DataDateTime = this.ExtMessage.MessageTimestamp;
+                        this.SyslogMessage = this.ExtMessage.MessageData;
                     }
                         
                 }
@@ -312,7 +312,7 @@ namespace SyslogServer
                 {
                     return false;
                 }
-                return this.SyslogMessage != null ? true : false;
+                return this.SyslogMessage != null;
             }
 
             public XElement ToXElement()
@@ -381,7 +381,7 @@ namespace SyslogServer
         /// from the text before its first occurrence in the remaining buffer, and that part is then
         /// consumed. Leading empty pieces stay empty and are skipped by Parse.
         /// </summary>
-        public string[] PreapareMessages(string msg)
+        public string[] PrepareMessages(string msg)
         {
             string pattern = "<[0-9]{1,}>";
             string[] s = Regex.Split(msg, pattern);
@@ -401,7 +401,7 @@ namespace SyslogServer
 
         public virtual bool Parse()
         {
-            string[] messages = PreapareMessages(Message);
+            string[] messages = PrepareMessages(Message);
 
             Parsed = true;
             string msg;
@@ -543,7 +543,7 @@ namespace SyslogServer
         {
             if (sd != null)
             {
-                using (StreamWriter outfile = new StreamWriter(uri, fm == FileMode.Append ? true : false))
+                using (StreamWriter outfile = new StreamWriter(uri, fm == FileMode.Append))
                 {
                     outfile.WriteLine(sd.ToString() + System.Environment.NewLine);
                 }
@@ -566,10 +566,10 @@ namespace SyslogServer
 
             try
             {
-                if (tmpStr.StartsWith(SyslogData.START_LEDING.ToString()))
+                if (tmpStr.StartsWith(SyslogData.START_LEADING.ToString()))
                 {
                     tmpStr = tmpStr.Remove(0, 1);
-                    endPri = tmpStr.IndexOf(SyslogData.END_LEDING);
+                    endPri = tmpStr.IndexOf(SyslogData.END_LEADING);
                     if (endPri > 0)
                     {
                         tmpStr = tmpStr.Substring(0, endPri);
@@ -586,7 +586,7 @@ namespace SyslogServer
                 // endPri is counted after the leading '<' was removed, so skipping endPri + 2 also
                 // covers both brackets. For example, "<34>1 ..." leaves "1 ...".
                 if( pri >= 0 )
-                    msg = msg.Substring(endPri+2);  //  Remove '<' + readed part of message + '>'
+                    msg = msg.Substring(endPri+2);  //  Remove '<' + read part of message + '>'
             }
             return pri;
         }
@@ -667,8 +667,7 @@ namespace SyslogServer
                 tmp = tmp.Remove(0, 1);
 
                 // Get first word
-                int term;
-                term = term = tmp.IndexOf(' ');
+                int term = tmp.IndexOf(' ');
                 if (term >= 0)
                 {
                     tmp = tmp.Substring(0, term + 1);

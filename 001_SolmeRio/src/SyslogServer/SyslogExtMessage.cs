@@ -7,7 +7,7 @@ namespace SyslogServer
     /// The free text of a syslog message, which may begin with its own date and time in one of the
     /// SyslogData formats. That time stands in for the header's when the header has none.
     /// </summary>
-    public class SyslogEktMessage
+    public class SyslogExtMessage
     {
         private static readonly string[] DateTimeFormats =
         {
@@ -29,7 +29,7 @@ namespace SyslogServer
         /// With readTimestamp, a leading "date time", time or date is taken off the text into
         /// MessageTimestamp; otherwise, or when none is there, the time is now and marked invalid.
         /// </summary>
-        public SyslogEktMessage(string msg, bool readTimestamp)
+        public SyslogExtMessage(string msg, bool readTimestamp)
         {
             MessageTimestamp = new SyslogRfc5424MsgParser.SyslogDateTime();
             MessageData = msg;
