@@ -412,7 +412,7 @@ public class GraficDisplayTests : IDisposable
             }
             else if (form is TimeSpanPicker)
                 for (int i = 0; i < 20; i++)
-                    Ui.Get<Button>(form, "milisecondPButton").PerformClick();
+                    Ui.Get<Button>(form, "millisecondPButton").PerformClick();
             Ui.Get<Button>(form, "okButton").PerformClick();
         };
     }

@@ -13,7 +13,7 @@ namespace GraficDisplay
         /// sources are expected to have the same length, since dst2 is sized by src2 but filled by
         /// src1.
         /// </summary>
-        public static float[] FunFI0(ComtradeData dst, DataSource src1, DataSource src2)
+        public static float[] FunFI0(ComtradeData comData, DataSource src1, DataSource src2)
         {
             float a, b, c, d, e, f, g, h, x, y, angle;
             float[] dst1 = new float[src1.Length];
@@ -34,7 +34,7 @@ namespace GraficDisplay
             // sampling rate only. For example, 1000 Hz / 50 Hz gives N = 20. Every sliding window
             // below spans exactly N samples, so each source needs at least N samples or the first
             // window reads past its end.
-            int N = System.Convert.ToInt32(System.Math.Round((float)dst.SamplingRates[0].SampleRate / dst.LineFrequency));
+            int N = System.Convert.ToInt32(System.Math.Round((float)comData.SamplingRates[0].SampleRate / comData.LineFrequency));
             f = 180; //разовое
             a = 0; b = 0; c = 0; d = 0; e = 0; g = 0; h = 0;
             for (int n = 0; n < N; n++)
@@ -113,7 +113,7 @@ namespace GraficDisplay
         /// Returns the ratio of the fundamental amplitudes of the first signal to the second, per
         /// sample. A zero denominator gives 0.
         /// </summary>
-        public static float[] FunDIV(ComtradeData dst, DataSource src1, DataSource src2)
+        public static float[] FunDIV(ComtradeData comData, DataSource src1, DataSource src2)
         {
             float a, b, c, d, e, g, h, x=0, y=0;
             float[] dst1 = new float[src1.Length];
@@ -128,7 +128,7 @@ namespace GraficDisplay
             {
                 SourceData2[I] = (float)src2.Samples[I].y;
             }
-            int N = System.Convert.ToInt32(System.Math.Round((float)dst.SamplingRates[0].SampleRate / dst.LineFrequency));
+            int N = System.Convert.ToInt32(System.Math.Round((float)comData.SamplingRates[0].SampleRate / comData.LineFrequency));
             d = 0; //разовое
             a = 0; b = 0; c = 0; d = 0; e = 0; g = 0; h = 0;
             for (int n = 0; n < N; n++)
@@ -204,7 +204,7 @@ namespace GraficDisplay
         /// Returns the RMS value of harmonic number ord over a sliding one-cycle window. ord = 1 is
         /// the fundamental.
         /// </summary>
-        public static float[] FunHRM(ComtradeData dst, DataSource src, int ord)
+        public static float[] FunHRM(ComtradeData comData, DataSource src, int ord)
         {
             float a, b, c, d, e;
             float[] dst1 = new float[src.Length];
@@ -214,7 +214,7 @@ namespace GraficDisplay
             {
                 SourceData[I] = (float)src.Samples[I].y;
             }
-            int N = System.Convert.ToInt32(System.Math.Round((float)dst.SamplingRates[0].SampleRate / dst.LineFrequency));
+            int N = System.Convert.ToInt32(System.Math.Round((float)comData.SamplingRates[0].SampleRate / comData.LineFrequency));
             e = 0;
             a = 0;
             b = 0;
@@ -269,7 +269,7 @@ namespace GraficDisplay
         /// sample. The output therefore oscillates instead of staying flat. The first N values are
         /// the unmodulated peak.
         /// </summary>
-        public static float[] FunHRMTMP(ComtradeData dst, DataSource src, int ord)
+        public static float[] FunHRMTMP(ComtradeData comData, DataSource src, int ord)
         {
             float a, b, c, d, e;
             float[] dst1 = new float[src.Length];
@@ -279,7 +279,7 @@ namespace GraficDisplay
             {
                 SourceData[I] = (float)(src.Samples[I].y);
             }
-            int N = System.Convert.ToInt32(System.Math.Round((float)dst.SamplingRates[0].SampleRate / dst.LineFrequency));
+            int N = System.Convert.ToInt32(System.Math.Round((float)comData.SamplingRates[0].SampleRate / comData.LineFrequency));
             e = 0;
             a = 0;
             b = 0;
@@ -332,7 +332,7 @@ namespace GraficDisplay
         /// Returns the mean of the sample-wise product over one cycle, which is active power when
         /// given a voltage and a current.
         /// </summary>
-        public static float[] FunMPW(ComtradeData dst, DataSource src1, DataSource src2)
+        public static float[] FunMPW(ComtradeData comData, DataSource src1, DataSource src2)
         {
             float a, b;
             float[] dst1 = new float[src1.Length];
@@ -347,7 +347,7 @@ namespace GraficDisplay
             {
                 SourceData2[I] = (float)src2.Samples[I].y;
             }
-            int N = System.Convert.ToInt32(System.Math.Round((float)dst.SamplingRates[0].SampleRate / dst.LineFrequency));
+            int N = System.Convert.ToInt32(System.Math.Round((float)comData.SamplingRates[0].SampleRate / comData.LineFrequency));
             b = 0;
             a = 0;
             for (int n = 0; n < N; n++)
@@ -387,7 +387,7 @@ namespace GraficDisplay
         /// <summary>
         /// Sample-wise product. src2 must have at least as many samples as src1.
         /// </summary>
-        public static float[] FunIP(ComtradeData dst, DataSource src1, DataSource src2)
+        public static float[] FunIP(ComtradeData comData, DataSource src1, DataSource src2)
         {
             float[] dst1 = new float[src1.Length];
             for (int I = 0; I < src1.Length; I++)
@@ -400,7 +400,7 @@ namespace GraficDisplay
         /// Sample-wise sum of all sources. The length comes from src[0], so src must not be empty
         /// and every source needs at least that many samples.
         /// </summary>
-        public static float[] FunSUM(ComtradeData dst, DataSource[] src)
+        public static float[] FunSUM(ComtradeData comData, DataSource[] src)
         {
             float[] dst1 = new float[src[0].Length];
             for (int I = 0; I < src[0].Length; I++)
@@ -415,7 +415,7 @@ namespace GraficDisplay
         /// <summary>
         /// Sample-wise difference src1 − src2, with the same length rule as FunIP.
         /// </summary>
-        public static float[] FunDIF(ComtradeData dst, DataSource src1, DataSource src2)
+        public static float[] FunDIF(ComtradeData comData, DataSource src1, DataSource src2)
         {
             float[] dst1 = new float[src1.Length];
             for (int I = 0; I < src1.Length; I++)
@@ -429,7 +429,7 @@ namespace GraficDisplay
         /// divided by 2 equals the product of the RMS values. For example, peaks of 100 and 10 give
         /// 500. Unlike FunFI0 and FunDIV, small samples are not zeroed here.
         /// </summary>
-        public static float[] FunMUL(ComtradeData dst, DataSource src1, DataSource src2)
+        public static float[] FunMUL(ComtradeData comData, DataSource src1, DataSource src2)
         {
             float a, b, c, d, e, g, h, x, y;
             float[] dst1 = new float[src1.Length];
@@ -444,7 +444,7 @@ namespace GraficDisplay
             {
                 SourceData2[I] = (float)src2.Samples[I].y;
             }
-            int N = System.Convert.ToInt32(System.Math.Round((float)dst.SamplingRates[0].SampleRate / dst.LineFrequency));
+            int N = System.Convert.ToInt32(System.Math.Round((float)comData.SamplingRates[0].SampleRate / comData.LineFrequency));
             y = 0; //разовое
             a = 0; b = 0; c = 0; d = 0; e = 0; g = 0; h = 0;
             for (int n = 0; n < N; n++)
@@ -506,7 +506,7 @@ namespace GraficDisplay
         /// Returns the true RMS over a sliding one-cycle window, including all harmonics. For
         /// example, a sine of peak 100 gives about 70.7.
         /// </summary>
-        public static float[] FunRMS(ComtradeData dst, DataSource src)
+        public static float[] FunRMS(ComtradeData comData, DataSource src)
         {
             float a, b;
             float[] dst1 = new float[src.Length];
@@ -516,7 +516,7 @@ namespace GraficDisplay
             {
                 SourceData[I] = (float)(src.Samples[I].y);
             }
-            int N = System.Convert.ToInt32(System.Math.Round((float)dst.SamplingRates[0].SampleRate / dst.LineFrequency));
+            int N = System.Convert.ToInt32(System.Math.Round((float)comData.SamplingRates[0].SampleRate / comData.LineFrequency));
             b = 0;   //разовое
             a = 0;
             for (int n = 0; n < N; n++)

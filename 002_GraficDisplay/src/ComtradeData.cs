@@ -567,7 +567,7 @@ namespace GraficDisplay
 						timeUnit = "s";
 						TimeMultiplier /= 1000000;
 					}
-					else if (TimeMultiplier >= 1000) // miliseconds
+					else if (TimeMultiplier >= 1000) // milliseconds
 					{
 						timeUnit = "ms";
 						TimeMultiplier /= 1000;
@@ -851,7 +851,7 @@ namespace GraficDisplay
 					// Digital states are packed 16 per pair of bytes: each new bit enters at the
 					// top and shifts earlier ones down, so channel 0 ends up in bit 0 of the first
 					// byte.
-					byte firstByteByte = 0;
+					byte firstByte = 0;
 					byte secondByte = 0;
 					int bitsIndex = 0;
 					for (int i = 0; i < entry.DigitalValues.Length; i++)
@@ -859,9 +859,9 @@ namespace GraficDisplay
 						if (bitsIndex < 8)
 						{
 							if (entry.DigitalValues[i])
-								firstByteByte = (byte)((firstByteByte >> 1) | 0x80);
+								firstByte = (byte)((firstByte >> 1) | 0x80);
 							else
-								firstByteByte = (byte)(firstByteByte >> 1);
+								firstByte = (byte)(firstByte >> 1);
 						}
 						else
 						{
@@ -877,9 +877,9 @@ namespace GraficDisplay
 						{
 							bitsIndex = 0;
 							// save bytes
-							bw.Write(firstByteByte);
+							bw.Write(firstByte);
 							bw.Write(secondByte);
-							firstByteByte = 0;
+							firstByte = 0;
 							secondByte = 0;
 						}
 					}
@@ -889,10 +889,10 @@ namespace GraficDisplay
 						// Shifts a partly filled pair so the first channel lands in bit 0; e.g. 3
 						// bits shift right by 5.
 						if (bitsIndex < 8)
-							firstByteByte = (byte)(firstByteByte >> (8 - bitsIndex));
+							firstByte = (byte)(firstByte >> (8 - bitsIndex));
 						else
 							secondByte = (byte)(secondByte >> (16 - bitsIndex));
-						bw.Write(firstByteByte);
+						bw.Write(firstByte);
 						bw.Write(secondByte);
 					}
 
@@ -952,11 +952,11 @@ namespace GraficDisplay
 					int index = 0;
 					for (int i = 0; i < length; i++)
 					{
-						byte firstByteByte = br.ReadByte();
+						byte firstByte = br.ReadByte();
 						byte secondByte = br.ReadByte();
 						for (int j = 0; j < 8; j++)
 						{
-							if (((firstByteByte >> j) & 1) != 0)
+							if (((firstByte >> j) & 1) != 0)
 							{
 								if (index < entry.DigitalValues.Length)
 									entry.DigitalValues[index] = true;

@@ -72,7 +72,7 @@ namespace GraficDisplay
             this.optionsButton = new System.Windows.Forms.ToolStripButton();
             this.toolStripSeparator13 = new System.Windows.Forms.ToolStripSeparator();
             this.newStripButton = new System.Windows.Forms.ToolStripButton();
-            this.newWindowStrpButton = new System.Windows.Forms.ToolStripButton();
+            this.newWindowStripButton = new System.Windows.Forms.ToolStripButton();
             this.phasorStripButton = new System.Windows.Forms.ToolStripButton();
             this.toolStripSeparator14 = new System.Windows.Forms.ToolStripSeparator();
             this.infoStripButton = new System.Windows.Forms.ToolStripButton();
@@ -368,7 +368,7 @@ namespace GraficDisplay
             this.optionsButton,
             this.toolStripSeparator13,
             this.newStripButton,
-            this.newWindowStrpButton,
+            this.newWindowStripButton,
             this.phasorStripButton,
             this.toolStripSeparator14,
             this.infoStripButton});
@@ -469,12 +469,12 @@ namespace GraficDisplay
             this.newStripButton.Name = "newStripButton";
             this.newStripButton.Click += new System.EventHandler(this.stwórzNowyToolStripMenuItem_Click);
             // 
-            // newWindowStrpButton
+            // newWindowStripButton
             // 
-            resources.ApplyResources(this.newWindowStrpButton, "newWindowStrpButton");
-            this.newWindowStrpButton.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
-            this.newWindowStrpButton.Name = "newWindowStrpButton";
-            this.newWindowStrpButton.Click += new System.EventHandler(this.stwórzNowyWNowymOknieToolStripMenuItem_Click);
+            resources.ApplyResources(this.newWindowStripButton, "newWindowStripButton");
+            this.newWindowStripButton.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
+            this.newWindowStripButton.Name = "newWindowStripButton";
+            this.newWindowStripButton.Click += new System.EventHandler(this.stwórzNowyWNowymOknieToolStripMenuItem_Click);
             // 
             // phasorStripButton
             // 
@@ -585,7 +585,7 @@ namespace GraficDisplay
         private System.Windows.Forms.ToolStripButton optionsButton;
         private System.Windows.Forms.ToolStripSeparator toolStripSeparator13;
         private System.Windows.Forms.ToolStripButton newStripButton;
-        private System.Windows.Forms.ToolStripButton newWindowStrpButton;
+        private System.Windows.Forms.ToolStripButton newWindowStripButton;
         private System.Windows.Forms.ToolStripButton phasorStripButton;
         private System.Windows.Forms.ToolStripSeparator toolStripSeparator14;
         private System.Windows.Forms.ToolStripButton infoStripButton;

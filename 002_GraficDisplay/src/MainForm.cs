@@ -105,30 +105,30 @@ namespace GraficDisplay
                     return ds.GraphColor = greenColors[num % 7];                               
 
                 case "WHITE":
-                    Color[] colors2 = { Color.DarkRed, Color.DarkSlateGray, Color.DarkCyan, Color.DarkGreen, Color.DarkBlue, Color.DarkMagenta, Color.DeepPink };
-                    return ds.GraphColor = colors2[num % 7];
+                    Color[] whiteColors = { Color.DarkRed, Color.DarkSlateGray, Color.DarkCyan, Color.DarkGreen, Color.DarkBlue, Color.DarkMagenta, Color.DeepPink };
+                    return ds.GraphColor = whiteColors[num % 7];
                       
                 case "BLUE":
-                    Color[] colors1 = { Color.Red, Color.Orange, Color.Yellow, Color.LightGreen, Color.Blue, Color.DarkSalmon, Color.LightPink};
-                    return ds.GraphColor = colors1[num % 7];                   
+                    Color[] blueColors = { Color.Red, Color.Orange, Color.Yellow, Color.LightGreen, Color.Blue, Color.DarkSalmon, Color.LightPink};
+                    return ds.GraphColor = blueColors[num % 7];                   
                     
 
                 case "GRAY":
-                    Color[] colors3 = { Color.DarkRed, Color.DarkSlateGray, Color.DarkCyan, Color.DarkGreen, Color.DarkBlue, Color.DarkMagenta, Color.DeepPink };
-                    return ds.GraphColor = colors3[num % 7];                                        
+                    Color[] grayColors = { Color.DarkRed, Color.DarkSlateGray, Color.DarkCyan, Color.DarkGreen, Color.DarkBlue, Color.DarkMagenta, Color.DeepPink };
+                    return ds.GraphColor = grayColors[num % 7];                                        
 
                 case "RED":
-                    Color[] colors6 = { Color.DarkCyan, Color.Yellow, Color.DarkCyan, Color.DarkGreen, Color.DarkBlue, Color.DarkMagenta, Color.DeepPink };
-                    return ds.GraphColor = colors6[num % 7];                                        
+                    Color[] redColors = { Color.DarkCyan, Color.Yellow, Color.DarkCyan, Color.DarkGreen, Color.DarkBlue, Color.DarkMagenta, Color.DeepPink };
+                    return ds.GraphColor = redColors[num % 7];                                        
 
                 case "LIGHT_BLUE":
-                    Color[] colors4 = { Color.DarkRed, Color.DarkSlateGray, Color.DarkCyan, Color.DarkGreen, Color.DarkBlue, Color.DarkMagenta, Color.DeepPink };
-                    return ds.GraphColor = colors4[num % 7];
+                    Color[] lightBlueColors = { Color.DarkRed, Color.DarkSlateGray, Color.DarkCyan, Color.DarkGreen, Color.DarkBlue, Color.DarkMagenta, Color.DeepPink };
+                    return ds.GraphColor = lightBlueColors[num % 7];
                     
 
                 case "BLACK":
-                    Color[] colors5 = { Color.FromArgb(255, 0, 0), Color.FromArgb(0, 255, 0), Color.FromArgb(255, 255, 0), Color.FromArgb(64, 64, 255), Color.FromArgb(0, 255, 255), Color.FromArgb(255, 0, 255), Color.FromArgb(255, 128, 0) };
-                    return ds.GraphColor = colors5[num % 7];                                      
+                    Color[] blackColors = { Color.FromArgb(255, 0, 0), Color.FromArgb(0, 255, 0), Color.FromArgb(255, 255, 0), Color.FromArgb(64, 64, 255), Color.FromArgb(0, 255, 255), Color.FromArgb(255, 0, 255), Color.FromArgb(255, 128, 0) };
+                    return ds.GraphColor = blackColors[num % 7];                                      
             }
             return Color.Black;
         }
@@ -152,9 +152,9 @@ namespace GraficDisplay
                     break;
 
                 case "WHITE":
-                    Color[] colors2 = { Color.DarkRed, Color.DarkSlateGray, Color.DarkCyan, Color.DarkGreen, Color.DarkBlue, Color.DarkMagenta, Color.DeepPink };
+                    Color[] whiteColors = { Color.DarkRed, Color.DarkSlateGray, Color.DarkCyan, Color.DarkGreen, Color.DarkBlue, Color.DarkMagenta, Color.DeepPink };
                     for (int i = 0; i < NumGraphs; i++)
-                        display.SetDataSourceColor(i, colors2[i % 7]);
+                        display.SetDataSourceColor(i, whiteColors[i % 7]);
 
                     display.BackgroundColorTop = Color.White;
                     display.BackgroundColorBot = Color.White;
@@ -163,9 +163,9 @@ namespace GraficDisplay
                     break;
 
                 case "BLUE":
-                    Color[] colors1 = { Color.Red, Color.Orange, Color.Yellow, Color.LightGreen, Color.Blue, Color.DarkSalmon, Color.LightPink };
+                    Color[] blueColors = { Color.Red, Color.Orange, Color.Yellow, Color.LightGreen, Color.Blue, Color.DarkSalmon, Color.LightPink };
                     for (int i = 0; i < NumGraphs; i++)
-                        display.SetDataSourceColor(i, colors1[i % 7]);
+                        display.SetDataSourceColor(i, blueColors[i % 7]);
 
                     display.BackgroundColorTop = Color.Navy;
                     display.BackgroundColorBot = Color.FromArgb(0, 0, 64);
@@ -174,9 +174,9 @@ namespace GraficDisplay
                     break;
 
                 case "GRAY":
-                    Color[] colors3 = { Color.DarkRed, Color.DarkSlateGray, Color.DarkCyan, Color.DarkGreen, Color.DarkBlue, Color.DarkMagenta, Color.DeepPink };
+                    Color[] grayColors = { Color.DarkRed, Color.DarkSlateGray, Color.DarkCyan, Color.DarkGreen, Color.DarkBlue, Color.DarkMagenta, Color.DeepPink };
                     for (int i = 0; i < NumGraphs; i++)
-                        display.SetDataSourceColor(i, colors3[i % 7]);
+                        display.SetDataSourceColor(i, grayColors[i % 7]);
 
                     display.BackgroundColorTop = Color.White;
                     display.BackgroundColorBot = Color.LightGray;
@@ -185,9 +185,9 @@ namespace GraficDisplay
                     break;
                     
                 case "RED":
-                    Color[] colors6 = { Color.DarkCyan, Color.Yellow, Color.DarkCyan, Color.DarkGreen, Color.DarkBlue, Color.DarkMagenta, Color.DeepPink };
+                    Color[] redColors = { Color.DarkCyan, Color.Yellow, Color.DarkCyan, Color.DarkGreen, Color.DarkBlue, Color.DarkMagenta, Color.DeepPink };
                     for (int i = 0; i < NumGraphs; i++)
-                        display.SetDataSourceColor(i, colors6[i % 7]);
+                        display.SetDataSourceColor(i, redColors[i % 7]);
 
                     display.BackgroundColorTop = Color.DarkRed;
                     display.BackgroundColorBot = Color.Black;
@@ -196,9 +196,9 @@ namespace GraficDisplay
                     break;  
 
                 case "LIGHT_BLUE":
-                    Color[] colors4 = { Color.DarkRed, Color.DarkSlateGray, Color.DarkCyan, Color.DarkGreen, Color.DarkBlue, Color.DarkMagenta, Color.DeepPink };
+                    Color[] lightBlueColors = { Color.DarkRed, Color.DarkSlateGray, Color.DarkCyan, Color.DarkGreen, Color.DarkBlue, Color.DarkMagenta, Color.DeepPink };
                     for (int i = 0; i < NumGraphs; i++)
-                        display.SetDataSourceColor(i, colors4[i % 7]);
+                        display.SetDataSourceColor(i, lightBlueColors[i % 7]);
 
                     display.BackgroundColorTop = Color.White;
                     display.BackgroundColorBot = Color.FromArgb(183, 183, 255);
@@ -207,9 +207,9 @@ namespace GraficDisplay
                     break;
 
                 case "BLACK":
-                    Color[] colors5 = { Color.FromArgb(255, 0, 0), Color.FromArgb(0, 255, 0), Color.FromArgb(255, 255, 0), Color.FromArgb(64, 64, 255), Color.FromArgb(0, 255, 255), Color.FromArgb(255, 0, 255), Color.FromArgb(255, 128, 0) };
+                    Color[] blackColors = { Color.FromArgb(255, 0, 0), Color.FromArgb(0, 255, 0), Color.FromArgb(255, 255, 0), Color.FromArgb(64, 64, 255), Color.FromArgb(0, 255, 255), Color.FromArgb(255, 0, 255), Color.FromArgb(255, 128, 0) };
                     for (int i = 0; i < NumGraphs; i++)
-                        display.SetDataSourceColor(i, colors5[i % 7]);
+                        display.SetDataSourceColor(i, blackColors[i % 7]);
 
                     display.BackgroundColorTop = Color.Black;
                     display.BackgroundColorBot = Color.Black;
@@ -955,43 +955,43 @@ namespace GraficDisplay
                                 var ds = display.GetDataSource(j);
 
                                 XmlNode ch = doc.CreateNode(XmlNodeType.Element, "CHANNEL", "");
-                                XmlAttribute index = doc.CreateAttribute("Index");
-                                index.Value = ds.Index.ToString();
-                                ch.Attributes.Append(index);
+                                XmlAttribute attr = doc.CreateAttribute("Index");
+                                attr.Value = ds.Index.ToString();
+                                ch.Attributes.Append(attr);
 
-                                index = doc.CreateAttribute("Location");
-                                index.Value = j.ToString();
-                                ch.Attributes.Append(index);
+                                attr = doc.CreateAttribute("Location");
+                                attr.Value = j.ToString();
+                                ch.Attributes.Append(attr);
 
-                                index = doc.CreateAttribute("Name");
-                                index.Value = ds.Name;
-                                ch.Attributes.Append(index);
+                                attr = doc.CreateAttribute("Name");
+                                attr.Value = ds.Name;
+                                ch.Attributes.Append(attr);
 
-                                index = doc.CreateAttribute("Visible");
-                                index.Value = display.GetActiveGraph(j).ToString();
-                                ch.Attributes.Append(index);
+                                attr = doc.CreateAttribute("Visible");
+                                attr.Value = display.GetActiveGraph(j).ToString();
+                                ch.Attributes.Append(attr);
 
-                                index = doc.CreateAttribute("YD0");
-                                index.Value = ds.YD0.ToString(CultureInfo.InvariantCulture);
-                                ch.Attributes.Append(index);
+                                attr = doc.CreateAttribute("YD0");
+                                attr.Value = ds.YD0.ToString(CultureInfo.InvariantCulture);
+                                ch.Attributes.Append(attr);
 
-                                index = doc.CreateAttribute("YD1");
-                                index.Value = ds.YD1.ToString(CultureInfo.InvariantCulture);
-                                ch.Attributes.Append(index);
+                                attr = doc.CreateAttribute("YD1");
+                                attr.Value = ds.YD1.ToString(CultureInfo.InvariantCulture);
+                                ch.Attributes.Append(attr);
 
-                                index = doc.CreateAttribute("GenType");
+                                attr = doc.CreateAttribute("GenType");
                                 // Empty strings stand in for missing values, so every CHANNEL
                                 // carries all attributes.
-                                index.Value = ds.GenType ?? "";
-                                ch.Attributes.Append(index);
+                                attr.Value = ds.GenType ?? "";
+                                ch.Attributes.Append(attr);
 
-                                index = doc.CreateAttribute("V1");
-                                index.Value = ds.V1 ?? "";
-                                ch.Attributes.Append(index);
+                                attr = doc.CreateAttribute("V1");
+                                attr.Value = ds.V1 ?? "";
+                                ch.Attributes.Append(attr);
 
-                                index = doc.CreateAttribute("V2");
-                                index.Value = ds.V2 ?? "";
-                                ch.Attributes.Append(index);
+                                attr = doc.CreateAttribute("V2");
+                                attr.Value = ds.V2 ?? "";
+                                ch.Attributes.Append(attr);
 
                                 root.AppendChild(ch);
                                 break;

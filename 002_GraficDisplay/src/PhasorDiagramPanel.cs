@@ -26,7 +26,7 @@ namespace GraficDisplay
 
         private int BigCircleLeft;		
         private int BigCircleTop;		
-        private Rectangle BigCirecleRect;	
+        private Rectangle BigCircleRect;	
 
         private Point center = new Point(0,0); 	
 
@@ -122,12 +122,12 @@ namespace GraficDisplay
             if(width < 1)
                 width = 1;
 
-            this.BigCirecleRect = new Rectangle(
+            this.BigCircleRect = new Rectangle(
                 this.BigCircleLeft,
                 this.BigCircleTop,
                 width,
                 width);
-            this.BigCircleR = this.BigCirecleRect.Width/2;
+            this.BigCircleR = this.BigCircleRect.Width/2;
 
             // The dashes and phasors are drawn from center and BigCircleR, so both must follow
             // every size change.
@@ -154,16 +154,16 @@ namespace GraficDisplay
         {
             this.BigCircleLeft = 20;
             this.BigCircleTop = 20;
-            this.BigCirecleRect = new Rectangle(this.BigCircleLeft, this.BigCircleTop, 260, 260);
+            this.BigCircleRect = new Rectangle(this.BigCircleLeft, this.BigCircleTop, 260, 260);
             // Assigning Width and Height raises OnResize. 260+20+100 = 380 and 260+40 = 300 make
             // it compute the same 260 px dial, and the lines below set the radius and center to
             // match.
-            this.Width = this.BigCirecleRect.Width+this.BigCircleLeft+100;
-            this.Height = this.BigCirecleRect.Height+40;
+            this.Width = this.BigCircleRect.Width+this.BigCircleLeft+100;
+            this.Height = this.BigCircleRect.Height+40;
 
             this.PhasorAnchorWidth = 8;
             this.PhasorAnchorHeight = 10;
-            this.BigCircleR = this.BigCirecleRect.Width/2;
+            this.BigCircleR = this.BigCircleRect.Width/2;
             this.dashLeftLen = 20;
 
             this.BigCircleLabelsColor = Color.White;
@@ -205,7 +205,7 @@ namespace GraficDisplay
 
         private int drawAll(Graphics g)
         {
-            this.addBigCircle(g, BigCirecleRect);
+            this.addBigCircle(g, BigCircleRect);
             this.addBigCircleDashes(g,15,0);
 
             return 1;
@@ -383,7 +383,7 @@ namespace GraficDisplay
         
         private int drawPhasor(Graphics g, float x0, float y0, float maxValue, Color phasorColor, float multFactor, string name, bool pin)
         {
-            System.Drawing.Drawing2D.GraphicsPath graphicsPath2 = new System.Drawing.Drawing2D.GraphicsPath();
+            System.Drawing.Drawing2D.GraphicsPath arrowPath = new System.Drawing.Drawing2D.GraphicsPath();
   
             float angle;
             // Atan alone gives -90..90. Subtracting 180 when x0 < 0 moves the angle to the left
@@ -400,10 +400,10 @@ namespace GraficDisplay
             float spotX3;
             float spotY3;
 
-            float x0_16 = (float)Math.Sqrt((x0*x0)+(y0*y0));
+            float magnitude = (float)Math.Sqrt((x0*x0)+(y0*y0));
             // The usable radius is BigCircleR - dashLeftLen. With R = 130 that is 110 px, so a
             // magnitude of 50 against a max of 100 with multFactor 2 draws 110 px.
-            float phasorSeg = (float)((x0_16/maxValue)*(this.BigCircleR-this.dashLeftLen));//[px]
+            float phasorSeg = (float)((magnitude/maxValue)*(this.BigCircleR-this.dashLeftLen));//[px]
             x0 = (((BigCircleR-this.dashLeftLen)*x0)/maxValue)*multFactor;
             y0 = (((BigCircleR-this.dashLeftLen)*y0)/maxValue)*multFactor;
             x0 = this.center.X+x0;
@@ -429,14 +429,14 @@ namespace GraficDisplay
 
             // The base edge plus the two edges from the tip form the triangle that FillPath
             // paints.
-            graphicsPath2.AddLine(spotX3+spotX4,
+            arrowPath.AddLine(spotX3+spotX4,
                 spotY3+spotY4,
                 spotX3-spotX4,
                 spotY3-spotY4);
 
-            graphicsPath2.AddLine((float)x0,(float) y0,(float)spotX3+spotX4,(float)spotY3+spotY4);
-            graphicsPath2.AddLine((float)x0, (float)y0,(float)spotX3-spotX4,(float)spotY3-spotY4);
-            graphicsPath2.AddLine((float)x0, (float)y0,(float)x0, (float)y0);
+            arrowPath.AddLine((float)x0,(float) y0,(float)spotX3+spotX4,(float)spotY3+spotY4);
+            arrowPath.AddLine((float)x0, (float)y0,(float)spotX3-spotX4,(float)spotY3-spotY4);
+            arrowPath.AddLine((float)x0, (float)y0,(float)x0, (float)y0);
 
             //drawText
             if(this.DrawTexts == true)
@@ -447,12 +447,12 @@ namespace GraficDisplay
             }
             
             //drawPhasorAnchor
-            SolidBrush solidBrush3 = new SolidBrush(phasorColor);
-            g.DrawPath(phasorPen, graphicsPath2);
-            g.FillPath(solidBrush3, graphicsPath2);
-            solidBrush3.Dispose();
+            SolidBrush anchorBrush = new SolidBrush(phasorColor);
+            g.DrawPath(phasorPen, arrowPath);
+            g.FillPath(anchorBrush, arrowPath);
+            anchorBrush.Dispose();
             phasorPen.Dispose();
-            graphicsPath2.Dispose();
+            arrowPath.Dispose();
             
             return 1;
         }

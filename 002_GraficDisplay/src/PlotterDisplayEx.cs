@@ -986,12 +986,12 @@ namespace GraficDisplay
         {
             string[] names = gPane.GetSourceNameArr();
             // The harmonic chooser always offers orders 1 through 10.
-            string[] names2 = new string[10];
+            string[] orders = new string[10];
             for (int i = 1; i < 11; i++)
             {
-                names2[i-1] = "" + i;
+                orders[i-1] = "" + i;
             }
-            HarmonicsChooserForm cf = new HarmonicsChooserForm(names, names2,
+            HarmonicsChooserForm cf = new HarmonicsChooserForm(names, orders,
                 Strings.Harmoniczna, Strings.WybierzPrzebieg, Strings.WybierzNumerHarmonicznej);
             cf.ShowDialog();
             if (cf.DialogResult == DialogResult.OK && cf.ChosenIndex1 >= 0 && cf.ChosenIndex2.Count > 0)
@@ -1019,12 +1019,12 @@ namespace GraficDisplay
         private void CreateNewHarmonicsRMSGraph(bool newWindow)
         {
             string[] names = gPane.GetSourceNameArr();
-            string[] names2 = new string[10];
+            string[] orders = new string[10];
             for (int i = 1; i < 11; i++)
             {
-                names2[i - 1] = "" + i;
+                orders[i - 1] = "" + i;
             }
-            HarmonicsChooserForm cf = new HarmonicsChooserForm(names, names2,
+            HarmonicsChooserForm cf = new HarmonicsChooserForm(names, orders,
                 Strings.HarmonicznaRMS, Strings.WybierzPrzebieg, Strings.WybierzNumerHarmonicznej);
             cf.ShowDialog();
             if (cf.DialogResult == DialogResult.OK && cf.ChosenIndex1 >= 0 && cf.ChosenIndex2.Count > 0)

@@ -95,7 +95,7 @@ namespace GraficDisplay
             this.lb_Graphs.FormattingEnabled = true;
             this.lb_Graphs.Name = "lb_Graphs";
             this.lb_Graphs.MouseClick += new System.Windows.Forms.MouseEventHandler(this.lb_Graphs_MouseClick);
-            this.lb_Graphs.SelectedIndexChanged += new System.EventHandler(this.checkedListBox1_SelectedIndexChanged_1);
+            this.lb_Graphs.SelectedIndexChanged += new System.EventHandler(this.lb_Graphs_SelectedIndexChanged);
             this.lb_Graphs.MouseDown += new System.Windows.Forms.MouseEventHandler(this.lb_Graphs_MouseDown);
             // 
             // contextMenuStrip1
@@ -168,7 +168,7 @@ namespace GraficDisplay
             resources.ApplyResources(this.defaultScaleButton, "defaultScaleButton");
             this.defaultScaleButton.Name = "defaultScaleButton";
             this.defaultScaleButton.UseVisualStyleBackColor = true;
-            this.defaultScaleButton.Click += new System.EventHandler(this.button2_Click);
+            this.defaultScaleButton.Click += new System.EventHandler(this.defaultScaleButton_Click);
             // 
             // autoScaleButton
             // 

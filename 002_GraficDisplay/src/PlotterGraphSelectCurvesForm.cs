@@ -8,7 +8,7 @@ namespace GraficDisplay
     public partial class PlotterGraphSelectCurvesForm : Form
     {
         // Defines the index of graph chosen by the user in the selection dialog.
-        private int selectetGraphIndex = -1;
+        private int selectedGraphIndex = -1;
         // Reference to the graph pane control of the graphs.
         private PlotterGraphPaneEx gpane;
         // Reference to the display control for refreshing.
@@ -18,8 +18,8 @@ namespace GraficDisplay
         {
             InitializeComponent();
             FormClosing += OnFormClosing;
-            // This handler runs after the designer-wired checkedListBox1_SelectedIndexChanged_1,
-            // so selectetGraphIndex is already updated when the active flags are refreshed.
+            // This handler runs after the designer-wired lb_Graphs_SelectedIndexChanged,
+            // so selectedGraphIndex is already updated when the active flags are refreshed.
             lb_Graphs.SelectedIndexChanged += OnSelectedGraphIndexChanged;
             VisibleChanged += OnVisibleChanged;
             tb_GraphName.TextChanged += tb_GraphName_TextChanged;
@@ -29,8 +29,8 @@ namespace GraficDisplay
             // The range check covers -1 (nothing selected) and an index left stale by a removal.
             // The box is read-only, but this also runs when UpdateSelectedGraphInfo loads the
             // name; empty text never clears a name.
-            if (selectetGraphIndex >= 0 && selectetGraphIndex < gpane.DataSourceNum){
-                DataSource ds = gpane.GetDataSource(selectetGraphIndex);
+            if (selectedGraphIndex >= 0 && selectedGraphIndex < gpane.DataSourceNum){
+                DataSource ds = gpane.GetDataSource(selectedGraphIndex);
                 string value = tb_GraphName.Text;
                 if (!string.IsNullOrEmpty(value)){
                     ds.Name = value;
@@ -91,7 +91,7 @@ namespace GraficDisplay
         {
             if (Visible)
             {
-                if (selectetGraphIndex == -1)
+                if (selectedGraphIndex == -1)
                 {
                     // disable info box if nothing selected
                     gB_SelectedGraph.Visible = false;
@@ -169,9 +169,9 @@ namespace GraficDisplay
             this.Hide();
         }
 
-        private void checkedListBox1_SelectedIndexChanged_1(object sender, EventArgs e)
+        private void lb_Graphs_SelectedIndexChanged(object sender, EventArgs e)
         {
-            selectetGraphIndex = lb_Graphs.SelectedIndex;
+            selectedGraphIndex = lb_Graphs.SelectedIndex;
             UpdateSelectedGraphInfo();
             gB_SelectedGraph.Visible = true;
         }
@@ -182,9 +182,9 @@ namespace GraficDisplay
             // While set, the TextChanged and winding handlers skip writing back the values being
             // loaded here.
             updating = true;
-            if (selectetGraphIndex >= 0 && selectetGraphIndex < gpane.DataSourceNum)
+            if (selectedGraphIndex >= 0 && selectedGraphIndex < gpane.DataSourceNum)
             {
-                DataSource ds = gpane.GetDataSource(selectetGraphIndex);
+                DataSource ds = gpane.GetDataSource(selectedGraphIndex);
                 btn_GraphColor.BackColor = ds.GraphColor;
                 tb_GraphName.Text = ds.Name;
                 float min, max;
@@ -235,9 +235,9 @@ namespace GraficDisplay
 
         private void btn_GraphColor_Click(object sender, EventArgs e)
         {
-            if (selectetGraphIndex >= 0 && selectetGraphIndex < gpane.DataSourceNum)
+            if (selectedGraphIndex >= 0 && selectedGraphIndex < gpane.DataSourceNum)
             {
-                DataSource ds = gpane.GetDataSource(selectetGraphIndex);
+                DataSource ds = gpane.GetDataSource(selectedGraphIndex);
                 ColorDialog dlg = new ColorDialog();
                 if (dlg.ShowDialog() == DialogResult.OK)
                 {
@@ -296,9 +296,9 @@ namespace GraficDisplay
         {
             if (updating) return;
 
-            if (selectetGraphIndex >= 0 && selectetGraphIndex < gpane.DataSourceNum)
+            if (selectedGraphIndex >= 0 && selectedGraphIndex < gpane.DataSourceNum)
             {
-                DataSource ds = gpane.GetDataSource(selectetGraphIndex);
+                DataSource ds = gpane.GetDataSource(selectedGraphIndex);
                 double min, max;
                 // Min and max share this handler, and both must parse; partly typed text such as
                 // "-" is ignored until it is a number.
@@ -316,9 +316,9 @@ namespace GraficDisplay
         {
             if (updating) return;
 
-            if (selectetGraphIndex >= 0 && selectetGraphIndex < gpane.DataSourceNum)
+            if (selectedGraphIndex >= 0 && selectedGraphIndex < gpane.DataSourceNum)
             {
-                DataSource ds = gpane.GetDataSource(selectetGraphIndex);
+                DataSource ds = gpane.GetDataSource(selectedGraphIndex);
                 double val;
                 // Text that does not parse leaves the height unchanged.
                 if (double.TryParse(sizeBox.Text, out val))
@@ -332,7 +332,7 @@ namespace GraficDisplay
         //move the selected graph up
         private void upButton_Click(object sender, EventArgs e)
         {
-            int index = selectetGraphIndex;
+            int index = selectedGraphIndex;
             // This also rules out -1 when nothing is selected.
             if (index > 0)
             {
@@ -368,7 +368,7 @@ namespace GraficDisplay
         // move the graph down
         private void downButton_Click(object sender, EventArgs e)
         {
-            int index = selectetGraphIndex;
+            int index = selectedGraphIndex;
             if (index < gpane.DataSourceNum - 1 && index >= 0)
             {
                 gpane.SuspendDrawing();
@@ -401,11 +401,11 @@ namespace GraficDisplay
             if (updating) return;
 
 
-            if (selectetGraphIndex >= 0 && selectetGraphIndex < gpane.DataSourceNum)
+            if (selectedGraphIndex >= 0 && selectedGraphIndex < gpane.DataSourceNum)
             {
                 double max, min;
 
-                gpane.SetAutoGraphScale(selectetGraphIndex, out min, out max);
+                gpane.SetAutoGraphScale(selectedGraphIndex, out min, out max);
                 // These assignments raise maxBox_TextChanged, which applies the range again. After
                 // the first one, it runs with the new min and the old max.
                 minBox.Text = "" + min;
@@ -418,26 +418,25 @@ namespace GraficDisplay
         {
             if (updating) return;
 
-            if (selectetGraphIndex >= 0 && selectetGraphIndex < gpane.DataSourceNum)
+            if (selectedGraphIndex >= 0 && selectedGraphIndex < gpane.DataSourceNum)
             {
                 double max, min;
 
-                gpane.SetGroupAutoGraphScale(selectetGraphIndex, out min, out max);
+                gpane.SetGroupAutoGraphScale(selectedGraphIndex, out min, out max);
                 minBox.Text = "" + min;
                 maxBox.Text = "" + max;
             }
         }
 
-        private void button2_Click(object sender, EventArgs e)
+        private void defaultScaleButton_Click(object sender, EventArgs e)
         {
             if (updating) return;
 
-            if (selectetGraphIndex >= 0 && selectetGraphIndex < gpane.DataSourceNum)
+            if (selectedGraphIndex >= 0 && selectedGraphIndex < gpane.DataSourceNum)
             {
                 double max, min;
 
-                // Handler of defaultScaleButton.
-                gpane.SetDefaultGraphScale(selectetGraphIndex, out min, out max);
+                gpane.SetDefaultGraphScale(selectedGraphIndex, out min, out max);
                 minBox.Text = "" + min;
                 maxBox.Text = "" + max;
             }
@@ -447,9 +446,9 @@ namespace GraficDisplay
         {
             if (updating) return;
 
-            if (selectetGraphIndex >= 0 && selectetGraphIndex < gpane.DataSourceNum)
+            if (selectedGraphIndex >= 0 && selectedGraphIndex < gpane.DataSourceNum)
             {
-                DataSource ds = gpane.GetDataSource(selectetGraphIndex);
+                DataSource ds = gpane.GetDataSource(selectedGraphIndex);
                 ds.SelectedWinding = (Winding) windingBox.SelectedIndex;
                 // Values are recomputed for the new winding before the pane is redrawn.
                 ds.RefreshValues(true);

@@ -355,25 +355,24 @@ namespace GraficDisplay
         /// </summary>
         private void DrawVAxes(Graphics g)
         {
-            Point AutoScrollPosition = parentPane.AutoScrollPosition;
-            int AutoScrollOffset = AutoScrollPosition.Y;
-            if (parentPane.ParentDisplay.vAxisBar.Axis1Value > this.Location.Y + AutoScrollOffset)
+            int scrollOffset = parentPane.AutoScrollPosition.Y;
+            if (parentPane.ParentDisplay.vAxisBar.Axis1Value > this.Location.Y + scrollOffset)
             {
-                if (parentPane.ParentDisplay.vAxisBar.Axis1Value < this.Location.Y + AutoScrollOffset + this.Height)
+                if (parentPane.ParentDisplay.vAxisBar.Axis1Value < this.Location.Y + scrollOffset + this.Height)
                 {
                     using (Pen p = new Pen(Color.DarkViolet))
                     {
-                        g.DrawLine(p, new Point(0, parentPane.ParentDisplay.vAxisBar.Axis1Value - this.Location.Y - AutoScrollOffset), new Point(this.Width, parentPane.ParentDisplay.vAxisBar.Axis1Value - this.Location.Y - AutoScrollOffset));
+                        g.DrawLine(p, new Point(0, parentPane.ParentDisplay.vAxisBar.Axis1Value - this.Location.Y - scrollOffset), new Point(this.Width, parentPane.ParentDisplay.vAxisBar.Axis1Value - this.Location.Y - scrollOffset));
                     }
                 }
             }
-            if (parentPane.ParentDisplay.vAxisBar.Axis2Value > this.Location.Y + AutoScrollOffset)
+            if (parentPane.ParentDisplay.vAxisBar.Axis2Value > this.Location.Y + scrollOffset)
             {
-                if (parentPane.ParentDisplay.vAxisBar.Axis2Value < this.Location.Y + AutoScrollOffset + this.Height)
+                if (parentPane.ParentDisplay.vAxisBar.Axis2Value < this.Location.Y + scrollOffset + this.Height)
                 {
                     using (Pen p = new Pen(Color.Blue))
                     {
-                        g.DrawLine(p, new Point(0, parentPane.ParentDisplay.vAxisBar.Axis2Value - this.Location.Y - AutoScrollOffset), new Point(this.Width, parentPane.ParentDisplay.vAxisBar.Axis2Value - this.Location.Y - AutoScrollOffset));
+                        g.DrawLine(p, new Point(0, parentPane.ParentDisplay.vAxisBar.Axis2Value - this.Location.Y - scrollOffset), new Point(this.Width, parentPane.ParentDisplay.vAxisBar.Axis2Value - this.Location.Y - scrollOffset));
                     }
                 }
             }
@@ -390,8 +389,8 @@ namespace GraficDisplay
             float offset_y = 0;
             float offset_x = parentPane.pad_left + labelWidth;
 
-            bool first, last, hasDigitals, hasAnalogs;
-            parentPane.GetLocationInfo(this, out first, out last, out hasDigitals, out hasAnalogs, false);
+            bool first, last, firstDigital, lastDigital;
+            parentPane.GetLocationInfo(this, out first, out last, out firstDigital, out lastDigital, false);
             if (first)
             {
                 offset_y = parentPane.pad_top;
@@ -479,7 +478,7 @@ namespace GraficDisplay
                 }
                 else
                 {
-                    DrawDigitalGraphBox(CurGraphics, offset_x, offset_y, parentPane.GraphCaptionLineHeight, hasDigitals, hasAnalogs);
+                    DrawDigitalGraphBox(CurGraphics, offset_x, offset_y, parentPane.GraphCaptionLineHeight, firstDigital, lastDigital);
                 }
                 if (!hideAxis)
                 {
@@ -499,13 +498,13 @@ namespace GraficDisplay
         /// <summary>
         /// Height is the plot plus a caption line (non-digital), plus padding by position. Example:
         /// analog plot 100, caption 14, first pane, pad_top 10 gives 124 before the last and
-        /// hasAnalogs additions.
+        /// lastDigital additions.
         /// </summary>
         public void RefreshHeight(bool ignoreVisible)
         {
-            bool first, last, hasDigitals, hasAnalogs;
+            bool first, last, firstDigital, lastDigital;
 
-            parentPane.GetLocationInfo(this, out first, out last, out hasDigitals, out hasAnalogs, ignoreVisible);
+            parentPane.GetLocationInfo(this, out first, out last, out firstDigital, out lastDigital, ignoreVisible);
             int height = 0;
 
             if (source.GraphType == GraphType.DIGITAL)
@@ -535,7 +534,7 @@ namespace GraficDisplay
             {
                 height += (int)(parentPane.pad_top);
             }
-            if (hasAnalogs)
+            if (lastDigital)
             {
                 height += (int)(parentPane.pad_top);
             }
@@ -615,8 +614,7 @@ namespace GraficDisplay
         }
         private void DrawXLabels(Graphics g, DataSource source, List<int> marker_pos, float offset_x, float offset_y)
         {
-            Color Color = source.GraphColor;
-            using (Brush brush = new SolidBrush(Color))
+            using (Brush brush = new SolidBrush(source.GraphColor))
             {
                 using (Pen p = new Pen(brush))
                 {
@@ -690,9 +688,9 @@ namespace GraficDisplay
                         {
                             digit = "4";
                         }
-                        var strl = RoundScale(a).ToString("N" + digit);
-                        SizeF ssiz = g.MeasureString(strl, parentPane.legendFont);
-                        g.DrawString(strl, parentPane.legendFont, brush, new PointF((int)offset_x - ssiz.Width, (int)(offset_y + l + 0.5 + ssiz.Height / 2)));
+                        var label = RoundScale(a).ToString("N" + digit);
+                        SizeF labelSize = g.MeasureString(label, parentPane.legendFont);
+                        g.DrawString(label, parentPane.legendFont, brush, new PointF((int)offset_x - labelSize.Width, (int)(offset_y + l + 0.5 + labelSize.Height / 2)));
 
                         float distance_y = source.grid_distance_y;
                         a = source.grid_off_y;
@@ -932,8 +930,8 @@ namespace GraficDisplay
                         float scale_x = source.CurGraphWidth / parentPane.DX;
                         double off_x = off_X - parentPane.starting_idx * scale_x;
 
-                        Point lastExDigital = new Point();
-                        bool digital = false;
+                        Point lastBeforeGap = new Point();
+                        bool afterGap = false;
                         for (int i = 0; i < data.Length; i++)
                         {
                             // A NaN sample marks a gap. The next visible sample after a gap gets a
@@ -942,8 +940,8 @@ namespace GraficDisplay
                             // line.
                             if (Single.IsNaN(data[i].y))
                             {
-                                digital = true;
-                                lastExDigital = points.LastOrDefault();
+                                afterGap = true;
+                                lastBeforeGap = points.LastOrDefault();
                                 continue;
                             }
                             double tmpX = data[i].x * scale_x + off_x;
@@ -992,15 +990,15 @@ namespace GraficDisplay
                                         }
                                     }
                                 }
-                                if (!digital)
+                                if (!afterGap)
                                 {
                                     continue;
                                 }
                                 using (Pen pen = new Pen(Color.Red, 5))
                                 {
-                                    g.DrawLine(pen, lastExDigital, points.Last());
+                                    g.DrawLine(pen, lastBeforeGap, points.Last());
                                 }
-                                digital = false;
+                                afterGap = false;
                             }
                             else if (tmpX > source.CurGraphWidth)
                             {
@@ -1102,7 +1100,7 @@ namespace GraficDisplay
         /// </summary>
         private int GetXNum(DataSource source, cPoint[] data, float offset_x, int axisValue)
         {
-            int findedNum = -1;
+            int foundNum = -1;
             float min_diff = float.MaxValue;
             float scale_x = source.CurGraphWidth / parentPane.DX;
             double off_x = off_X - parentPane.starting_idx * scale_x;
@@ -1116,7 +1114,7 @@ namespace GraficDisplay
                     if (dif < min_diff)
                     {
                         min_diff = dif;
-                        findedNum = i;
+                        foundNum = i;
                     }
                 }
                 else
@@ -1127,7 +1125,7 @@ namespace GraficDisplay
                     }
                 }
             }
-            return findedNum;
+            return foundNum;
         }
         /// <summary>
         /// Inverse of GetXNum: gives the pixel of a sample index, with the index clamped into the
@@ -1136,7 +1134,7 @@ namespace GraficDisplay
         /// </summary>
         private int GetAxisVal(DataSource source, cPoint[] data, float offset_x, int xNum)
         {
-            int findedNum = -1;
+            int foundNum = -1;
             float min_diff = float.MaxValue;
             float scale_x = source.CurGraphWidth / (float)(parentPane.CurXD1 - parentPane.CurXD0);
             double off_x = -parentPane.CurXD0 * scale_x - parentPane.starting_idx * scale_x;
@@ -1160,11 +1158,11 @@ namespace GraficDisplay
                     if (dif < min_diff)
                     {
                         min_diff = dif;
-                        findedNum = i;
+                        foundNum = i;
                     }
                 }
             }
-            return findedNum;
+            return foundNum;
         }
         /// <summary>
         /// Converts the horizontal cursor's position from the scrolled parent into a value: YD1 at
@@ -1174,13 +1172,12 @@ namespace GraficDisplay
         /// </summary>
         private float GetVAxisVal(DataSource source, float offset_y, int yNum)
         {
-            Point AutoScrollPosition = parentPane.AutoScrollPosition;
-            int AutoScrollOffset = AutoScrollPosition.Y;
-            if (yNum > this.Location.Y + AutoScrollOffset)
+            int scrollOffset = parentPane.AutoScrollPosition.Y;
+            if (yNum > this.Location.Y + scrollOffset)
             {
-                if (yNum < this.Location.Y + AutoScrollOffset + this.Height)
+                if (yNum < this.Location.Y + scrollOffset + this.Height)
                 {
-                    int tmpy = yNum - this.Location.Y - AutoScrollOffset;
+                    int tmpy = yNum - this.Location.Y - scrollOffset;
                     if (tmpy > offset_y)
                     {
                         float dist = tmpy - offset_y;
@@ -1281,17 +1278,16 @@ namespace GraficDisplay
                     double off_x = off_X - parentPane.starting_idx * scale_x;
                     long axisVal1 = -1;
                     long axisVal2 = -1;
-                    // axisVal1 holds the x under cursor 2 and axisVal2 the x under cursor 1, so
                     // TimeDifference is cursor 2 minus cursor 1.
                     double tmpX = source.Samples[xNum2].x * scale_x + off_x;
                     if (tmpX >= 0 && tmpX <= source.CurGraphWidth)
                     {
-                        axisVal1 = (long)source.Samples[xNum2].x;
+                        axisVal2 = (long)source.Samples[xNum2].x;
                     }
                     tmpX = source.Samples[xNum1].x * scale_x + off_x;
                     if (tmpX >= 0 && tmpX <= source.CurGraphWidth)
                     {
-                        axisVal2 = (long)source.Samples[xNum1].x;
+                        axisVal1 = (long)source.Samples[xNum1].x;
                     }
                     if (axisVal1 != -1 && axisVal2 != -1)
                     {
@@ -1299,27 +1295,27 @@ namespace GraficDisplay
                         {
                             // Integer division truncates. Example: 45500 - 12000 gives 33 for "ms"
                             // or "s". Units other than ms, s and min write nothing.
-                            parentPane.parentDisplay.TimeDifference = (int)((axisVal1 - axisVal2) / 1000);
-                            parentPane.parentDisplay.Axis1Value = (int)(axisVal2 / 1000);
-                            parentPane.parentDisplay.Axis2Value = (int)(axisVal1 / 1000);
+                            parentPane.parentDisplay.TimeDifference = (int)((axisVal2 - axisVal1) / 1000);
+                            parentPane.parentDisplay.Axis1Value = (int)(axisVal1 / 1000);
+                            parentPane.parentDisplay.Axis2Value = (int)(axisVal2 / 1000);
                         }
                         else if (parentPane.unit == "min")
                         {
-                            parentPane.parentDisplay.TimeDifference = (int)((axisVal1 - axisVal2) / 60); ;
-                            parentPane.parentDisplay.Axis1Value = (int)(axisVal2 / 60);
-                            parentPane.parentDisplay.Axis2Value = (int)(axisVal1 / 60);
+                            parentPane.parentDisplay.TimeDifference = (int)((axisVal2 - axisVal1) / 60);
+                            parentPane.parentDisplay.Axis1Value = (int)(axisVal1 / 60);
+                            parentPane.parentDisplay.Axis2Value = (int)(axisVal2 / 60);
                         }
                         if (parentPane.unit == "ms")
                         {
-                            DateTime ax1 = parentPane.parentDisplay.ComData.FirstDataTime.AddMilliseconds((int)(axisVal2 / 1000));
-                            DateTime ax2 = parentPane.parentDisplay.ComData.FirstDataTime.AddMilliseconds((int)(axisVal1 / 1000));
+                            DateTime ax1 = parentPane.parentDisplay.ComData.FirstDataTime.AddMilliseconds((int)(axisVal1 / 1000));
+                            DateTime ax2 = parentPane.parentDisplay.ComData.FirstDataTime.AddMilliseconds((int)(axisVal2 / 1000));
 
                             parentPane.parentDisplay.SetTimeValues(ax1, ax2, @"HH:mm:ss.fff", @"ss\.fff");
                         }
                         else if (parentPane.unit == "s")
                         {
-                            DateTime ax1 = parentPane.parentDisplay.ComData.FirstDataTime.AddSeconds((int)(axisVal2 / 1000));
-                            DateTime ax2 = parentPane.parentDisplay.ComData.FirstDataTime.AddSeconds((int)(axisVal1 / 1000));
+                            DateTime ax1 = parentPane.parentDisplay.ComData.FirstDataTime.AddSeconds((int)(axisVal1 / 1000));
+                            DateTime ax2 = parentPane.parentDisplay.ComData.FirstDataTime.AddSeconds((int)(axisVal2 / 1000));
 
                             parentPane.parentDisplay.SetTimeValues(ax1, ax2, @"yyyy-MM-dd HH:mm:ss", @"mm\:ss");
                         }
@@ -1327,8 +1323,8 @@ namespace GraficDisplay
                         {
                             // With "min", x is added as seconds, while "ms" adds x / 1000
                             // milliseconds and "s" adds x / 1000 seconds.
-                            DateTime ax1 = parentPane.parentDisplay.ComData.FirstDataTime.AddSeconds((int)(axisVal2));
-                            DateTime ax2 = parentPane.parentDisplay.ComData.FirstDataTime.AddSeconds((int)(axisVal1));
+                            DateTime ax1 = parentPane.parentDisplay.ComData.FirstDataTime.AddSeconds((int)(axisVal1));
+                            DateTime ax2 = parentPane.parentDisplay.ComData.FirstDataTime.AddSeconds((int)(axisVal2));
                             parentPane.parentDisplay.SetTimeValues(ax1, ax2, @"yyyy-MM-dd HH:mm:ss", @"dd\d\ hh\:mm\:ss");
                         }
                     }

@@ -33,17 +33,17 @@ namespace GraficDisplay
 		private System.Windows.Forms.Label label8;
 		private System.Windows.Forms.Button secondPButton;
 		private System.Windows.Forms.Button secondMButton;
-		private System.Windows.Forms.Panel milisecondPanel;
+		private System.Windows.Forms.Panel millisecondPanel;
 		private System.Windows.Forms.Label label9;
-		private System.Windows.Forms.Button milisecondPButton;
-		private System.Windows.Forms.Button milisecondMButton;
+		private System.Windows.Forms.Button millisecondPButton;
+		private System.Windows.Forms.Button millisecondMButton;
 		private System.Windows.Forms.Button cancelButton;
 		private System.Windows.Forms.Button okButton;
 		private System.Windows.Forms.TextBox dayBox;
 		private System.Windows.Forms.TextBox hourBox;
 		private System.Windows.Forms.TextBox minuteBox;
 		private System.Windows.Forms.TextBox secondBox;
-		private System.Windows.Forms.TextBox milisecondBox;
+		private System.Windows.Forms.TextBox millisecondBox;
 
 		/// <summary>
 		/// Clean up any resources being used.
@@ -90,11 +90,11 @@ namespace GraficDisplay
 			this.label8 = new System.Windows.Forms.Label();
 			this.secondPButton = new System.Windows.Forms.Button();
 			this.secondMButton = new System.Windows.Forms.Button();
-			this.milisecondPanel = new System.Windows.Forms.Panel();
-			this.milisecondBox = new System.Windows.Forms.TextBox();
+			this.millisecondPanel = new System.Windows.Forms.Panel();
+			this.millisecondBox = new System.Windows.Forms.TextBox();
 			this.label9 = new System.Windows.Forms.Label();
-			this.milisecondPButton = new System.Windows.Forms.Button();
-			this.milisecondMButton = new System.Windows.Forms.Button();
+			this.millisecondPButton = new System.Windows.Forms.Button();
+			this.millisecondMButton = new System.Windows.Forms.Button();
 			this.cancelButton = new System.Windows.Forms.Button();
 			this.okButton = new System.Windows.Forms.Button();
 			this.flowLayoutPanel1.SuspendLayout();
@@ -102,7 +102,7 @@ namespace GraficDisplay
 			this.hourPanel.SuspendLayout();
 			this.minutePanel.SuspendLayout();
 			this.secondPanel.SuspendLayout();
-			this.milisecondPanel.SuspendLayout();
+			this.millisecondPanel.SuspendLayout();
 			this.SuspendLayout();
 			// 
 			// textBox1
@@ -150,7 +150,7 @@ namespace GraficDisplay
 			this.flowLayoutPanel1.Controls.Add(this.hourPanel);
 			this.flowLayoutPanel1.Controls.Add(this.minutePanel);
 			this.flowLayoutPanel1.Controls.Add(this.secondPanel);
-			this.flowLayoutPanel1.Controls.Add(this.milisecondPanel);
+			this.flowLayoutPanel1.Controls.Add(this.millisecondPanel);
 			this.flowLayoutPanel1.FlowDirection = System.Windows.Forms.FlowDirection.TopDown;
 			this.flowLayoutPanel1.Location = new System.Drawing.Point(1, 38);
 			this.flowLayoutPanel1.Name = "flowLayoutPanel1";
@@ -324,25 +324,25 @@ namespace GraficDisplay
 			this.secondMButton.UseVisualStyleBackColor = true;
 			this.secondMButton.Click += new System.EventHandler(this.secondMButton_Click);
 			// 
-			// milisecondPanel
+			// millisecondPanel
 			// 
-			this.milisecondPanel.Controls.Add(this.milisecondBox);
-			this.milisecondPanel.Controls.Add(this.label9);
-			this.milisecondPanel.Controls.Add(this.milisecondPButton);
-			this.milisecondPanel.Controls.Add(this.milisecondMButton);
-			this.milisecondPanel.Location = new System.Drawing.Point(3, 135);
-			this.milisecondPanel.Name = "milisecondPanel";
-			this.milisecondPanel.Size = new System.Drawing.Size(220, 27);
-			this.milisecondPanel.TabIndex = 4;
+			this.millisecondPanel.Controls.Add(this.millisecondBox);
+			this.millisecondPanel.Controls.Add(this.label9);
+			this.millisecondPanel.Controls.Add(this.millisecondPButton);
+			this.millisecondPanel.Controls.Add(this.millisecondMButton);
+			this.millisecondPanel.Location = new System.Drawing.Point(3, 135);
+			this.millisecondPanel.Name = "millisecondPanel";
+			this.millisecondPanel.Size = new System.Drawing.Size(220, 27);
+			this.millisecondPanel.TabIndex = 4;
 			// 
-			// milisecondBox
+			// millisecondBox
 			// 
-			this.milisecondBox.Location = new System.Drawing.Point(130, 4);
-			this.milisecondBox.Name = "milisecondBox";
-			this.milisecondBox.Size = new System.Drawing.Size(50, 20);
-			this.milisecondBox.TabIndex = 9;
-			this.milisecondBox.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.milisecondBox_KeyPress);
-			this.milisecondBox.Leave += new System.EventHandler(this.milisecondBox_Leave);
+			this.millisecondBox.Location = new System.Drawing.Point(130, 4);
+			this.millisecondBox.Name = "millisecondBox";
+			this.millisecondBox.Size = new System.Drawing.Size(50, 20);
+			this.millisecondBox.TabIndex = 9;
+			this.millisecondBox.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.millisecondBox_KeyPress);
+			this.millisecondBox.Leave += new System.EventHandler(this.millisecondBox_Leave);
 			// 
 			// label9
 			// 
@@ -353,25 +353,25 @@ namespace GraficDisplay
 			this.label9.TabIndex = 5;
 			this.label9.Text = "Milisekundy";
 			// 
-			// milisecondPButton
+			// millisecondPButton
 			// 
-			this.milisecondPButton.Location = new System.Drawing.Point(186, 2);
-			this.milisecondPButton.Name = "milisecondPButton";
-			this.milisecondPButton.Size = new System.Drawing.Size(23, 23);
-			this.milisecondPButton.TabIndex = 6;
-			this.milisecondPButton.Text = "+";
-			this.milisecondPButton.UseVisualStyleBackColor = true;
-			this.milisecondPButton.Click += new System.EventHandler(this.milisecondPButton_Click);
+			this.millisecondPButton.Location = new System.Drawing.Point(186, 2);
+			this.millisecondPButton.Name = "millisecondPButton";
+			this.millisecondPButton.Size = new System.Drawing.Size(23, 23);
+			this.millisecondPButton.TabIndex = 6;
+			this.millisecondPButton.Text = "+";
+			this.millisecondPButton.UseVisualStyleBackColor = true;
+			this.millisecondPButton.Click += new System.EventHandler(this.millisecondPButton_Click);
 			// 
-			// milisecondMButton
+			// millisecondMButton
 			// 
-			this.milisecondMButton.Location = new System.Drawing.Point(100, 2);
-			this.milisecondMButton.Name = "milisecondMButton";
-			this.milisecondMButton.Size = new System.Drawing.Size(23, 23);
-			this.milisecondMButton.TabIndex = 7;
-			this.milisecondMButton.Text = "-";
-			this.milisecondMButton.UseVisualStyleBackColor = true;
-			this.milisecondMButton.Click += new System.EventHandler(this.milisecondMButton_Click);
+			this.millisecondMButton.Location = new System.Drawing.Point(100, 2);
+			this.millisecondMButton.Name = "millisecondMButton";
+			this.millisecondMButton.Size = new System.Drawing.Size(23, 23);
+			this.millisecondMButton.TabIndex = 7;
+			this.millisecondMButton.Text = "-";
+			this.millisecondMButton.UseVisualStyleBackColor = true;
+			this.millisecondMButton.Click += new System.EventHandler(this.millisecondMButton_Click);
 			// 
 			// cancelButton
 			// 
@@ -419,8 +419,8 @@ namespace GraficDisplay
 			this.minutePanel.PerformLayout();
 			this.secondPanel.ResumeLayout(false);
 			this.secondPanel.PerformLayout();
-			this.milisecondPanel.ResumeLayout(false);
-			this.milisecondPanel.PerformLayout();
+			this.millisecondPanel.ResumeLayout(false);
+			this.millisecondPanel.PerformLayout();
 			this.ResumeLayout(false);
 			this.PerformLayout();
 
@@ -453,7 +453,7 @@ namespace GraficDisplay
 			hourPanel.Visible = h;
 			minutePanel.Visible = min;
 			secondPanel.Visible = s;
-			milisecondPanel.Visible = ms;
+			millisecondPanel.Visible = ms;
 			RefreshSpan();
 		}
 
@@ -469,7 +469,7 @@ namespace GraficDisplay
 			hourBox.Text = span.Hours.ToString();
 			minuteBox.Text = span.Minutes.ToString();
 			secondBox.Text = span.Seconds.ToString();
-			milisecondBox.Text = span.Milliseconds.ToString();
+			millisecondBox.Text = span.Milliseconds.ToString();
 		}
 
 		/// <summary>
@@ -527,14 +527,14 @@ namespace GraficDisplay
 
 		}
 
-		private void milisecondPButton_Click(object sender, EventArgs e)
+		private void millisecondPButton_Click(object sender, EventArgs e)
 		{
 			span = span.Add(new TimeSpan(0, 0, 0, 0, 1));
 			RefreshSpan();
 
 		}
 
-		private void milisecondMButton_Click(object sender, EventArgs e)
+		private void millisecondMButton_Click(object sender, EventArgs e)
 		{
 			span = span.Subtract(new TimeSpan(0, 0, 0, 0, 1));
 			RefreshSpan();
@@ -667,13 +667,13 @@ namespace GraficDisplay
 			}
 		}
 
-		private void milisecondBox_KeyPress(object sender, KeyPressEventArgs e)
+		private void millisecondBox_KeyPress(object sender, KeyPressEventArgs e)
 		{
 			if (e.KeyChar=='\r')
 			{
 				int t;
 			
-				if (int.TryParse(milisecondBox.Text, out t) && t>=0)
+				if (int.TryParse(millisecondBox.Text, out t) && t>=0)
 				{
 					if (t > span.Milliseconds)
 					{
@@ -700,7 +700,7 @@ namespace GraficDisplay
 			RefreshSpan();
 		}
 
-		private void milisecondBox_Leave(object sender, EventArgs e)
+		private void millisecondBox_Leave(object sender, EventArgs e)
 		{
 			RefreshSpan();
 		}

@@ -37,10 +37,10 @@ namespace GraficDisplay
 			string res = "";
 			if (node != null && node.Attributes != null)
 			{
-				System.Xml.XmlAttribute vers = (System.Xml.XmlAttribute)node.Attributes.GetNamedItem(attrname);
-				if (vers != null)
+				System.Xml.XmlAttribute attr = (System.Xml.XmlAttribute)node.Attributes.GetNamedItem(attrname);
+				if (attr != null)
 				{
-					res = vers.Value;
+					res = attr.Value;
 				}
 
 			}

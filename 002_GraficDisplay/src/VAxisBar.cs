@@ -125,7 +125,7 @@ namespace GraficDisplay
 		/// Re-setting Location raises this event again, but the second pass no longer meets either
 		/// condition.
 		/// </summary>
-		private void axis1_LocationChanged(object sender, System.EventArgs e)
+		private void axis_LocationChanged(object sender, System.EventArgs e)
 		{
 			Button bt = (Button)sender;
 			if (bt.Location.Y<0)
@@ -186,7 +186,7 @@ namespace GraficDisplay
 			this.axis1.Size = new System.Drawing.Size(17, 25);
 			this.axis1.TabIndex = 0;
 			this.axis1.UseVisualStyleBackColor = false;
-			this.axis1.LocationChanged += new System.EventHandler(this.axis1_LocationChanged);
+			this.axis1.LocationChanged += new System.EventHandler(this.axis_LocationChanged);
 			this.axis1.MouseDown += new System.Windows.Forms.MouseEventHandler(this.axis1_MouseDown);
 			this.axis1.MouseMove += new System.Windows.Forms.MouseEventHandler(this.axis_MouseMove);
 			this.axis1.MouseUp += new System.Windows.Forms.MouseEventHandler(this.axis1_MouseUp);
@@ -199,7 +199,7 @@ namespace GraficDisplay
 			this.axis2.Size = new System.Drawing.Size(17, 25);
 			this.axis2.TabIndex = 1;
 			this.axis2.UseVisualStyleBackColor = false;
-			this.axis2.LocationChanged += new System.EventHandler(this.axis1_LocationChanged);
+			this.axis2.LocationChanged += new System.EventHandler(this.axis_LocationChanged);
 			this.axis2.MouseDown += new System.Windows.Forms.MouseEventHandler(this.axis2_MouseDown);
 			this.axis2.MouseMove += new System.Windows.Forms.MouseEventHandler(this.axis_MouseMove);
 			this.axis2.MouseUp += new System.Windows.Forms.MouseEventHandler(this.axis2_MouseUp);
