@@ -24,11 +24,11 @@ namespace GraficDisplay
             {
                 // Samples are copied to float once, so the window loops do not read through
                 // Samples repeatedly.
-                SourceData1[I] = (float)src1.Samples[I].y;
+                SourceData1[I] = src1.Samples[I].y;
             }
             for (int I = 0; I < src2.Length; I++)
             {
-                SourceData2[I] = (float)src2.Samples[I].y;
+                SourceData2[I] = src2.Samples[I].y;
             }
             // N is the number of samples in one power-frequency cycle, taken from the first
             // sampling rate only. For example, 1000 Hz / 50 Hz gives N = 20. Every sliding window
@@ -50,10 +50,10 @@ namespace GraficDisplay
                 e += y * (float)System.Math.Sin(2 * System.Math.PI * n / N);
                 g += y * (float)System.Math.Cos(2 * System.Math.PI * n / N);
             }
-            a = (float)2 * a / N;
-            b = (float)2 * b / N;
-            e = (float)2 * e / N;
-            g = (float)2 * g / N;
+            a = 2 * a / N;
+            b = 2 * b / N;
+            e = 2 * e / N;
+            g = 2 * g / N;
             // c and d are the imaginary and real parts of one fundamental phasor times the
             // conjugate of the other, so Atan2(c, d) is the phase difference between the two
             // signals. The sin/cos terms use the absolute sample index, which rotates both phasors
@@ -84,10 +84,10 @@ namespace GraficDisplay
                     e += y * (float)System.Math.Sin(2 * System.Math.PI * n / N);
                     g += y * (float)System.Math.Cos(2 * System.Math.PI * n / N);
                 }
-                a = (float)2 * a / N;
-                b = (float)2 * b / N;
-                e = (float)2 * e / N;
-                g = (float)2 * g / N;
+                a = 2 * a / N;
+                b = 2 * b / N;
+                e = 2 * e / N;
+                g = 2 * g / N;
                 c = b * e - a * g;
                 d = a * e + b * g;
                 if (d == 0) angle = 0;
@@ -122,11 +122,11 @@ namespace GraficDisplay
             float[] SourceData2 = new float[src2.Length];
             for (int I = 0; I < src1.Length; I++)
             {
-                SourceData1[I] = (float)src1.Samples[I].y;
+                SourceData1[I] = src1.Samples[I].y;
             }
             for (int I = 0; I < src2.Length; I++)
             {
-                SourceData2[I] = (float)src2.Samples[I].y;
+                SourceData2[I] = src2.Samples[I].y;
             }
             int N = System.Convert.ToInt32(System.Math.Round((float)comData.SamplingRates[0].SampleRate / comData.LineFrequency));
             d = 0; //разовое
@@ -143,13 +143,13 @@ namespace GraficDisplay
                 g += y * (float)System.Math.Cos(2 * System.Math.PI * n / N);
 
             }
-            a = (float)2 * a / N;
-            b = (float)2 * b / N;
+            a = 2 * a / N;
+            b = 2 * b / N;
             // c and h are fundamental peak amplitudes: the 2/N scaling makes a pure sine of peak P
             // give sqrt(a²+b²) = P.
             c = (float)System.Math.Sqrt(a * a + b * b);
-            e = (float)2 * e / N;
-            g = (float)2 * g / N;
+            e = 2 * e / N;
+            g = 2 * g / N;
             h = (float)System.Math.Sqrt(e * e + g * g);
             if (h == 0) x = 0;
             else x = c / h;
@@ -175,11 +175,11 @@ namespace GraficDisplay
                     e += y * (float)System.Math.Sin(2 * System.Math.PI * n / N);
                     g += y * (float)System.Math.Cos(2 * System.Math.PI * n / N);
                 }
-                a = (float)2 * a / N;
-                b = (float)2 * b / N;
+                a = 2 * a / N;
+                b = 2 * b / N;
                 c = (float)System.Math.Sqrt(a * a + b * b);
-                e = (float)2 * e / N;
-                g = (float)2 * g / N;
+                e = 2 * e / N;
+                g = 2 * g / N;
                 h = (float)System.Math.Sqrt(e * e + g * g);
                 if (h == 0) x = 0;   //при деление на ноль присваиваем сопротивление ноль
                 else x = c / h;
@@ -212,7 +212,7 @@ namespace GraficDisplay
             float[] SourceData = new float[src.Length];
             for (int I = 0; I < src.Length; I++)
             {
-                SourceData[I] = (float)src.Samples[I].y;
+                SourceData[I] = src.Samples[I].y;
             }
             int N = System.Convert.ToInt32(System.Math.Round((float)comData.SamplingRates[0].SampleRate / comData.LineFrequency));
             e = 0;
@@ -225,8 +225,8 @@ namespace GraficDisplay
                 a += c * (float)System.Math.Sin(2 * System.Math.PI * ord * n / N);
                 b += c * (float)System.Math.Cos(2 * System.Math.PI * ord * n / N);
             }
-            a = (float)2 * a / N;
-            b = (float)2 * b / N;
+            a = 2 * a / N;
+            b = 2 * b / N;
             // Peak divided by √2 gives RMS. For example, a harmonic of peak 100 yields 70.7.
             c = (float)System.Math.Sqrt(a * a + b * b) * (1 / (float)System.Math.Sqrt(2));
             if (c > e) e = c;
@@ -243,8 +243,8 @@ namespace GraficDisplay
                     a += c * (float)System.Math.Sin(2 * System.Math.PI * ord * n / N);
                     b += c * (float)System.Math.Cos(2 * System.Math.PI * ord * n / N);
                 }
-                a = (float)2 * a / N;
-                b = (float)2 * b / N;
+                a = 2 * a / N;
+                b = 2 * b / N;
                 c = (float)System.Math.Sqrt(a * a + b * b) * (1 / (float)System.Math.Sqrt(2));
                 if (c > e) e = c;
                 dst1[i] = c;
@@ -277,7 +277,7 @@ namespace GraficDisplay
             float[] SourceData = new float[src.Length];
             for (int I = 0; I < src.Length; I++)
             {
-                SourceData[I] = (float)(src.Samples[I].y);
+                SourceData[I] = src.Samples[I].y;
             }
             int N = System.Convert.ToInt32(System.Math.Round((float)comData.SamplingRates[0].SampleRate / comData.LineFrequency));
             e = 0;
@@ -290,8 +290,8 @@ namespace GraficDisplay
                 a += c * (float)System.Math.Sin(2 * System.Math.PI * ord * n / N);
                 b += c * (float)System.Math.Cos(2 * System.Math.PI * ord * n / N);
             }
-            a = (float)2 * a / N;
-            b = (float)2 * b / N;
+            a = 2 * a / N;
+            b = 2 * b / N;
             c = (float)System.Math.Sqrt(a * a + b * b);
             if (c > e) e = c;
             for (int I = 0; I < N; I++)
@@ -307,8 +307,8 @@ namespace GraficDisplay
                     a += c * (float)System.Math.Sin(2 * System.Math.PI * ord * n / N);
                     b += c * (float)System.Math.Cos(2 * System.Math.PI * ord * n / N);
                 }
-                a = (float)2 * a / N;
-                b = (float)2 * b / N;
+                a = 2 * a / N;
+                b = 2 * b / N;
                 c = (float)System.Math.Sqrt(a * a + b * b);
                 //Фиксация фазы
                 c *= (float)Math.Cos(2 * System.Math.PI * ord * (i - N + 1) / N);
@@ -341,11 +341,11 @@ namespace GraficDisplay
             float[] SourceData2 = new float[src2.Length];
             for (int I = 0; I < src1.Length; I++)
             {
-                SourceData1[I] = (float)src1.Samples[I].y;
+                SourceData1[I] = src1.Samples[I].y;
             }
             for (int I = 0; I < src2.Length; I++)
             {
-                SourceData2[I] = (float)src2.Samples[I].y;
+                SourceData2[I] = src2.Samples[I].y;
             }
             int N = System.Convert.ToInt32(System.Math.Round((float)comData.SamplingRates[0].SampleRate / comData.LineFrequency));
             b = 0;
@@ -392,7 +392,7 @@ namespace GraficDisplay
             float[] dst1 = new float[src1.Length];
             for (int I = 0; I < src1.Length; I++)
             {
-                dst1[I] = (float)(src1.Samples[I].y * src2.Samples[I].y);
+                dst1[I] = src1.Samples[I].y * src2.Samples[I].y;
             }
             return dst1;
         }
@@ -407,7 +407,7 @@ namespace GraficDisplay
             {
                 for (int J = 0; J < src.Length; J++)
                 {
-                    dst1[I] += (float)(src[J].Samples[I].y);
+                    dst1[I] += src[J].Samples[I].y;
                 }
             }
             return dst1;
@@ -420,7 +420,7 @@ namespace GraficDisplay
             float[] dst1 = new float[src1.Length];
             for (int I = 0; I < src1.Length; I++)
             {
-                dst1[I] = (float)( src1.Samples[I].y - src2.Samples[I].y);
+                dst1[I] = src1.Samples[I].y - src2.Samples[I].y;
             }
             return dst1;
         }
@@ -438,11 +438,11 @@ namespace GraficDisplay
             float[] SourceData2 = new float[src2.Length];
             for (int I = 0; I < src1.Length; I++)
             {
-                SourceData1[I] = (float)src1.Samples[I].y;
+                SourceData1[I] = src1.Samples[I].y;
             }
             for (int I = 0; I < src2.Length; I++)
             {
-                SourceData2[I] = (float)src2.Samples[I].y;
+                SourceData2[I] = src2.Samples[I].y;
             }
             int N = System.Convert.ToInt32(System.Math.Round((float)comData.SamplingRates[0].SampleRate / comData.LineFrequency));
             y = 0; //разовое
@@ -456,11 +456,11 @@ namespace GraficDisplay
                 e += h * (float)System.Math.Sin(2 * System.Math.PI * n / N);
                 g += h * (float)System.Math.Cos(2 * System.Math.PI * n / N);
             }
-            a = (float)2 * a / N;
-            b = (float)2 * b / N;
+            a = 2 * a / N;
+            b = 2 * b / N;
             d = (float)System.Math.Sqrt(a * a + b * b);
-            e = (float)2 * e / N;
-            g = (float)2 * g / N;
+            e = 2 * e / N;
+            g = 2 * g / N;
             h = (float)System.Math.Sqrt(e * e + g * g);
             x = d * h / 2;
             if (x > y) y = x;
@@ -478,11 +478,11 @@ namespace GraficDisplay
                     e += h * (float)System.Math.Sin(2 * System.Math.PI * n / N);
                     g += h * (float)System.Math.Cos(2 * System.Math.PI * n / N);
                 }
-                a = (float)2 * a / N;
-                b = (float)2 * b / N;
+                a = 2 * a / N;
+                b = 2 * b / N;
                 d = (float)System.Math.Sqrt(a * a + b * b);
-                e = (float)2 * e / N;
-                g = (float)2 * g / N;
+                e = 2 * e / N;
+                g = 2 * g / N;
                 h = (float)System.Math.Sqrt(e * e + g * g);
                 x = d * h / 2;
                 if (x > y) y = x;
@@ -514,13 +514,13 @@ namespace GraficDisplay
             float[] SourceData = new float[src.Length];
             for (int I = 0; I < src.Length; I++)
             {
-                SourceData[I] = (float)(src.Samples[I].y);
+                SourceData[I] = src.Samples[I].y;
             }
             int N = System.Convert.ToInt32(System.Math.Round((float)comData.SamplingRates[0].SampleRate / comData.LineFrequency));
             b = 0;   //разовое
             a = 0;
             for (int n = 0; n < N; n++)
-                a += (float)System.Math.Pow((float)SourceData[n], 2);
+                a += (float)System.Math.Pow(SourceData[n], 2);
             // Dividing by N and not N−1 gives the RMS of the window itself.
             a = (float)System.Math.Sqrt(a / N);
             if (a > b) b = a;
@@ -531,7 +531,7 @@ namespace GraficDisplay
                 a = 0;
                 for (int n = i - N + 1; n <= i; n++)
                 {
-                    a += (float)System.Math.Pow((float)SourceData[n], 2);
+                    a += (float)System.Math.Pow(SourceData[n], 2);
                 }
                 a = (float)System.Math.Sqrt(a / N);
                 if (a > b) b = a;

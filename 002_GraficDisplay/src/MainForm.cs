@@ -551,16 +551,16 @@ namespace GraficDisplay
 
             Rectangle nb = new Rectangle(0, 0, bounds.Width, bounds.Height);
 
-            double ratio1 = (double)bmp.Width / (double)bounds.Width;
-            double ratio2 = (double)bmp.Height / (double)bounds.Height;
+            double ratio1 = (double)bmp.Width / bounds.Width;
+            double ratio2 = (double)bmp.Height / bounds.Height;
 
             // Shrinks one side so the snapshot keeps its aspect ratio inside the bounds. A
             // 1200×800 form into 600×600 margins gives ratio1 2 and ratio2 1.33, so the height
             // becomes 1.33 × 600 / 2 = 400 and the image is drawn at 600×400.
             if (ratio1 < ratio2)
-                nb.Width = (int)(ratio1 * (double)nb.Width / ratio2);
+                nb.Width = (int)(ratio1 * nb.Width / ratio2);
             else
-                nb.Height = (int)(ratio2 * (double)nb.Height / ratio1);
+                nb.Height = (int)(ratio2 * nb.Height / ratio1);
 
             // MarginBounds are in hundredths of an inch, which is what the Display unit means on a
             // printer, so the rectangle maps straight onto the page.

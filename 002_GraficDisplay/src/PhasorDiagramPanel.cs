@@ -220,10 +220,10 @@ namespace GraficDisplay
             int start = 0;
             for (int i=startDegree; i<startDegree+360; )
             {
-                float x1 = (float)(this.center.X+(this.BigCircleR-this.dashLeftLen)*Math.Cos((float)i*Math.PI/180));
-                float y1 = (float)(this.center.Y+(this.BigCircleR-this.dashLeftLen)*Math.Sin((float)i*Math.PI/180));
-                float x2 = (float)(this.center.X+this.BigCircleR*Math.Cos((float)i*Math.PI/180));
-                float y2 = (float)(this.center.Y+this.BigCircleR*Math.Sin((float)i*Math.PI/180));
+                float x1 = (float)(this.center.X+(this.BigCircleR-this.dashLeftLen)*Math.Cos(i*Math.PI/180));
+                float y1 = (float)(this.center.Y+(this.BigCircleR-this.dashLeftLen)*Math.Sin(i*Math.PI/180));
+                float x2 = (float)(this.center.X+this.BigCircleR*Math.Cos(i*Math.PI/180));
+                float y2 = (float)(this.center.Y+this.BigCircleR*Math.Sin(i*Math.PI/180));
 
                 g.DrawLine(
                     new Pen(BigCircleDashesColor),
@@ -403,7 +403,7 @@ namespace GraficDisplay
             float magnitude = (float)Math.Sqrt((x0*x0)+(y0*y0));
             // The usable radius is BigCircleR - dashLeftLen. With R = 130 that is 110 px, so a
             // magnitude of 50 against a max of 100 with multFactor 2 draws 110 px.
-            float phasorSeg = (float)((magnitude/maxValue)*(this.BigCircleR-this.dashLeftLen));//[px]
+            float phasorSeg = (magnitude/maxValue)*(this.BigCircleR-this.dashLeftLen);//[px]
             x0 = (((BigCircleR-this.dashLeftLen)*x0)/maxValue)*multFactor;
             y0 = (((BigCircleR-this.dashLeftLen)*y0)/maxValue)*multFactor;
             x0 = this.center.X+x0;
@@ -412,14 +412,14 @@ namespace GraficDisplay
 
             // (phasorSeg - H/m)*m equals phasorSeg*m - H. That puts the arrow-head base
             // PhasorAnchorHeight px back from the tip, whatever the factor.
-            spotX3 = (float)(this.center.X + (Math.Cos((double)(angle*Math.PI/180))*(phasorSeg-(float)(this.PhasorAnchorHeight)/multFactor))*multFactor);
-            spotY3 = (float)(this.center.Y - (Math.Sin((double)(angle*Math.PI/180))*(phasorSeg-(float)(this.PhasorAnchorHeight)/multFactor))*multFactor);
+            spotX3 = (float)(this.center.X + (Math.Cos(angle*Math.PI/180)*(phasorSeg-this.PhasorAnchorHeight/multFactor))*multFactor);
+            spotY3 = (float)(this.center.Y - (Math.Sin(angle*Math.PI/180)*(phasorSeg-this.PhasorAnchorHeight/multFactor))*multFactor);
 
 
             // This offset is perpendicular to the shaft and half the head width long (8/2 = 4 px).
             // Adding and subtracting it gives the two base corners.
-            float spotX4 = (float)((Math.Sin((double)(angle*Math.PI/180))*(this.PhasorAnchorWidth/2)));
-            float spotY4 = (float)((Math.Cos((double)(angle*Math.PI/180))*(this.PhasorAnchorWidth/2)));
+            float spotX4 = (float)(Math.Sin(angle*Math.PI/180)*(this.PhasorAnchorWidth/2));
+            float spotY4 = (float)(Math.Cos(angle*Math.PI/180)*(this.PhasorAnchorWidth/2));
       
             float penWidth = 1;
             if(pin)
@@ -434,15 +434,15 @@ namespace GraficDisplay
                 spotX3-spotX4,
                 spotY3-spotY4);
 
-            arrowPath.AddLine((float)x0,(float) y0,(float)spotX3+spotX4,(float)spotY3+spotY4);
-            arrowPath.AddLine((float)x0, (float)y0,(float)spotX3-spotX4,(float)spotY3-spotY4);
-            arrowPath.AddLine((float)x0, (float)y0,(float)x0, (float)y0);
+            arrowPath.AddLine(x0, y0, spotX3+spotX4, spotY3+spotY4);
+            arrowPath.AddLine(x0, y0, spotX3-spotX4, spotY3-spotY4);
+            arrowPath.AddLine(x0, y0, x0, y0);
 
             //drawText
             if(this.DrawTexts == true)
             {
                 SolidBrush textBrush = new SolidBrush(phasorColor);
-                g.DrawString(name, this.font,textBrush,(float)x0+10,(float)y0);
+                g.DrawString(name, this.font,textBrush,x0+10,y0);
                 textBrush.Dispose();
             }
             

@@ -547,7 +547,6 @@ namespace GraficDisplay
         public void AddDoubleGraph(DataSource tmpds1, DataSource tmpds2, string shortName, MainForm mf)
         {
             float ymax = float.MinValue, ymin = float.MaxValue;
-            string[] names = gPane.GetSourceNameArr();
             // The new index is one past this pane's last index, even when the trace goes into a
             // different window's pane.
             DataSource ds = new DataSource(gPane.GetLastDataSourceIndex() + 1);
@@ -586,11 +585,10 @@ namespace GraficDisplay
             ds.V2 = "" + tmpds2.Index;
             ds.SetDisplayRangeY(ymin, ymax);
             ds.SetGridDistanceY(ymin, ymax);
-            int gc = 0;
             // The new trace is added to mf's pane, hidden only when that pane is full.
             mf.Display.gPane.InsertDataSource(ds, true, mf.Display.gPane.PanelFull);
             // The colour is set after insertion, always from slot 0 of mf's colour schema.
-            ds.GraphColor = mf.GetGraphColorFromSchema(gc);
+            ds.GraphColor = mf.GetGraphColorFromSchema(0);
             mf.NumGraphs++;
         }
 
@@ -650,7 +648,7 @@ namespace GraficDisplay
                         sum += tmpds.Samples[k].y;
                         count++;
                     }
-                    data[i] = (float)((double)sum / (double)count);
+                    data[i] = (float)(sum / count);
                 }
             }
             ds.GenType = Strings.Avg;
@@ -660,9 +658,8 @@ namespace GraficDisplay
             FillDataSource(ds, data, Strings.Avg + "( " + tmpds.Name + ", " + Strings.Okres + ": " + ts + ")", out ymin, out ymax, tmpds, false);
             ds.SetDisplayRangeY(ymin, ymax);
             ds.SetGridDistanceY(ymin, ymax);
-            int gc = 0;
             mf.Display.gPane.InsertDataSource(ds, true, mf.Display.gPane.PanelFull);
-            ds.GraphColor = mf.GetGraphColorFromSchema(gc);
+            ds.GraphColor = mf.GetGraphColorFromSchema(0);
             mf.NumGraphs++;
         }
 
@@ -747,7 +744,6 @@ namespace GraficDisplay
         public void AddRMSGraph(DataSource tmpds, MainForm mf)
         {
             float ymax = float.MinValue, ymin = float.MaxValue;
-            string[] names = gPane.GetSourceNameArr();
             DataSource ds = new DataSource(gPane.GetLastDataSourceIndex() + 1);
             ds.GraphType = GraphType.ANALOG;
             ds.CurGraphHeight = this.AnalogHeight;
@@ -758,9 +754,8 @@ namespace GraficDisplay
             ds.V1 = "" + tmpds.Index;
             ds.SetDisplayRangeY(ymin, ymax);
             ds.SetGridDistanceY(ymin, ymax);
-            int gc = 0;
             mf.Display.gPane.InsertDataSource(ds, true, mf.Display.gPane.PanelFull);
-            ds.GraphColor = mf.GetGraphColorFromSchema(gc);
+            ds.GraphColor = mf.GetGraphColorFromSchema(0);
             mf.NumGraphs++;
         }
 
@@ -807,9 +802,8 @@ namespace GraficDisplay
                 ds.V1 = entry;
                 ds.SetDisplayRangeY(ymin, ymax);
                 ds.SetGridDistanceY(ymin, ymax);
-                int gc = 0;
                 mf.Display.gPane.InsertDataSource(ds, true, mf.Display.gPane.PanelFull);
-                ds.GraphColor = mf.GetGraphColorFromSchema(gc);
+                ds.GraphColor = mf.GetGraphColorFromSchema(0);
                 mf.NumGraphs++;
             }
         }
@@ -823,8 +817,7 @@ namespace GraficDisplay
             gsf.ShowDialog();
             if (gsf.DialogResult == DialogResult.OK)
             {
-                DataSource[] tmpds = new DataSource[gsf.chosenGraphs.Length];
-                if (tmpds.Length > 0)
+                if (gsf.chosenGraphs.Length > 0)
                 {
                     MainForm newmf = (MainForm)this.Parent;
                     if (newWindow)
@@ -877,9 +870,8 @@ namespace GraficDisplay
 
             ds.SetDisplayRangeY(ymin, ymax);
             ds.SetGridDistanceY(ymin, ymax);
-            int gc = 0;
             mf.Display.gPane.InsertDataSource(ds, true, mf.Display.gPane.PanelFull);
-            ds.GraphColor = mf.GetGraphColorFromSchema(gc);
+            ds.GraphColor = mf.GetGraphColorFromSchema(0);
             mf.NumGraphs++;
         }
 
@@ -952,9 +944,8 @@ namespace GraficDisplay
             ds.V2 = "" + index;
             ds.SetDisplayRangeY(ymin, ymax);
             ds.SetGridDistanceY(ymin, ymax);
-            int gc = 0;
             mf.Display.gPane.InsertDataSource(ds, true, mf.Display.gPane.PanelFull);
-            ds.GraphColor = mf.GetGraphColorFromSchema(gc);
+            ds.GraphColor = mf.GetGraphColorFromSchema(0);
             mf.NumGraphs++;
         }
 
@@ -974,9 +965,8 @@ namespace GraficDisplay
             ds.V2 = "" + index;
             ds.SetDisplayRangeY(ymin, ymax);
             ds.SetGridDistanceY(ymin, ymax);
-            int gc = 0;
             mf.Display.gPane.InsertDataSource(ds, true, mf.Display.gPane.PanelFull);
-            ds.GraphColor = mf.GetGraphColorFromSchema(gc);
+            ds.GraphColor = mf.GetGraphColorFromSchema(0);
             mf.NumGraphs++;
         }
 
@@ -1170,13 +1160,13 @@ namespace GraficDisplay
             GetCountMaxAndMin(data, out fmin, out fmax);
 
             float a = fmax - fmin;
-            float b = ((float)fmax + (float)fmin) / 2;
+            float b = (fmax + fmin) / 2;
 
             // DatValues stores each sample as a signed int scaled so the span fmax-fmin maps onto
             // the whole Int32 range around the midpoint b. Example: fmin=-10, fmax=30 gives b=10
             // and a2=40/2147483647, so a sample of 30 is stored near 1073741823. If every sample
             // is NaN, fmin and fmax are NaN and so are the stored scale factors.
-            float a2 = a / (float)Int32.MaxValue;
+            float a2 = a / Int32.MaxValue;
             ds.AnalogData = new AnalogChannelData();
             ds.AnalogData.A = a2;
             ds.AnalogData.B = b;
@@ -1282,10 +1272,8 @@ namespace GraficDisplay
             SinglePlotterGraphPane gp = gPane.SelectedPane;
             if (gp != null)
             {
-                string allPath = OpenFilePath;
-
                 MainForm newmf = new MainForm();
-                newmf.Text = "ComtradeViewer - " + allPath;
+                newmf.Text = "ComtradeViewer - " + OpenFilePath;
                 newmf.Display.ClearDataSource();
                 newmf.Display.SetDisplayRangeX(0, this.gPane.maxXValue);
                 newmf.Display.SetMaxXValue(this.gPane.maxXValue);

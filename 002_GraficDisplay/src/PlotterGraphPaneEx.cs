@@ -187,7 +187,7 @@ namespace GraficDisplay
       {
         // -1 when currentGraph is unset or no longer in the panel.
         for (int i = 0; i < layoutPanel.Controls.Count; i++)
-          if ((SinglePlotterGraphPane)layoutPanel.Controls[i] == currentGraph)
+          if (layoutPanel.Controls[i] == currentGraph)
             return i;
         return -1;
       }
@@ -558,7 +558,7 @@ namespace GraficDisplay
         int currentIndex = -1;
         for (int i = 0; i < this.layoutPanel.Controls.Count; i++)
         {
-          if (((SinglePlotterGraphPane)this.layoutPanel.Controls[i]) == curr)
+          if (this.layoutPanel.Controls[i] == curr)
             currentIndex = i;
         }
 
@@ -653,8 +653,7 @@ namespace GraficDisplay
 
         if (GetActiveGraph(i) == true  && ds.GraphType == GraphType.DIGITAL)
         {
-          SizeF size = new SizeF();
-          size = g.MeasureString(ds.Name, legendFont);
+          SizeF size = g.MeasureString(ds.Name, legendFont);
           if (size.Width > maxlength)
           {
             maxlength = (int)size.Width + 20;
