@@ -1,7 +1,6 @@
 namespace GraficDisplay {
     #region Using Directives (28) 
 
-    using System.Management.Instrumentation;
     using System.Windows.Forms;
 
     #endregion Using Directives 
