@@ -649,12 +649,14 @@ namespace GraficDisplay
                         // Every file that shares the source base name is copied under the new name
                         // with overwrite, and this includes the .xml layout. The .dat and .cfg are
                         // written after the copy so they replace the copied ones.
-                        foreach (string file in files)
+                        // Under the recording's own name its files stay, and the .dat and .cfg are
+                        // rewritten below.
+                        if (Path.GetFullPath(saveFileDialog.FileName) != Path.GetFullPath(cfg))
                         {
-                            // Under the recording's own name its files stay, and the .dat and .cfg
-                            // are rewritten below.
-                            if (Path.GetFullPath(saveFileDialog.FileName) != Path.GetFullPath(cfg))
+                            foreach (string file in files)
+                            {
                                 File.Copy(file, Path.GetDirectoryName(saveFileDialog.FileName) + "\\" + Path.GetFileNameWithoutExtension(saveFileDialog.FileName) + Path.GetExtension(file), true);
+                            }
                         }
                         cd.SaveASCIIDat(Path.GetDirectoryName(saveFileDialog.FileName) + "\\" + Path.GetFileNameWithoutExtension(saveFileDialog.FileName) + ".dat");
 
@@ -741,10 +743,12 @@ namespace GraficDisplay
 
                         //copy other file
                         string[] files = Directory.GetFiles(Path.GetDirectoryName(openCfgFile), Path.GetFileNameWithoutExtension(openCfgFile) + ".*");
-                        foreach (string file in files)
+                        if (Path.GetFullPath(saveFileDialog.FileName) != Path.GetFullPath(cfg))
                         {
-                            if (Path.GetFullPath(saveFileDialog.FileName) != Path.GetFullPath(cfg))
+                            foreach (string file in files)
+                            {
                                 File.Copy(file, Path.GetDirectoryName(saveFileDialog.FileName) + "\\" + Path.GetFileNameWithoutExtension(saveFileDialog.FileName) + Path.GetExtension(file), true);
+                            }
                         }
                         cd.SaveBinaryDat(Path.GetDirectoryName(saveFileDialog.FileName) + "\\" + Path.GetFileNameWithoutExtension(saveFileDialog.FileName) + ".dat");
 
